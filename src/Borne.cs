@@ -1,0 +1,57 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Water refill point: refills nearby firefighters and plays a burst of drops when a refill or a
+/// new checkpoint counts.
+/// </summary>
+public class Borne : MonoBehaviour {
+
+    public UISprite sprite;
+    private float nextRefill;
+
+    public void setBorne(Vector3 p) {
+        transform.parent = GameManager.Instance.panelGame.transform;
+        transform.localScale = Vector3.one;
+        transform.position =  p;
+    }
+
+    public void Update() {
+        if (GameManager.Instance.Status != GameManager.RUNNING)
+            return;
+        Transform transform1 = transform;
+        Transform transform2 = GameManager.mainCamera.transform;
+        if (Mathf.Abs(transform1.position.x - transform2.position.x) > GameManager.tailleZoneX || Mathf.Abs(transform1.position.y - transform2.position.y) > GameManager.tailleZoneY) {
+            sprite.enabled = false;
+        } else {
+            sprite.enabled = true;
+            // Cooldown so the burst and sound play at most once per second for a firefighter
+            // standing on the point.
+            if (nextRefill > 0.0)
+            {
+                nextRefill -= Time.deltaTime;
+                if (nextRefill < 0.0)
+                    nextRefill = 0.0f;
+            }
+            foreach (Pompier pompier in GameManager.pompiers) {
+                if (Common.Absi(transform1.localPosition.x - pompier.transform.localPosition.x) < 40 && Common.Absi(transform1.localPosition.y - pompier.transform.localPosition.y) < 40) {
+                    // setLastBorne is checked second, so it is not called when the cooldown branch
+                    // already passed.
+                    if ((nextRefill <= 0.0 && !pompier.IsFullWater()) || pompier.setLastBorne(transform.localPosition)) {
+                        nextRefill = 1f;
+                        Sounds.snd_ig_checkpoint.Play();
+                        for (int index = 0; index < 10; ++index) {
+                            // Angles 45 to 126 degrees in 9 degree steps, a fan of upward drops
+                            // with horizontal speed scaled down against vertical.
+                            int num = 45 + index * 9;
+                            float f = UnityEngine.Random.value * 0.3f + 0.7f;
+                            GameManager.newGoutte(transform1.localPosition.x, transform1.localPosition.y, Mathf.Cos(0.017453292f * num) * 1f * f, Mathf.Sin(0.017453292f * num) * 2.5f * f, 1f);
+                        }
+                    }
+                    // Refill runs on every frame of contact, whatever the cooldown.
+                    pompier.refill();
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,44 @@
+using UnityEngine;
+
+public class FPSManager
+{
+	/// <summary>
+	/// Seconds between readout refreshes. Start copies it into the countdown, so a change applies
+	/// after the next reset.
+	/// </summary>
+	public static float updateInterval = 0.5F;
+
+	private static float accum = 0;
+	private static int frames = 0;
+	private static float timeleft;
+	
+	private static UILabel guiText;
+
+	// Use this for initialization
+	public static void Start () {
+		guiText =  null;
+		timeleft = updateInterval; 
+	}
+	
+	public static void Update () {
+
+		timeleft -= Time.deltaTime;
+		accum += (Time.timeScale)/Time.deltaTime;
+		++frames;
+
+		if( timeleft <= 0.0 )
+		{
+			
+			// The label shows the current frame's duration in seconds, such as 0.01667, not a
+			// frame count.
+			float fps = Time.deltaTime;
+			string format = System.String.Format("{0:F5}", fps);
+
+			guiText.text = format;
+			timeleft = updateInterval;
+			accum = 0.0F;
+			frames = 0;
+		}
+	
+	}
+}
