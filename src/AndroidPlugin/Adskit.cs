@@ -108,5 +108,41 @@ public class Adskit {
 		args[0].i = index;
 		AndroidJNI.CallStaticVoidMethod (Adskit_class, Adskit_requeryAds, args);
 	}
+
+	// expose android method to unity(monoo) code 
+	public static void addInterstitialAd(string adUnitId) {
+		AndroidJNI.AttachCurrentThread();
+		
+		System.IntPtr Adskit_class  = AndroidJNI.FindClass("up/Adskit");
+		System.IntPtr Adskit_addInterstitialAd = AndroidJNI.GetStaticMethodID(Adskit_class, "addInterstitialAd", "(Ljava/lang/String;)V");
+		
+		jvalue[] args = new jvalue[1];
+		args[0].l = AndroidJNI.NewStringUTF(adUnitId);
+		AndroidJNI.CallStaticVoidMethod (Adskit_class, Adskit_addInterstitialAd, args);
+	}
+
+	// expose android method to unity(monoo) code 
+	public static void preloadInterstitialAd(int index) {
+		AndroidJNI.AttachCurrentThread();
+		
+		System.IntPtr Adskit_class  = AndroidJNI.FindClass("up/Adskit");
+		System.IntPtr Adskit_preloadInterstitialAd = AndroidJNI.GetStaticMethodID(Adskit_class, "preloadInterstitialAd", "(I)V");
+		
+		jvalue[] args = new jvalue[1];
+		args[0].i = index;
+		AndroidJNI.CallStaticVoidMethod (Adskit_class, Adskit_preloadInterstitialAd, args);
+	}
+
+	// expose android method to unity(monoo) code 
+	public static void showInterstitialAd(int index) {
+		AndroidJNI.AttachCurrentThread();
+		
+		System.IntPtr Adskit_class  = AndroidJNI.FindClass("up/Adskit");
+		System.IntPtr Adskit_showInterstitialAd = AndroidJNI.GetStaticMethodID(Adskit_class, "showInterstitialAd", "(I)V");
+		
+		jvalue[] args = new jvalue[1];
+		args[0].i = index;
+		AndroidJNI.CallStaticVoidMethod (Adskit_class, Adskit_showInterstitialAd, args);
+	}
 }
 }

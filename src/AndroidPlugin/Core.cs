@@ -251,6 +251,42 @@ public static class Core {
         // call core jni
         AndroidJNI.CallStaticVoidMethod(android_plugin_class, android_plugin_method, args); 
     }
+	public static bool IsGoogleTV() {
+		// fetch all the required information for jni callback
+		AndroidJNI.AttachCurrentThread();
+		System.IntPtr android_plugin_class  = AndroidJNI.FindClass("up/Core");
+		System.IntPtr android_plugin_method = AndroidJNI.GetStaticMethodID (android_plugin_class, "IsGoogleTV", "()Z");
+		jvalue[] args = new jvalue[0];
+		// call core jni
+		return AndroidJNI.CallStaticBooleanMethod (android_plugin_class, android_plugin_method, args); 
+	}
+	public static bool IsLexibox() {
+		// fetch all the required information for jni callback
+		AndroidJNI.AttachCurrentThread();
+		System.IntPtr android_plugin_class  = AndroidJNI.FindClass("up/Core");
+		System.IntPtr android_plugin_method = AndroidJNI.GetStaticMethodID (android_plugin_class, "IsLexibox", "()Z");
+		jvalue[] args = new jvalue[0];
+		// call core jni
+		return AndroidJNI.CallStaticBooleanMethod (android_plugin_class, android_plugin_method, args); 
+	}
+	public static bool IsAmazon() {
+		// fetch all the required information for jni callback
+		AndroidJNI.AttachCurrentThread();
+		System.IntPtr android_plugin_class  = AndroidJNI.FindClass("up/Core");
+		System.IntPtr android_plugin_method = AndroidJNI.GetStaticMethodID (android_plugin_class, "IsAmazon", "()Z");
+		jvalue[] args = new jvalue[0];
+		// call core jni
+		return AndroidJNI.CallStaticBooleanMethod (android_plugin_class, android_plugin_method, args); 
+	}
+	/// <summary>
+	/// Property names for getAppVersionName() and getUniqueID().
+	/// </summary>
+	public static string AppVersionName {
+		get { return getAppVersionName(); }
+	}
+	public static string deviceUniqueIdentifier {
+		get { return getUniqueID(); }
+	}
 }
 
 

@@ -1,0 +1,39 @@
+using UnityEngine;
+
+/// <summary>
+/// A message banner: an icon and a line of text, shown for a few seconds, then hidden again.
+/// </summary>
+public class Bando : MonoBehaviour {
+
+	public UISprite icon;
+	public UILabel label;
+	public float duration = 3f;
+
+	private float timeLeft;
+
+	/// <summary>
+	/// Hidden until the first message.
+	/// </summary>
+	public void Start() {
+		if(timeLeft <= 0){
+			gameObject.SetActive(false);
+		}
+	}
+
+	/// <summary>
+	/// Every caller passes invert true; the banner has a single look, so it changes nothing.
+	/// </summary>
+	public void showBando(string icon, string text, bool invert) {
+		this.icon.spriteName = icon;
+		label.text = text;
+		timeLeft = duration;
+		gameObject.SetActive(true);
+	}
+
+	public void Update() {
+		timeLeft -= Time.deltaTime;
+		if(timeLeft <= 0){
+			gameObject.SetActive(false);
+		}
+	}
+}
