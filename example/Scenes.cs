@@ -166,9 +166,9 @@ public static class Scenes {
 		gm.prefabTeleporter = Prefab("Teleporter", typeof(Teleporter));
 		gm.prefabEventBloc = Prefab("EventBloc", typeof(EventBloc));
 		gm.prefabTruc = Prefab("Truc", typeof(Truc));
-		gm.prefabBackground = Prefab("BG");
+		gm.prefabBackground = Prefab("Background");
 		gm.prefabHiddenObject = Prefab("HiddenObject", typeof(ObjetCache));
-		gm.prefabTalky = Prefab("talky", typeof(Talky));
+		gm.prefabTalky = Prefab("Talky", typeof(Talky));
 		gm.prefabPoufAnim = Prefab("PoufAnim");
 		gm.prefabRelicAnim = Prefab("RelicAnim");
 		Fill(gm, "Player1", "mTruc", "mDudeA", "mDudeB", "mDudeC");
