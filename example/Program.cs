@@ -14,6 +14,8 @@ public static class Program {
 		Host.ResourcesPath = Path.Combine(AppContext.BaseDirectory, "Resources");
 		// Saves persist across runs, so the launch count picks the intro from the second run on.
 		Host.PersistentDataPath = Path.Combine(Path.GetTempPath(), "fireman-example");
+		// The pre-home list's server is not called: WWW goes to this machine (FIREMAN_WEB_HOST sets where).
+		Host.WebHost = Environment.GetEnvironmentVariable("FIREMAN_WEB_HOST") ?? "http://127.0.0.1:8080";
 		Scenes.Register();
 		float introLoaded = -1f;
 		Host.SceneLoaded += name => {
