@@ -78,8 +78,8 @@ public static class Scenes {
 		"draggablePanelWorld: uiGridWorld",
 		"panelShop: spriteTabLevels ButtonTabWorlds=btnTabWorlds spriteTabCustoms ButtonTabCustom=btnTabCustom"
 			+ " spriteTabUpgrades ButtonTabUpgrades=btnTabUpgrades buttonShopLeft=btnShopLeft buttonShopRight=btnShopRight"
-			+ " spriteItemShop shopAnimSkin shopAnimPet labelNomItemShop labelPiece buttonPrixInApp+UIAnchor=btnBuyInApp"
-			+ " labelPrixInApp buttonPrixPiece+UIAnchor=btnBuyPiece labelPrixPiece spriteGaugeBase spriteGaugeLvl1"
+			+ " spriteItemShop shopAnimSkin shopAnimPet labelNomItemShop labelPiece buttonPrixInApp:ButtonInApp+UIAnchor=btnBuyInApp"
+			+ " labelPrixInApp buttonPrixPiece:ButtonPiece+UIAnchor=btnBuyPiece labelPrixPiece spriteGaugeBase spriteGaugeLvl1"
 			+ " spriteGaugeLvl2 spriteGaugeLvl3 spriteShopCheck spriteMouthDoc spriteDocArm spriteDocArm2 ButtonBackShop=btnBack",
 		"panelSettings: panelSettingsElements panelCredit ButtonBackSettings=btnBack",
 		"panelSettingsElements: btnDifficulty:ButtonDifficulty=* lblDifficulty ButtonMusic=* chkMusic ButtonSound=* chkSound"
@@ -160,6 +160,11 @@ public static class Scenes {
 		gm.prefabEnnemi4 = Prefab("Ennemi4", typeof(Ennemi4), typeof(Rigidbody));
 		gm.prefabEnnemi5 = Prefab("Ennemi5", typeof(Ennemi5), typeof(Rigidbody));
 		gm.prefabEnnemi6 = Prefab("Ennemi6", typeof(Ennemi6), typeof(Rigidbody));
+		// The enemies' hit boxes for the drops, half a block, as set in their prefabs' inspector.
+		foreach (GameObject enemy in new[] { gm.prefabEnnemi2, gm.prefabEnnemi3, gm.prefabEnnemi4, gm.prefabEnnemi5, gm.prefabEnnemi6 }) {
+			BaseEntity entity = enemy.GetComponent<BaseEntity>();
+			entity.ColX = entity.ColY = 25;
+		}
 		gm.prefabVictim = Prefab("Victim", typeof(Victim));
 		gm.prefabExit = Prefab("Exit", typeof(Exit));
 		gm.prefabPic = Prefab("Pic", typeof(Pic));

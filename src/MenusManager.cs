@@ -1507,10 +1507,10 @@ public class MenusManager : UIButtonClickReceiver {
 	
 	public int maxUnlockedSkin() {
 		int num = 0;
-		// Counts owned skins 1–6. The right arrows hide once the index reaches this count.
+		// The highest owned skin of 1–6. The right arrows hide once the index reaches it.
 		for(int i=1;i<=6;i++){
 			if(VarsManager.Instance.getObjetShopStep("custom_fireman_skin"+i) > 0){
-				num++;
+				num = i;
 			}
 		}
 		return num;
