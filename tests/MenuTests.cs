@@ -12,12 +12,6 @@ public class MenuTests : SceneTest {
 	static MenusManager M { get { return MenusManager.Instance; } }
 	static VarsManager V { get { return VarsManager.Instance; } }
 
-	public MenuTests() {
-		// The plugin façade is made on first use and starts the event receiver: make it again for this engine.
-		typeof(PluginScript).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-		AndroidJNI.Calls.Clear();
-	}
-
 	/// <summary>The menus with this saved progression (world*1000+level).</summary>
 	static void Menus(int progression = 1001) {
 		PlayerPrefs.SetInt("progression", progression);

@@ -219,7 +219,7 @@ public class PickupTests : LevelTest
 	[Fact]
 	public void TeleporterSendsOnlyWhenSteppedOn()
 	{
-		typeof(Teleporter).GetField("lockedUntil", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0f);   // a static, kept from another test's clock
+		NewRun(typeof(Teleporter), "lockedUntil", 0f);   // a static, kept from another test's clock
 		PlayWith(Fireman().R(Rec.Teleport, 6, 5, M1, S(14), S(5)).R(Rec.Teleport, 14, 5, M1, S(6), S(5)));
 		MoveTo(X(6), Y(5), 1f);
 		Assert.True(At(P1, 14, 5));   // and the arrival pad does not send him back

@@ -13,9 +13,9 @@ public class PluginTests : SceneTest, IDisposable
 	/// <summary>As a new run: the façade is made again on first use and the interstitial is not initialized.</summary>
 	static void Fresh()
 	{
-		Static(typeof(PluginScript), "instance", null);
-		Static(typeof(Interstial), "isInitialized", false);
-		Static(typeof(Interstial), "isReady", false);
+		NewRun(typeof(PluginScript), "instance", null);
+		NewRun(typeof(Interstial), "isInitialized", false);
+		NewRun(typeof(Interstial), "isReady", false);
 		AndroidJNI.Calls.Clear();
 	}
 
@@ -144,7 +144,6 @@ public class PluginTests : SceneTest, IDisposable
 		UnityAdsHelper.OnAdFinished = UnityAdsHelper.OnAdFailed = UnityAdsHelper.OnAdSkipped = null;
 	}
 
-	static void Static(Type t, string field, object value) { t.GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, value); }
 
 	static void Vars() { new GameObject("VarsManager").AddComponent<VarsManager>(); }
 }

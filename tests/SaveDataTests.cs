@@ -15,8 +15,6 @@ public class SaveDataTests : SceneTest, IDisposable
 	public SaveDataTests()
 	{
 		Host.PersistentDataPath = folder;
-		typeof(PluginScript).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-		AndroidJNI.Calls.Clear();
 	}
 
 	public void Dispose()

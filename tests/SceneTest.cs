@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -7,7 +8,21 @@ using Xunit;
 /// </summary>
 public abstract class SceneTest
 {
-	protected SceneTest() { Host.Reset(); Scenes.Register(); }
+	protected SceneTest()
+	{
+		Host.Reset();
+		Scenes.Register();
+		// As a new run of the program: the plugin façade is made again on first use, and with it the
+		// phone's event receiver; the phone's call log starts empty.
+		NewRun(typeof(PluginScript), "instance", null);
+		AndroidJNI.Calls.Clear();
+	}
+
+	/// <summary>Puts back a static that a new run of the program would start with.</summary>
+	protected static void NewRun(System.Type type, string field, object value)
+	{
+		type.GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, value);
+	}
 
 	/// <summary>Loads a scene and lets it run for a moment.</summary>
 	protected static void Load(string scene, float seconds = 1f) { Host.LoadScene(scene); Run(seconds); }

@@ -10,13 +10,6 @@ using Xunit;
 // achievements, lost and found, ranks), with the Skins and Pets they dress the animations with.
 public class ShopTests : SceneTest
 {
-	public ShopTests()
-	{
-		// A new process: the plugin façade is made again, and with it the phone's event receiver.
-		typeof(PluginScript).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-		AndroidJNI.Calls.Clear();
-	}
-
 	static MenusManager M { get { return MenusManager.Instance; } }
 	static Bando Banner { get { return M.mBando.GetComponent<Bando>(); } }
 
