@@ -5,14 +5,8 @@ public class UIAnchor : MonoBehaviour
 {
 	public enum Side
 	{
-		BottomLeft,
 		Left,
-		TopLeft,
-		Top,
-		TopRight,
 		Right,
-		BottomRight,
-		Bottom,
 		Center,
 	}
 

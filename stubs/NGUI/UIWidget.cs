@@ -5,15 +5,8 @@ public abstract class UIWidget : MonoBehaviour
 {
 	public enum Pivot
 	{
-		TopLeft,
-		Top,
-		TopRight,
-		Left,
 		Center,
 		Right,
-		BottomLeft,
-		Bottom,
-		BottomRight,
 	}
 
 	Color mColor = Color.white;

@@ -10,7 +10,6 @@ namespace UnityEngine
 {
 	public struct jvalue
 	{
-		public bool z;
 		public int i;
 		public long j;
 		public float f;

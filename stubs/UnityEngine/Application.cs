@@ -41,7 +41,7 @@ namespace UnityEngine
 
 	public enum SystemLanguage
 	{
-		Chinese, Dutch, English, French, German, Italian, Japanese, Korean, Portuguese, Russian, Spanish, Unknown
+		English, French
 	}
 
 	/// <summary>A scene load in progress: it waits at progress 0.9 while allowSceneActivation is false.</summary>

@@ -13,8 +13,7 @@ namespace UnityEngine
 		}
 
 		public Vector3 center { get { return mCenter; } set { mCenter = value; } }
-		public Vector3 size { get { return mExtents * 2f; } set { mExtents = value * 0.5f; } }
-		public Vector3 extents { get { return mExtents; } set { mExtents = value; } }
+		public Vector3 size { get { return mExtents * 2f; } }
 		public Vector3 min { get { return mCenter - mExtents; } }
 		public Vector3 max { get { return mCenter + mExtents; } }
 
@@ -22,12 +21,6 @@ namespace UnityEngine
 		{
 			Vector3 a0 = min, a1 = max, b0 = bounds.min, b1 = bounds.max;
 			return a0.x <= b1.x && a1.x >= b0.x && a0.y <= b1.y && a1.y >= b0.y && a0.z <= b1.z && a1.z >= b0.z;
-		}
-
-		public bool Contains(Vector3 point)
-		{
-			Vector3 a0 = min, a1 = max;
-			return point.x >= a0.x && point.x <= a1.x && point.y >= a0.y && point.y <= a1.y && point.z >= a0.z && point.z <= a1.z;
 		}
 	}
 }

@@ -25,7 +25,6 @@ namespace UnityEngine
 		internal static Scene nextLoad;
 		internal static readonly List<AsyncOperation> loads = new List<AsyncOperation>();
 		internal static string loadedScene;
-		internal static int loadedSceneIndex = -1;
 		internal static double fixedTime;
 		internal static Action<string> sceneLoaded;
 		internal static readonly List<Exception> exceptions = new List<Exception>();
@@ -491,7 +490,6 @@ namespace UnityEngine
 				foreach (GameObject go in objects.ToArray())
 					if (!go.destroyed && go.transform.mParent == null && !go.keep) DestroyObject(go);
 			loadedScene = scene.name;
-			loadedSceneIndex = scene.index;
 			Hold(scene.builder);
 			if (sceneLoaded != null) sceneLoaded(scene.name);
 		}
@@ -571,7 +569,6 @@ namespace UnityEngine
 			nextLoad = null;
 			loads.Clear();
 			loadedScene = null;
-			loadedSceneIndex = -1;
 			fixedTime = 0;
 			exceptions.Clear();
 		}

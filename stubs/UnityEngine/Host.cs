@@ -11,7 +11,7 @@ namespace UnityEngine
 	/// <item><c>RegisterScene(string name, int buildIndex, Action builder)</c>: a scene, built by code. While a builder
 	/// (or <c>Build</c>) runs, Awake/OnEnable are held and then run in creation order, so it can set inspector fields first.</item>
 	/// <item><c>LoadScene(string name)</c>, <c>LoadScene(int buildIndex)</c>: load at once (destroys scene objects not kept
-	/// by DontDestroyOnLoad, then builds). <c>LoadedScene</c>, <c>LoadedSceneIndex</c>: the last scene loaded (additive too);
+	/// by DontDestroyOnLoad, then builds). <c>LoadedScene</c>: the last scene loaded (additive too);
 	/// <c>event SceneLoaded(name)</c> after each load.</item>
 	/// <item><c>Build(Action build)</c>: runs code with Awake/OnEnable held, as a scene builder does.
 	/// <c>MakePrefab(GameObject go)</c>: detaches a tree from the scene into a template (no messages, not found);
@@ -20,7 +20,7 @@ namespace UnityEngine
 	/// coroutines, LateUpdate, end-of-frame destroys, pending scene loads. <c>Run(float seconds, float dt)</c>: steps until
 	/// then or until Quit is called.</item>
 	/// <item>Input: <c>SetKey(KeyCode, bool)</c>, <c>SetAxis(string, float)</c>, <c>MakeTouch(Vector2, TouchPhase)</c>,
-	/// <c>SetTouches(params Touch[])</c> (Began/Moved become Stationary after a frame, Ended/Canceled go),
+	/// <c>SetTouches(params Touch[])</c> (Began becomes Stationary after a frame, Ended/Canceled go),
 	/// <c>SetMouse(Vector3 position, int button, bool down)</c>; <c>Click(GameObject)</c> sends OnPress(true), OnPress(false),
 	/// OnClick as NGUI's UICamera does. <c>SetScreen(int width, int height)</c> (default 1280x720).</item>
 	/// <item>Settings and flags: <c>ResourcesPath</c> (default AppContext.BaseDirectory/Resources), <c>PersistentDataPath</c>
@@ -44,7 +44,6 @@ namespace UnityEngine
 		public static void LoadScene(int buildIndex) { Engine.Load(Engine.FindScene(null, buildIndex), false); }
 
 		public static string LoadedScene { get { return Engine.loadedScene; } }
-		public static int LoadedSceneIndex { get { return Engine.loadedSceneIndex; } }
 
 		public static event Action<string> SceneLoaded {
 			add { Engine.sceneLoaded += value; }

@@ -64,7 +64,7 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>Frame end: edges clear; Began/Moved touches become Stationary, Ended/Canceled ones go.</summary>
+		/// <summary>Frame end: edges clear; Began touches become Stationary, Ended/Canceled ones go.</summary>
 		internal static void EndFrame()
 		{
 			keysDown.Clear();
@@ -107,14 +107,13 @@ namespace UnityEngine
 		public TouchPhase phase { get { return mPhase; } }
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Stationary, Ended, Canceled }
 
-	public enum IMECompositionMode { Auto, On, Off }
+	public enum IMECompositionMode { Auto }
 
 	/// <summary>The keys the game reads, with Unity's numbers.</summary>
 	public enum KeyCode
 	{
-		None = 0,
 		Tab = 9,
 		Escape = 27,
 		W = 119,

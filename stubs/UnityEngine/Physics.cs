@@ -51,7 +51,6 @@ namespace UnityEngine
 	[Flags]
 	public enum RigidbodyConstraints
 	{
-		None = 0,
 		FreezePositionZ = 8,
 		FreezeRotationX = 16,
 		FreezeRotationY = 32,
@@ -61,14 +60,14 @@ namespace UnityEngine
 	/// <summary>Type only: nothing sends collision messages.</summary>
 	public class Collision
 	{
-		public ContactPoint[] contacts { get; internal set; } = new ContactPoint[0];
-		public Vector3 impactForceSum { get; internal set; }
+		public ContactPoint[] contacts { get; } = new ContactPoint[0];
+		public Vector3 impactForceSum { get; }
 	}
 
 	public struct ContactPoint
 	{
-		public Vector3 point { get; internal set; }
-		public Vector3 normal { get; internal set; }
+		public Vector3 point { get; }
+		public Vector3 normal { get; }
 	}
 
 	public static class Physics

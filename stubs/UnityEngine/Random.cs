@@ -1,12 +1,9 @@
-// Stand-in for UnityEngine.Random (Unity 4): random numbers from one System.Random; tests may fix the seed.
+// Stand-in for UnityEngine.Random (Unity 4): random numbers from one System.Random.
 namespace UnityEngine
 {
 	public static class Random
 	{
 		static System.Random rng = new System.Random();
-
-		// For tests: restarts the sequence from a fixed seed.
-		internal static int seed { set { rng = new System.Random(value); } }
 
 		// In [0, 1], both ends included.
 		public static float value { get { return (float)(rng.Next() / (double)(int.MaxValue - 1)); } }

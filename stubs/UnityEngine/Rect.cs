@@ -13,9 +13,9 @@ namespace UnityEngine
 			mHeight = height;
 		}
 
-		public float x { get { return mX; } set { mX = value; } }
-		public float y { get { return mY; } set { mY = value; } }
-		public float width { get { return mWidth; } set { mWidth = value; } }
-		public float height { get { return mHeight; } set { mHeight = value; } }
+		public float x { get { return mX; } }
+		public float y { get { return mY; } }
+		public float width { get { return mWidth; } }
+		public float height { get { return mHeight; } }
 	}
 }

@@ -41,10 +41,9 @@ namespace UnityEngine
 
 	public class Material : Object
 	{
-		/// <summary>Unity 4's constructor from shader source; the source is kept only as text.</summary>
-		public Material(string contents) { shader = contents; }
+		/// <summary>Unity 4's constructor from shader source; the source is not kept.</summary>
+		public Material(string contents) { }
 
-		internal string shader;
 		public Texture mainTexture { get; set; }
 
 		public void SetTexture(string propertyName, Texture texture)
