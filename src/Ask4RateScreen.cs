@@ -23,7 +23,6 @@ public class Ask4RateScreen : MonoBehaviour {
 	/// Marks from this one up open the store page.
 	/// </summary>
 	public int goodRating = 4;
-	public int rating;
 
 	public void Awake() {
 		instance = this;
@@ -33,7 +32,7 @@ public class Ask4RateScreen : MonoBehaviour {
 	/// The back key: closes the popup when it is showing and says whether it did.
 	/// </summary>
 	public static bool next() {
-		if(instance == null || instance.panel == null || !instance.panel.activeSelf){
+		if(instance == null || !instance.panel.activeSelf){
 			return false;
 		}
 		instance.panel.SetActive(false);
@@ -41,10 +40,7 @@ public class Ask4RateScreen : MonoBehaviour {
 	}
 
 	public void OnStarClick(StarButton star) {
-		rating = System.Array.IndexOf(stars, star)+1;
-		PlayerPrefs.SetInt("rating", rating);
-		PlayerPrefs.Save();
-		if(rating >= goodRating){
+		if(System.Array.IndexOf(stars, star)+1 >= goodRating){
 			Application.OpenURL("market://details?id="+AndroidPlugin.Core.getPackageName());
 		}
 		panel.SetActive(false);

@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// A message banner: an icon and a line of text, shown for a few seconds, then hidden again.
+/// A message banner: an icon and a line of text, shown for a few seconds, then hidden again (hidden
+/// from its first frame until the first message).
 /// </summary>
 public class Bando : MonoBehaviour {
 
@@ -10,15 +11,6 @@ public class Bando : MonoBehaviour {
 	public float duration = 3f;
 
 	private float timeLeft;
-
-	/// <summary>
-	/// Hidden until the first message.
-	/// </summary>
-	public void Start() {
-		if(timeLeft <= 0){
-			gameObject.SetActive(false);
-		}
-	}
 
 	/// <summary>
 	/// Every caller passes invert true; the banner has a single look, so it changes nothing.

@@ -17,9 +17,7 @@ public class Decor : MonoBehaviour {
 	/// object by the offset (y down) and z, and turns it, as BlocSwitch.setup does.
 	/// </summary>
 	public void SetData(int type, int angle, int hFlip, int vFlip, float ofsX, float ofsY, float z) {
-		if (sprite == null) {
-			sprite = GetComponentInChildren<UISprite>();
-		}
+		sprite = GetComponentInChildren<UISprite>();
 		if (sprite == null) {
 			GameObject spriteObject = new GameObject("Sprite");
 			Transform spriteTransform = spriteObject.transform;

@@ -30,7 +30,8 @@ public class GameManager : MonoBehaviour {
 	public static int tailleZoneX = 800;
 	public static int tailleZoneY = 600;
 	/// <summary>
-	/// Panel units per physics unit: drops and projectiles move by vel * uiScale per second.
+	/// Panel units per physics unit: a drop moves by vel * uiScale per second, and a projectile falls by
+	/// gravity * uiScaleY.
 	/// </summary>
 	public static float uiScaleX = 100f;
 	public static float uiScaleY = 100f;
@@ -105,7 +106,7 @@ public class GameManager : MonoBehaviour {
 
 	public void Awake() {
 		_instance = this;
-		mainCamera = gameCamera != null ? gameCamera : GetComponent<Camera>();
+		mainCamera = gameCamera;
 		ATLAS = atlasWorlds;
 		activeEnnemies.Clear();
 	}

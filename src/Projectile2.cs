@@ -8,10 +8,9 @@ using UnityEngine;
 public class Projectile2 : MonoBehaviour {
 
 	public Vector3 vel;
-	private Sprite sprite;
 
 	public void Awake() {
-		sprite = MonoBehaviourExtension.New<Sprite>(this, "anim", transform, new Vector3(0f, 0f, -710f));
+		Sprite sprite = MonoBehaviourExtension.New<Sprite>(this, "anim", transform, new Vector3(0f, 0f, -710f));
 		sprite.Atlas = GameManager.Instance.AtlasFire;
 		sprite.SpriteName = "Flamme01";
 		sprite.ForcedWidth = 24f;

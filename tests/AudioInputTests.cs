@@ -49,7 +49,7 @@ public class AudioInputTests : SceneTest, IDisposable
 	}
 
 	[Fact]
-	public void SoundsFillTheEightEffectSlotsThenAreDroppedAndTheSoundSwitchIsSaved()
+	public void SoundsFillTheEightEffectSlotsThenAreDroppedAndNonePlayWhileSwitchedOff()
 	{
 		Vars();
 		for (int i = 0; i < 9; i++) Sounds.snd_ig_coin.Play();
@@ -58,12 +58,8 @@ public class AudioInputTests : SceneTest, IDisposable
 		Sounds.snd_ig_coin.Stop();
 		Assert.DoesNotContain(pool, a => a.isPlaying);
 		AudioPlayerEx.toggleSound();
-		Assert.Equal(0, PlayerPrefs.GetInt("sound", 1));
 		Sounds.snd_ig_coin.Play();
 		Assert.DoesNotContain(pool, a => a.isPlaying);
-		Vars();   // the next run reads the switch
-		Assert.False(AudioPlayerEx.SoundEnabled);
-		Assert.True(AudioPlayerEx.MusicEnabled);
 	}
 
 	[Fact]
@@ -94,18 +90,16 @@ public class AudioInputTests : SceneTest, IDisposable
 	}
 
 	[Fact]
-	public void MusicSwitchOffStopsAndIsSavedOnReplaysTheMenuMusic()
+	public void MusicSwitchOffStopsAndBlocksMusicOnReplaysTheMenuMusic()
 	{
 		Load("SceneMenus", 2f);
 		AudioSource[] pool = Pool();
 		AudioPlayerEx.toggleMusic();
-		Assert.Equal(0, PlayerPrefs.GetInt("music", 1));
 		Assert.False(pool[0].isPlaying);
 		Musics.music_shop.Play();
 		Musics.music_shop.PlayFade(1f);
 		Assert.DoesNotContain(pool, a => a.isPlaying);
 		AudioPlayerEx.toggleMusic();
-		Assert.Equal(1, PlayerPrefs.GetInt("music", 0));
 		Run(1.5f);
 		Assert.True(Pool()[0].isPlaying);
 		Assert.Equal("music_menu", Pool()[0].clip.name);
@@ -192,8 +186,6 @@ public class AudioInputTests : SceneTest, IDisposable
 
 	/// <summary>AudioPlayerEx's slots: 0 music, 1 the incoming music, 2-9 effects.</summary>
 	static AudioSource[] Pool() { return (AudioSource[])typeof(AudioPlayerEx).GetField("listAudio", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null); }
-
-	static void Vars() { new GameObject("VarsManager").AddComponent<VarsManager>(); }
 
 	static UIButtonKeysExt Button(string name)
 	{

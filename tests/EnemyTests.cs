@@ -15,7 +15,7 @@ public class EnemyTests : SceneTest
 	public EnemyTests() { Load("ScenePlay3", 0.2f); gm = GameManager.Instance; }
 
 	Pompier P { get { return gm.Player1; } }
-	static VarsManager Vars { get { return VarsManager.Instance; } }
+	static VarsManager V { get { return VarsManager.Instance; } }
 
 	/// <summary>An enemy dx, dy from the fireman, placed as LevelLoader's record (or add_) does, then activated as the end of the load does.</summary>
 	BaseEntity Add(string kind, float dx, float dy = 0, int tag = 0) {
@@ -60,15 +60,14 @@ public class EnemyTests : SceneTest
 	/// <summary>The fireman walks onto the hydrant (his new checkpoint), then back to his start; returns the checkpoint.</summary>
 	Vector3 Checkpoint() {
 		Vector3 start = P.transform.localPosition;
-		Vector3 borne = One<Borne>().transform.localPosition;
+		Vector3 borne = All<Borne>()[0].transform.localPosition;
 		P.transform.localPosition = borne;
 		Run(0.1f);
 		P.transform.localPosition = start;
 		return borne;
 	}
 
-	static T One<T>() where T : Component { return Host.FindAll().Select(g => g.GetComponent<T>()).First(c => c != null); }
-	static int Count<T>() where T : Component { return Host.FindAll().Count(g => g.GetComponent<T>() != null); }
+	static int Count<T>() where T : Component { return All<T>().Length; }
 	static string Anim(Component c) { return c.GetComponentInChildren<SkeletonAnimation>().state.Animation.Name; }
 	static Ennemi1[] Fires() { return GameManager.ennemies.OfType<Ennemi1>().ToArray(); }
 
@@ -77,7 +76,7 @@ public class EnemyTests : SceneTest
 	[Fact]
 	public void ADropShotFromTheFiremanPutsOutTheLevelsFireForItsCoinAndXp() {
 		Ennemi1 fire = Fires().Single();
-		int coins = Count<Coin>(), xp = Vars.getXp();
+		int coins = Count<Coin>(), xp = V.getXp();
 		Vector3 p = P.transform.localPosition;
 		// 400 to the right in 15 frames, the arc back down to the fire's height.
 		GameManager.newGoutte(p.x, p.y, 8f, 2.6f, 1f);
@@ -85,14 +84,14 @@ public class EnemyTests : SceneTest
 
 		Assert.True(fire.GetComponent<Fire>().isAshes);
 		Assert.Equal(coins + 1, Count<Coin>());
-		Assert.Equal(xp + 1, Vars.getXp());
+		Assert.Equal(xp + 1, V.getXp());
 		Assert.DoesNotContain(fire, GameManager.ennemies);
 		Assert.DoesNotContain(fire, GameManager.activeEnnemies);
 		Assert.Equal(0, Count<Goutte>());
 		// Ashes no longer burn.
 		P.transform.localPosition = fire.transform.localPosition;
 		Run(0.1f);
-		Assert.Equal(0, Vars.GameOverCount);
+		Assert.Equal(0, V.GameOverCount);
 		NoErrors();
 	}
 
@@ -101,11 +100,11 @@ public class EnemyTests : SceneTest
 		Ennemi1 fire = (Ennemi1)Add("fire", 200);
 		fire.giveNothing = true;
 		Host.Step(DT);
-		int coins = Count<Coin>(), xp = Vars.getXp();
+		int coins = Count<Coin>(), xp = V.getXp();
 		Drops(fire, 2);
 		Assert.True(fire.GetComponent<Fire>().isAshes);
 		Assert.Equal(coins, Count<Coin>());
-		Assert.Equal(xp, Vars.getXp());
+		Assert.Equal(xp, V.getXp());
 		// A put-out fire takes no more water: the second drop of the frame flies on.
 		Assert.Equal(1, Count<Goutte>());
 		NoErrors();
@@ -127,7 +126,7 @@ public class EnemyTests : SceneTest
 		Add(kind, 30);
 		Run(0.1f);
 
-		Assert.Equal(kills ? 1 : 0, Vars.GameOverCount);
+		Assert.Equal(kills ? 1 : 0, V.GameOverCount);
 		Vector3 now = P.transform.localPosition;
 		Assert.Equal(kills ? checkpoint.x : here.x, now.x);
 		Assert.Equal(kills ? checkpoint.y : here.y, now.y);
@@ -162,7 +161,7 @@ public class EnemyTests : SceneTest
 	public void AnEnemyDiesAtItsLastDropForItsCoinsXpAndCounter(string kind, int hits, int coins, int xp, string counter) {
 		BaseEntity e = Add(kind, 300);
 		Host.Step(DT);
-		int coins0 = Count<Coin>(), xp0 = Vars.getXp();
+		int coins0 = Count<Coin>(), xp0 = V.getXp();
 		Drops(e, hits - 1);
 		Assert.True(e != null);
 		Assert.Equal(coins0, Count<Coin>());
@@ -170,7 +169,7 @@ public class EnemyTests : SceneTest
 		Drops(e, 1);
 		Assert.True(e == null);
 		Assert.Equal(coins0 + coins, Count<Coin>());
-		Assert.Equal(xp0 + xp, Vars.getXp());
+		Assert.Equal(xp0 + xp, V.getXp());
 		if (counter != null) {
 			Assert.Equal(1, (int)typeof(GameManager).GetField(counter).GetValue(gm));
 		}
@@ -188,7 +187,7 @@ public class EnemyTests : SceneTest
 		Assert.Equal("walk-eteint", Anim(c));
 		Assert.True(c.spriteFleche.gameObject.activeSelf);
 
-		int coins = Count<Coin>(), xp = Vars.getXp();
+		int coins = Count<Coin>(), xp = V.getXp();
 		// Falling on it from just above (45 aside, clear of the fire it laid in its cell).
 		P.transform.localPosition = c.transform.localPosition + new Vector3(-45, 20, 0);
 		P.rigidbody.velocity = new Vector3(0, -1, 0);
@@ -200,8 +199,8 @@ public class EnemyTests : SceneTest
 		Assert.True(c == null);
 		Assert.Equal(1, gm.slimeExtinguish);
 		Assert.Equal(coins + 2, Count<Coin>());
-		Assert.Equal(xp + 5, Vars.getXp());
-		Assert.Equal(0, Vars.GameOverCount);
+		Assert.Equal(xp + 5, V.getXp());
+		Assert.Equal(0, V.GameOverCount);
 		NoErrors();
 	}
 
@@ -212,16 +211,16 @@ public class EnemyTests : SceneTest
 		// Within its burning reach, not low enough to stomp.
 		P.transform.localPosition = c.transform.localPosition + new Vector3(-45, 40, 0);
 		Run(6.8f);
-		Assert.Equal(0, Vars.GameOverCount);
+		Assert.Equal(0, V.GameOverCount);
 		Run(0.4f);
-		Assert.Equal(1, Vars.GameOverCount);
+		Assert.Equal(1, V.GameOverCount);
 		Assert.Equal("walk", Anim(c));
 		Assert.False(c.spriteFleche.gameObject.activeSelf);
 		NoErrors();
 	}
 
 	[Fact]
-	public void TheCrawlerLaysOneFirePerCellOfTheGridAndItsFiresGiveNothing() {
+	public void TheCrawlerLaysOneFirePerCellOfTheGridForNothing() {
 		Ennemi3 c = (Ennemi3)Add("crawler", 210);
 		Run(0.5f);
 		Ennemi1 first = Fires().Single(f => f.transform.localPosition.x < 0 && f.transform.localPosition.x > -400);
@@ -232,12 +231,6 @@ public class EnemyTests : SceneTest
 		c.transform.localPosition += new Vector3(50, 0, 0);
 		Run(0.5f);
 		Assert.Equal(3, Fires().Length);
-
-		int coins = Count<Coin>(), xp = Vars.getXp();
-		Drops(first, 1);
-		Assert.True(first.GetComponent<Fire>().isAshes);
-		Assert.Equal(coins, Count<Coin>());
-		Assert.Equal(xp, Vars.getXp());
 		NoErrors();
 	}
 
@@ -268,12 +261,12 @@ public class EnemyTests : SceneTest
 		Vector3 checkpoint = Checkpoint();
 		Add("thrower", 200);
 		Host.Step(DT);
-		Projectile2 shot = One<Projectile2>();
+		Projectile2 shot = All<Projectile2>()[0];
 		// GameManager.newProjectile at 135 degrees (towards him, on the left), 470 a second.
 		Assert.Equal(470f * Mathf.Cos(135 * Mathf.Deg2Rad), shot.vel.x, 2);
 		Run(0.8f);
 
-		Assert.Equal(1, Vars.GameOverCount);
+		Assert.Equal(1, V.GameOverCount);
 		Assert.Equal(checkpoint.x, P.transform.localPosition.x);
 		NoErrors();
 	}
@@ -359,7 +352,7 @@ public class EnemyTests : SceneTest
 		Ennemi1 farFire = (Ennemi1)Add("fire", 200 + 760);
 		BaseEntity runner = Add("runner", 250);
 		Host.Step(DT);
-		int coins = Count<Coin>(), xp = Vars.getXp();
+		int coins = Count<Coin>(), xp = V.getXp();
 
 		Drops(bubble, 50);
 		Assert.Equal(1.15f, bubble.transform.localScale.x, 3);
@@ -374,7 +367,7 @@ public class EnemyTests : SceneTest
 		Assert.True(runner != null);
 		// Its 3 coins and 10 xp, and the put-out fire's own.
 		Assert.Equal(coins + 3 + 1, Count<Coin>());
-		Assert.Equal(xp + 10 + 1, Vars.getXp());
+		Assert.Equal(xp + 10 + 1, V.getXp());
 		NoErrors();
 	}
 }

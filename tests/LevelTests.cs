@@ -83,7 +83,6 @@ public abstract class LevelTest : SceneTest, IDisposable
 	protected static float Y(int row) { return LevelLoader.scaleY(row); }
 	protected static GameManager Gm { get { return GameManager.Instance; } }
 	protected static Pompier P1 { get { return GameManager.Instance.Player1; } }
-	protected static T[] All<T>() where T : Component { return Host.FindAll().Select(g => g.GetComponent<T>()).Where(c => c != null).ToArray(); }
 	protected static bool At(Component c, int col, int row) { return c.transform.localPosition.x == X(col) && c.transform.localPosition.y == Y(row); }
 
 	/// <summary>

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -9,7 +8,6 @@ using Xunit;
 /// settings, the harder mode offer and change log, social buttons and sign-in, the logo cheat, KoalaHome, ButtonBar.
 /// </summary>
 public class MenuTests : SceneTest {
-	static MenusManager M { get { return MenusManager.Instance; } }
 	static VarsManager V { get { return VarsManager.Instance; } }
 
 	/// <summary>The menus with this saved progression (world*1000+level).</summary>
@@ -17,9 +15,6 @@ public class MenuTests : SceneTest {
 		PlayerPrefs.SetInt("progression", progression);
 		Load("SceneMenus");
 	}
-
-	/// <summary>The game state, made as scene 0 makes it (it then lives through the scene loads).</summary>
-	static VarsManager Vars() { return new GameObject("VarsManager").AddComponent<VarsManager>(); }
 
 	/// <summary>The phone's back key: pressed one frame, released the next (the menu acts on release).</summary>
 	static void Back() {
@@ -38,7 +33,6 @@ public class MenuTests : SceneTest {
 		Load("SceneMenus");
 	}
 
-	static Bando Banner { get { return M.mBando.GetComponent<Bando>(); } }
 	static void Shows(GameObject panel) { Assert.Same(panel, M.currentPanel); }
 
 	/****************************** navigation, wipe and Back ******************************/

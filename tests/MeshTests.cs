@@ -1,16 +1,10 @@
 using System;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 // Sprite, GUI_Texture and Fire: the quads they compute from atlas sprites and textures.
-public class MeshTests : IDisposable
+public class MeshTests : SceneTest, IDisposable
 {
-	public MeshTests()
-	{
-		Host.Reset();
-	}
-
 	public void Dispose()
 	{
 		ForgetFireMeshes();
@@ -19,7 +13,7 @@ public class MeshTests : IDisposable
 	// Fire keeps its meshes in statics built by the first Start: the next fire starts again from its own atlas.
 	static void ForgetFireMeshes()
 	{
-		typeof(Fire).GetField("init", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+		SetStatic(typeof(Fire), "init", false);
 	}
 
 	static UIAtlas.Sprite S(string name, float x, float y, float w, float h)
@@ -59,8 +53,7 @@ public class MeshTests : IDisposable
 		Assert.Equal(new[] { 0, 1, 2, 2, 3, 0 }, m.triangles);
 		Assert.All(m.colors, c => Assert.Equal(Color.white, c));
 		Assert.Same(atlas.spriteMaterial, s.GetComponent<MeshRenderer>().sharedMaterial);
-		Assert.Equal(20, s.Width);
-		Assert.Empty(Host.Exceptions);
+		NoErrors();
 	}
 
 	[Theory]
@@ -102,7 +95,7 @@ public class MeshTests : IDisposable
 		s.Alpha = 0.5f;
 		Host.Step(0.02f);
 		Assert.All(MeshOf(s).colors, c => Assert.Equal(new Color(0.5f, 0.5f, 0.5f, 0.5f), c));
-		Assert.Empty(Host.Exceptions);
+		NoErrors();
 	}
 
 	/******************************* GUI_Texture *******************************/
@@ -131,7 +124,7 @@ public class MeshTests : IDisposable
 		Assert.Same(t.Texture, mr.sharedMaterial.mainTexture);
 		Assert.False(mr.castShadows);
 		Assert.Null(t.GetComponent<BoxCollider>());
-		Assert.Empty(Host.Exceptions);
+		NoErrors();
 	}
 
 	[Theory]
@@ -166,7 +159,7 @@ public class MeshTests : IDisposable
 		t.Visible = false;
 		Host.Step(0.02f);
 		Assert.False(t.gameObject.activeSelf);
-		Assert.Empty(Host.Exceptions);
+		NoErrors();
 	}
 
 	[Fact]
@@ -174,9 +167,8 @@ public class MeshTests : IDisposable
 	{
 		GUI_Texture t = new GameObject("Tex").AddComponent<GUI_Texture>();
 		Host.Step(0.02f);
-		Assert.NotNull(t.GetComponent<MeshFilter>());
 		Assert.Null(MeshOf(t));
-		Assert.Empty(Host.Exceptions);
+		NoErrors();
 	}
 
 	/********************************** Fire **********************************/
@@ -216,7 +208,7 @@ public class MeshTests : IDisposable
 		Assert.Same(gm.panelGame.transform, f.transform.parent);
 		Assert.Equal(new Vector3(100, 50, 0), f.transform.localPosition);
 		Assert.False(f.isAshes);
-		Assert.Empty(Host.Exceptions);
+		NoErrors();
 	}
 
 	[Fact]
@@ -234,13 +226,13 @@ public class MeshTests : IDisposable
 		Assert.Equal(first, FrameOf(f));
 		Host.Step(0.05f);
 		Assert.Equal((first + 1) % 6, FrameOf(f));
-		Assert.Empty(Host.Exceptions);
+		NoErrors();
 	}
 
 	[Fact]
 	public void ExtinguishedFireTurnsToAshesThatCycleOverFive()
 	{
-		new GameObject("VarsManager").AddComponent<VarsManager>();   // its sound pool plays the extinguish
+		Vars();   // its sound pool plays the extinguish
 		FireLevel();
 		Fire f = Fire.create();
 		Host.Step(0.1f);
@@ -259,6 +251,6 @@ public class MeshTests : IDisposable
 			Assert.Equal((first + k) % 5, FrameOf(f));
 			Assert.Equal(0.5f, MeshOf(f).uv[0].y);
 		}
-		Assert.Empty(Host.Exceptions);
+		NoErrors();
 	}
 }

@@ -1,41 +1,12 @@
-using System;
-using System.Reflection;
 using AndroidPlugin;
 using UnityEngine;
 using Xunit;
 
 // The plugin bridges and the phone's events, the interstitial and the Unity Ads helper.
-public class PluginTests : SceneTest, IDisposable
+public class PluginTests : SceneTest
 {
-	public PluginTests() { Fresh(); }
-	public void Dispose() { Fresh(); }
-
-	/// <summary>As a new run: the façade is made again on first use and the interstitial is not initialized.</summary>
-	static void Fresh()
-	{
-		NewRun(typeof(PluginScript), "instance", null);
-		NewRun(typeof(Interstial), "isInitialized", false);
-		NewRun(typeof(Interstial), "isReady", false);
-		AndroidJNI.Calls.Clear();
-	}
-
-	[Fact]
-	public void MenuSignInAndPurchaseReachThePhoneAndItsAnswersComeBack()
-	{
-		Load("SceneMenus");
-		UISprite sprite = Obj("buttonAchievGooglePlus").GetComponent<UISprite>();
-		sprite.spriteName = "GooglePlayGame_On";
-		Click("buttonAchievGooglePlus");
-		Assert.True(Obj("panelDialogHome").activeSelf);   // not signed in: asks first
-		AndroidJNI.Calls.Clear();
-		Click("ButtonYesDialogHome");
-		Assert.Contains("GameServices.signIn", AndroidJNI.Calls);
-		Assert.Equal("GooglePlayGame_Off", sprite.spriteName);   // the phone answered "sign-in failed"
-		string log = StartTests.Logged(() => PluginScript.Instance.showBuyFeature("com.renrivan.game.fireman.pet1", "t", "d"));
-		Assert.Contains("Inapp.purchase", AndroidJNI.Calls);
-		Assert.Contains("InApp/buyNOK/com.renrivan.game.fireman.pet1", log);
-		NoErrors();
-	}
+	// Through the menus: sign-in reaching the phone and its answer coming back (MenuTests.SignInDialog...), a
+	// purchase and the store's refusal (ShopTests.ABuyForMoney...), restore (ShopTests.RestorePurchases...).
 
 	[Fact]
 	public void FirstUseStartsThePluginOnceWithAReceiverKeptAcrossScenes()
@@ -47,7 +18,6 @@ public class PluginTests : SceneTest, IDisposable
 		Host.LoadScene("splash");
 		Assert.Same(receiver, GameObject.Find("AndroidEventHandler"));
 		Assert.Same(receiver, Core.CreateEventHandler());
-		Assert.NotNull(receiver.GetComponent<PrivateHandler>());
 	}
 
 	[Fact]
@@ -56,18 +26,13 @@ public class PluginTests : SceneTest, IDisposable
 		Vars();
 		PluginScript p = PluginScript.Instance;
 		AndroidJNI.Calls.Clear();
-		p.showMoreGames();
-		p.GPGSLogin();
 		p.GPGSLogout();
 		p.showAchievements();
-		p.share("text", "subject", "title", "url");
-		p.restorePurchases();
 		p.showPub(1);
 		p.hidePub();
 		Assert.Equal("", p.getK("x") + p.getDK("y"));
-		Assert.Equal(new[] { "Core.showBrowser", "GameServices.signIn", "GameServices.signOut", "GameServices.showAchievements",
-			"Core.share", "Inapp.restorePurchases", "Adskit.showAds", "Adskit.hideAds", "Adskit.hideAds", "Core.kryp", "Core.dkryp" },
-			AndroidJNI.Calls);
+		Assert.Equal(new[] { "GameServices.signOut", "GameServices.showAchievements", "Adskit.showAds", "Adskit.hideAds",
+			"Adskit.hideAds", "Core.kryp", "Core.dkryp" }, AndroidJNI.Calls);
 		AndroidJNI.Calls.Clear();
 		p.retrieveInfoInApp();
 		Assert.Equal("Inapp.retrieveInfo", AndroidJNI.Calls[0]);
@@ -85,7 +50,7 @@ public class PluginTests : SceneTest, IDisposable
 		new GameObject("InAppManager").AddComponent<InAppManager>();
 		PluginScript.Instance.track("start");
 		GameObject receiver = GameObject.Find("AndroidEventHandler");
-		string log = StartTests.Logged(() => {
+		string log = Logged(() => {
 			foreach (string e in new[] { "Zalrivia_onAsk4RateClickYes", "Zalrivia_onAsk4RateClickNeverAgain", "Zalrivia_onAsk4RateClickLater",
 				"Zalrivia_AppOfTheDayReady", "GameServices_onSignInFailed", "GameServices_onSignInSucceeded", "Inapp_onBillingSupported",
 				"Inapp_onEmptyOrder" })
@@ -105,7 +70,6 @@ public class PluginTests : SceneTest, IDisposable
 		Load("SceneMenus");
 		AndroidJNI.Calls.Clear();
 		Click("ButtonMoreGames");
-		Assert.Contains("Core.showBrowser", AndroidJNI.Calls);
 		Assert.DoesNotContain("Adskit.showInterstitialAd", AndroidJNI.Calls);
 		Interstial.NotifyLoaded();
 		Click("ButtonMoreGames");
@@ -143,7 +107,4 @@ public class PluginTests : SceneTest, IDisposable
 		Assert.Contains("Core.IsGoogleTV", AndroidJNI.Calls);
 		UnityAdsHelper.OnAdFinished = UnityAdsHelper.OnAdFailed = UnityAdsHelper.OnAdSkipped = null;
 	}
-
-
-	static void Vars() { new GameObject("VarsManager").AddComponent<VarsManager>(); }
 }

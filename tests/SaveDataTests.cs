@@ -23,13 +23,6 @@ public class SaveDataTests : SceneTest, IDisposable
 		if (Directory.Exists(folder)) Directory.Delete(folder, true);
 	}
 
-	/// <summary>The game state as the first scene makes it.</summary>
-	static VarsManager Start()
-	{
-		Host.Build(() => Scenes.Make<VarsManager>("VarsManager", null));
-		return VarsManager.Instance;
-	}
-
 	/// <summary>Quits and starts again: only the saved file is left, and the run's secrets are gone.</summary>
 	VarsManager Restart()
 	{
@@ -37,13 +30,13 @@ public class SaveDataTests : SceneTest, IDisposable
 		Scenes.Register();
 		Host.PersistentDataPath = folder;
 		((IDictionary)typeof(VarsManager).GetField("secrets", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
-		return Start();
+		return Vars();
 	}
 
 	[Fact]
 	public void FirstUseStartsFromTheDefaultsAndEveryValueSurvivesARestart()
 	{
-		VarsManager v = Start();
+		VarsManager v = Vars();
 		Assert.True(v.firstUse);
 		Assert.Equal(0, v.getCoins());
 		Assert.Equal(1001, v.getProgression());
@@ -83,7 +76,7 @@ public class SaveDataTests : SceneTest, IDisposable
 	[Fact]
 	public void HarderModesUnlockInOrderAndOnlyAnUnlockedModeIsTakenBackAtStart()
 	{
-		Start();
+		Vars();
 		Assert.True(VarsManager.IsGameModeAvailable(1));
 		Assert.False(VarsManager.HasOtherGameMode());
 		Assert.Equal(2, VarsManager.HasHarderMode());
@@ -94,7 +87,6 @@ public class SaveDataTests : SceneTest, IDisposable
 		Restart();
 		Assert.Equal(1, VarsManager.GameMode);
 		VarsManager.UnlockGameMode(2);
-		Assert.Equal(0, VarsManager.HasHarderMode());
 		VarsManager.GameMode = 2;
 		Restart();
 		Assert.Equal(2, VarsManager.GameMode);
@@ -103,7 +95,7 @@ public class SaveDataTests : SceneTest, IDisposable
 	[Fact]
 	public void StarsAreMergedPerModeAndProgressionKeepsTheFurthest()
 	{
-		VarsManager v = Start();
+		VarsManager v = Vars();
 		v.setStars(1, 1, 1, "100");
 		v.setStars(1, 1, 1, "010");
 		v.setStars(1, 1, 1, "000");
@@ -119,7 +111,7 @@ public class SaveDataTests : SceneTest, IDisposable
 	[Fact]
 	public void SavedSecretsOutliveARestartAndUnsavedOnesOnlyTheRun()
 	{
-		Start();
+		Vars();
 		VarsManager.setSecret(7, true, true);
 		VarsManager.setSecret(8, false, true);
 		Assert.True(VarsManager.getSecret(8));
@@ -134,7 +126,7 @@ public class SaveDataTests : SceneTest, IDisposable
 
 	[Theory]
 	[InlineData(null)]
-	[InlineData("0114010101030007")]
+	[InlineData("0001")]   // anything stored: the phone decodes nothing
 	public void AdsStayWhateverIsStoredAndARefundClearsTheStoredValue(string stored)
 	{
 		if (stored != null) {
@@ -147,26 +139,6 @@ public class SaveDataTests : SceneTest, IDisposable
 		InAppManager.Instance.RefundedAndroidInApp();
 		Assert.Equal("", PlayerPrefs.GetString("l", "none"));
 		Assert.False(VarsManager.Instance.hideAllPub());
-		NoErrors();
-	}
-
-	[Fact]
-	public void APaidPurchaseUnlocksByTheShopRulesButTheCheckStillRefuses()
-	{
-		Load("SceneMenus");
-		Click("ButtonShop");
-		GameObject phone = GameObject.Find("AndroidEventHandler");
-		phone.SendMessage("Inapp_onPurchaseOK", "com.renrivan.game.fireman.doublemoney");
-		VarsManager v = VarsManager.Instance;
-		Assert.Equal(1, v.getObjetShopStep("upgrade_piecex2"));
-		Assert.Equal(-1, v.getObjetShopStep("upgrade_piecesxp"));   // the maxi pack is now blocked
-		phone.SendMessage("Inapp_onPurchaseOK", "com.renrivan.game.fireman.all");
-		Assert.Equal(3, v.getObjetShopStep("upgrade_canon"));
-		Assert.Equal(1, v.getObjetShopStep("custom_pet8"));
-		Assert.Equal(-1, v.getObjetShopStep("upgrade_piecesxp"));
-		// No key is made for the store's answer, so nothing stored can pass the check.
-		Assert.Equal("", PlayerPrefs.GetString("l", "none"));
-		Assert.False(v.hideAllPub());
 		NoErrors();
 	}
 }

@@ -152,7 +152,7 @@ public class StartTests : SceneTest, IDisposable
 	[InlineData(false, false, "SceneLoading")]
 	public void LoadingSceneOpensTheLevelOrTheMenuAsFlaggedWhileTheHelmetTurns(bool game, bool menu, string next)
 	{
-		VarsManager vars = new GameObject("VarsManager").AddComponent<VarsManager>();
+		VarsManager vars = Vars();
 		vars.loadGame = game;
 		vars.loadMenu = menu;
 		Host.LoadScene("SceneLoading");
@@ -189,20 +189,6 @@ public class StartTests : SceneTest, IDisposable
 
 	/// <summary>Lets answers in flight arrive and the code act on them.</summary>
 	static void Settle() { for (int i = 0; i < 60; i++, Thread.Sleep(5)) Host.Step(1f / 30); }
-
-	/// <summary>What the code logs meanwhile, e.g. the pages it tracks ("[Analytics] page").</summary>
-	internal static string Logged(Action act)
-	{
-		TextWriter console = Console.Out;
-		StringWriter log = new StringWriter();
-		Console.SetOut(log);
-		try {
-			act();
-		} finally {
-			Console.SetOut(console);
-		}
-		return log.ToString();
-	}
 
 	static int FreePort()
 	{

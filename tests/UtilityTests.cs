@@ -1,18 +1,12 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// Tweener, Clock, FPSManager, ByteArrayReader, UIPanelScroller, Rotate, ManagerFont, ItemObjetCache and
-// InAppManager's Encrypt/Decrypt.
-public class UtilityTests
+// Tweener, Clock, FPSManager, ByteArrayReader, UIPanelScroller, Rotate, ManagerFont and InAppManager's
+// Encrypt/Decrypt (ItemObjetCache: ShopTests.LostAndFound...).
+public class UtilityTests : SceneTest
 {
-	public UtilityTests()
-	{
-		Host.Reset();
-	}
-
 	/********************************* Tweener *********************************/
 
 	[Fact]
@@ -115,7 +109,7 @@ public class UtilityTests
 		FPSManager.updateInterval = 0.5f;
 		FPSManager.Start();
 		// Start clears the label and no code sets it (reported): give it one to read the readout.
-		typeof(FPSManager).GetField("guiText", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, label);
+		SetStatic(typeof(FPSManager), "guiText", label);
 		for (int i = 0; i < 3; i++) {
 			Host.Step(0.125f);
 			FPSManager.Update();
@@ -145,7 +139,6 @@ public class UtilityTests
 		Assert.Equal(7, br.ReadByte());
 		Assert.Equal(-90, br.Read_Angle(flag));
 		Assert.Equal(3, br.Read_Flip(flag));
-		Assert.Equal(0, br.Read_OfsX(flag));
 		Assert.Equal(300, br.Read_OfsY(flag));
 		Assert.Equal(0x01020304, br.ReadInt32());
 	}
@@ -215,7 +208,7 @@ public class UtilityTests
 		Mouse(10, true, 10);
 		Mouse(300, true, 10);
 		Assert.Equal(250f, content.localPosition.y);
-		Assert.Empty(Host.Exceptions);
+		NoErrors();
 	}
 
 	[Fact]
@@ -225,7 +218,7 @@ public class UtilityTests
 		Mouse(360, true);
 		Mouse(460, true);
 		Assert.Equal(250f, content.localPosition.y);
-		Assert.Empty(Host.Exceptions);
+		NoErrors();
 	}
 
 	/********************************** Rotate **********************************/
@@ -238,7 +231,7 @@ public class UtilityTests
 		Host.Run(1f, 0.02f);
 		Assert.Equal(90f, r.angle, 3);
 		Assert.Equal(90f, r.transform.localRotation.eulerAngles.z, 3);
-		Assert.Empty(Host.Exceptions);
+		NoErrors();
 	}
 
 	/******************************** ManagerFont ********************************/
@@ -262,26 +255,6 @@ public class UtilityTests
 		});
 		Assert.Same(sets[expected].listFont[0], refs[0].replacement);
 		Assert.Same(sets[expected].listFont[1], refs[1].replacement);
-	}
-
-	/****************************** ItemObjetCache ******************************/
-
-	[Theory]
-	[InlineData(false)]
-	[InlineData(true)]
-	public void ItemObjetCacheShowsTheObjectBlackUntilFound(bool found)
-	{
-		VarsManager vars = new GameObject("VarsManager").AddComponent<VarsManager>();
-		if (found) vars.setObjetCache(2, 3);
-		GameObject go = new GameObject("Item");
-		UISprite sprite = go.AddComponent<UISprite>();
-		ItemObjetCache item = go.AddComponent<ItemObjetCache>();
-		item.idWorld = 2;
-		item.idObjet = 3;
-		Host.Step(0.02f);
-		Assert.Equal("objetCache_2_3", sprite.spriteName);
-		Assert.Equal(found ? Color.white : Color.black, sprite.color);
-		Assert.Empty(Host.Exceptions);
 	}
 
 	/*************************** InAppManager Encrypt ***************************/

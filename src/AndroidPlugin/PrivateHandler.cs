@@ -49,7 +49,7 @@ public class PrivateHandler : MonoBehaviour {
 
 	// "statusCode"; the achievements themselves are not passed.
 	public void GameServices_onAchievementsLoaded(string msg) {
-		handler.GameServices_onAchievementsLoaded(int.Parse(msg.Split('|')[0]), new List<GameServices.Achievement>());
+		handler.GameServices_onAchievementsLoaded(int.Parse(msg), new List<GameServices.Achievement>());
 	}
 
 	public void Inapp_onBillingSupported(string yesNo) {

@@ -72,7 +72,7 @@ namespace UnityEngine
 		public static bool CallStaticBooleanMethod(IntPtr clazz, IntPtr methodID, jvalue[] args)
 		{
 			object r = Call(methodID, args);
-			return r is bool ? (bool)r : false;
+			return r is bool && (bool)r;
 		}
 
 		public static void CallStaticVoidMethod(IntPtr clazz, IntPtr methodID, jvalue[] args) { Call(methodID, args); }

@@ -17,15 +17,15 @@ namespace UnityEngine
 		}
 
 		internal static readonly List<GameObject> objects = new List<GameObject>();   // live scene objects, in creation order
-		internal static readonly List<Object> destroyQueue = new List<Object>();
-		internal static readonly List<MonoBehaviour> pending = new List<MonoBehaviour>();  // Awake held while a builder runs
-		internal static int holding;
-		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
+		static readonly List<Object> destroyQueue = new List<Object>();
+		static readonly List<MonoBehaviour> pending = new List<MonoBehaviour>();  // Awake held while a builder runs
+		static int holding;
+		static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		internal static readonly List<Scene> scenes = new List<Scene>();
 		internal static Scene nextLoad;
 		internal static readonly List<AsyncOperation> loads = new List<AsyncOperation>();
 		internal static string loadedScene;
-		internal static double fixedTime;
+		static double fixedTime;
 		internal static Action<string> sceneLoaded;
 		internal static readonly List<Exception> exceptions = new List<Exception>();
 
@@ -33,7 +33,7 @@ namespace UnityEngine
 		static readonly object[] noArgs = new object[0];
 		const BindingFlags AnyInstance = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
-		internal static bool Live(GameObject go) { return !ReferenceEquals(go, null) && !go.destroyed && !go.template; }
+		static bool Live(GameObject go) { return !ReferenceEquals(go, null) && !go.destroyed && !go.template; }
 
 		internal static void Collect(GameObject go, List<GameObject> into)
 		{
@@ -63,7 +63,7 @@ namespace UnityEngine
 			return found;
 		}
 
-		internal static void Report(Exception e)
+		static void Report(Exception e)
 		{
 			exceptions.Add(e);
 			Console.Error.WriteLine("Exception: " + e);
@@ -82,7 +82,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>Calls a parameterless message such as Awake or Update if the behaviour has it.</summary>
-		internal static void Send(MonoBehaviour mb, string name)
+		static void Send(MonoBehaviour mb, string name)
 		{
 			MethodInfo m = Method(mb.GetType(), name, 0);
 			if (m != null) Invoke(m, mb, noArgs);
@@ -94,9 +94,8 @@ namespace UnityEngine
 			if (Live(go) && go.activeInHierarchy) {
 				foreach (Component c in go.components.ToArray()) {
 					MonoBehaviour mb = c as MonoBehaviour;
-					if (mb == null || mb.destroyed) continue;
-					MethodInfo m = Method(mb.GetType(), name, hasValue ? -1 : 0);
-					if (m == null) m = Method(mb.GetType(), name, 1);
+					if (mb == null) continue;
+					MethodInfo m = Method(mb.GetType(), name, hasValue ? -1 : 0) ?? Method(mb.GetType(), name, 1);
 					if (m == null) continue;
 					received = true;
 					Invoke(m, mb, m.GetParameters().Length == 0 ? noArgs : new object[] { value });
@@ -156,7 +155,7 @@ namespace UnityEngine
 				bool now = go.activeInHierarchy;
 				foreach (Component c in go.components.ToArray()) {
 					MonoBehaviour mb = c as MonoBehaviour;
-					if (mb == null || mb.destroyed) continue;
+					if (mb == null) continue;
 					if (now) Wake(mb);
 					else {
 						Sleep(mb);
@@ -166,19 +165,7 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>Runs the Awake/OnEnable held while a builder ran, in creation order.</summary>
-		internal static void FlushPending()
-		{
-			while (holding == 0 && pending.Count > 0) {
-				MonoBehaviour[] list = pending.ToArray();
-				pending.Clear();
-				foreach (MonoBehaviour mb in list) {
-					mb.pendingAwake = false;
-					Wake(mb);
-				}
-			}
-		}
-
+		/// <summary>Runs a builder with Awake/OnEnable held, then runs those held, in creation order.</summary>
 		internal static void Hold(Action build)
 		{
 			holding++;
@@ -189,7 +176,14 @@ namespace UnityEngine
 			} finally {
 				holding--;
 			}
-			FlushPending();
+			while (holding == 0 && pending.Count > 0) {
+				MonoBehaviour[] list = pending.ToArray();
+				pending.Clear();
+				foreach (MonoBehaviour mb in list) {
+					mb.pendingAwake = false;
+					Wake(mb);
+				}
+			}
 		}
 
 		// ---- destruction ----
@@ -199,7 +193,7 @@ namespace UnityEngine
 			if (obj != null && !destroyQueue.Contains(obj)) destroyQueue.Add(obj);
 		}
 
-		internal static void FlushDestroys()
+		static void FlushDestroys()
 		{
 			for (int pass = 0; pass < 10 && destroyQueue.Count > 0; pass++) {
 				Object[] list = destroyQueue.ToArray();
@@ -241,13 +235,12 @@ namespace UnityEngine
 			Collect(root, all);
 			if (Live(root)) {
 				foreach (GameObject go in all)
-					if (go.activeInHierarchy)
-						foreach (Component c in go.components.ToArray())
-							if (c is MonoBehaviour) Sleep((MonoBehaviour)c);
+					foreach (Component c in go.components.ToArray())
+						if (c is MonoBehaviour) Sleep((MonoBehaviour)c);
 				foreach (GameObject go in all)
 					foreach (Component c in go.components.ToArray()) {
 						MonoBehaviour mb = c as MonoBehaviour;
-						if (mb == null || mb.destroyed) continue;
+						if (mb == null) continue;
 						if (mb.awoken) Send(mb, "OnDestroy");
 						StopCoroutines(mb);
 					}
@@ -352,7 +345,6 @@ namespace UnityEngine
 			if (map.TryGetValue(v, out m)) return m;
 			Array a = v as Array;
 			if (a != null) {
-				if (a.Rank != 1) return a.Clone();
 				Array na = Array.CreateInstance(type.GetElementType(), a.Length);
 				map[v] = na;
 				for (int i = 0; i < a.Length; i++) {
@@ -370,7 +362,7 @@ namespace UnityEngine
 				}
 				return nl;
 			}
-			if (v is Delegate || type.Assembly == typeof(object).Assembly || type.Namespace != null && type.Namespace.StartsWith("System"))
+			if (v is Delegate || type.Namespace != null && type.Namespace.StartsWith("System"))
 				return Skip;
 			if (!type.IsSerializable) return v;
 			object copy = RuntimeHelpers.GetUninitializedObject(type);
@@ -387,7 +379,7 @@ namespace UnityEngine
 			bool rooted = name.StartsWith("/");
 			string[] parts = name.Trim('/').Split('/');
 			foreach (GameObject go in objects) {
-				if (go.destroyed || go.name != parts[0] || rooted && go.transform.mParent != null || !go.activeInHierarchy) continue;
+				if (go.name != parts[0] || rooted && go.transform.mParent != null || !go.activeInHierarchy) continue;
 				GameObject found = go;
 				for (int i = 1; i < parts.Length && found != null; i++) {
 					GameObject next = null;
@@ -520,7 +512,7 @@ namespace UnityEngine
 				if (!Live(go) || !go.activeInHierarchy) continue;
 				foreach (Component c in go.components.ToArray()) {
 					MonoBehaviour mb = c as MonoBehaviour;
-					if (mb == null || mb.destroyed || !mb.awoken || !mb.enabled || !go.activeInHierarchy) continue;
+					if (mb == null || !mb.awoken || !mb.enabled || !go.activeInHierarchy) continue;
 					if (!mb.started) {
 						mb.started = true;
 						Send(mb, "Start");

@@ -79,11 +79,9 @@ namespace UnityEngine
 			return null;
 		}
 
-		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
-
-		internal Component AddComponent(Type type)
+		public T AddComponent<T>() where T : Component
 		{
-			Component c = (Component)Activator.CreateInstance(type, true);
+			T c = (T)Activator.CreateInstance(typeof(T), true);
 			c.go = this;
 			components.Add(c);
 			MonoBehaviour mb = c as MonoBehaviour;

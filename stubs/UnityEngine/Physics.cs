@@ -35,7 +35,7 @@ namespace UnityEngine
 
 	public class PhysicMaterial : Object { }
 
-	/// <summary>Keeps the values it is given; nothing moves by it.</summary>
+	/// <summary>Keeps the values set on it; nothing moves by it and AddForce does nothing.</summary>
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity { get; set; }
@@ -43,9 +43,8 @@ namespace UnityEngine
 		public RigidbodyConstraints constraints { get; set; }
 		public float drag { get; set; }
 		public float angularDrag { get; set; } = 0.05f;
-		internal Vector3 force;
 
-		public void AddForce(float x, float y, float z) { force += new Vector3(x, y, z); }
+		public void AddForce(float x, float y, float z) { }
 	}
 
 	[Flags]
@@ -84,10 +83,10 @@ namespace UnityEngine
 			float best = distance;
 			BoxCollider hit = null;
 			foreach (GameObject go in Engine.objects) {
-				if (go.destroyed || (layerMask & 1 << go.layer) == 0 || !go.activeInHierarchy) continue;
+				if ((layerMask & 1 << go.layer) == 0 || !go.activeInHierarchy) continue;
 				foreach (Component c in go.components) {
 					BoxCollider box = c as BoxCollider;
-					if (box == null || box.destroyed || !box.enabled) continue;
+					if (box == null || !box.enabled) continue;
 					float t;
 					if (Slab(o, d, box.bounds, out t) && t <= best) {
 						best = t;

@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.Texture, Texture2D and TextureFormat (Unity 4): sizes only; PNG headers read and blank PNGs written.
 using System;
+using System.Buffers.Binary;
 using System.IO;
 using System.IO.Compression;
 
@@ -22,11 +23,9 @@ namespace UnityEngine
 		/// <summary>Takes the size from a PNG header; false (size kept) when the data is not a PNG.</summary>
 		public bool LoadImage(byte[] data)
 		{
-			if (data == null || data.Length < 24) return false;
-			for (int i = 0; i < 8; i++)
-				if (data[i] != Signature[i]) return false;
-			width = ReadInt(data, 16);
-			height = ReadInt(data, 20);
+			if (data == null || data.Length < 24 || !data.AsSpan(0, 8).SequenceEqual(Signature)) return false;
+			width = BinaryPrimitives.ReadInt32BigEndian(data.AsSpan(16));
+			height = BinaryPrimitives.ReadInt32BigEndian(data.AsSpan(20));
 			return true;
 		}
 
@@ -37,8 +36,8 @@ namespace UnityEngine
 			MemoryStream png = new MemoryStream();
 			png.Write(Signature, 0, 8);
 			byte[] header = new byte[13];
-			WriteInt(header, 0, w);
-			WriteInt(header, 4, h);
+			BinaryPrimitives.WriteInt32BigEndian(header, w);
+			BinaryPrimitives.WriteInt32BigEndian(header.AsSpan(4), h);
 			header[8] = 8;   // bits per channel
 			header[9] = 6;   // RGBA
 			Chunk(png, "IHDR", header);
@@ -54,23 +53,13 @@ namespace UnityEngine
 
 		static readonly byte[] Signature = { 137, 80, 78, 71, 13, 10, 26, 10 };
 
-		static int ReadInt(byte[] b, int at) { return b[at] << 24 | b[at + 1] << 16 | b[at + 2] << 8 | b[at + 3]; }
-
-		static void WriteInt(byte[] b, int at, int v)
-		{
-			b[at] = (byte)(v >> 24);
-			b[at + 1] = (byte)(v >> 16);
-			b[at + 2] = (byte)(v >> 8);
-			b[at + 3] = (byte)v;
-		}
-
 		static void Chunk(Stream s, string type, byte[] data)
 		{
 			byte[] buf = new byte[12 + data.Length];
-			WriteInt(buf, 0, data.Length);
+			BinaryPrimitives.WriteInt32BigEndian(buf, data.Length);
 			for (int i = 0; i < 4; i++) buf[4 + i] = (byte)type[i];
 			Array.Copy(data, 0, buf, 8, data.Length);
-			WriteInt(buf, 8 + data.Length, (int)Crc32(buf, 4, 4 + data.Length));
+			BinaryPrimitives.WriteUInt32BigEndian(buf.AsSpan(8 + data.Length), Crc32(buf, 4, 4 + data.Length));
 			s.Write(buf, 0, buf.Length);
 		}
 
