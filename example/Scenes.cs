@@ -151,15 +151,16 @@ public static class Scenes {
 		gm.prefabDecor = Prefab("Decor", typeof(Decor));
 		gm.prefabUpDown = Prefab("UpDown", typeof(UpDown));
 		gm.prefabBorne = Prefab("Borne", typeof(Borne));
-		// Pompier makes its own collider and Rigidbody when it wakes.
-		gm.prefabPompier = Host.MakePrefab(Obj("Pompier", null, typeof(Pompier)));
-		gm.prefabCoin = Prefab("Coin", typeof(Coin), typeof(Rigidbody));
-		gm.prefabTank = Prefab("Tank", typeof(Tank), typeof(Rigidbody));
-		gm.prefabEnnemi2 = Prefab("Ennemi2", typeof(Ennemi2), typeof(Rigidbody));
-		gm.prefabEnnemi3 = Prefab("Ennemi3", typeof(Ennemi3), typeof(Rigidbody));
-		gm.prefabEnnemi4 = Prefab("Ennemi4", typeof(Ennemi4), typeof(Rigidbody));
-		gm.prefabEnnemi5 = Prefab("Ennemi5", typeof(Ennemi5), typeof(Rigidbody));
-		gm.prefabEnnemi6 = Prefab("Ennemi6", typeof(Ennemi6), typeof(Rigidbody));
+		Pompier pompier = Body(Host.MakePrefab(Obj("Pompier", null, typeof(Pompier))), 30f, 50f).GetComponent<Pompier>();
+		pompier.mainCollider = pompier.GetComponent<BoxCollider>();
+		gm.prefabPompier = pompier.gameObject;
+		gm.prefabCoin = Body(Prefab("Coin", typeof(Coin)), 20f, 20f);
+		gm.prefabTank = Body(Prefab("Tank", typeof(Tank)), 30f, 30f);
+		gm.prefabEnnemi2 = Body(Prefab("Ennemi2", typeof(Ennemi2)), 35f, 35f);
+		gm.prefabEnnemi3 = Body(Prefab("Ennemi3", typeof(Ennemi3)), 35f, 35f);
+		gm.prefabEnnemi4 = Body(Prefab("Ennemi4", typeof(Ennemi4)), 35f, 35f);
+		gm.prefabEnnemi5 = Body(Prefab("Ennemi5", typeof(Ennemi5)), 35f, 35f);
+		gm.prefabEnnemi6 = Body(Prefab("Ennemi6", typeof(Ennemi6)), 35f, 35f);
 		// The enemies' hit boxes for the drops, half a block, as set in their prefabs' inspector.
 		foreach (GameObject enemy in new[] { gm.prefabEnnemi2, gm.prefabEnnemi3, gm.prefabEnnemi4, gm.prefabEnnemi5, gm.prefabEnnemi6 }) {
 			BaseEntity entity = enemy.GetComponent<BaseEntity>();
@@ -178,6 +179,8 @@ public static class Scenes {
 		gm.prefabRelicAnim = Prefab("RelicAnim");
 		Fill(gm, "Player1", "mTruc", "mDudeA", "mDudeB", "mDudeC");
 		gm.panelGame.name = "PanelGame";
+		// One physics unit is uiScale panel units, for the bodies as for the drops.
+		gm.panelGame.transform.localScale = new Vector3(1f / GameManager.uiScaleX, 1f / GameManager.uiScaleY, 1f / GameManager.uiScaleX);
 		Fill(Make<PointeurDude>("PointeurDude", null), "cible");
 	}
 
@@ -290,6 +293,24 @@ public static class Scenes {
 			}
 		}
 		return Host.MakePrefab(go);
+	}
+
+	/// <summary>
+	/// Gives a prefab a body as Boss1 makes its own: a box collider of this width and height and a Rigidbody moving in
+	/// the plane; the trigger box of its feet, if it has a FootCollider, pokes out under it.
+	/// </summary>
+	static GameObject Body(GameObject prefab, float width, float height) {
+		prefab.AddComponent<BoxCollider>().size = new Vector3(width, height, 50f);
+		prefab.AddComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezeRotationX
+			| RigidbodyConstraints.FreezeRotationY | RigidbodyConstraints.FreezeRotationZ;
+		FootCollider foot = prefab.GetComponentInChildren<FootCollider>();
+		if (foot != null) {
+			foot.transform.localPosition = new Vector3(0f, -height / 2, 0f);
+			BoxCollider box = foot.gameObject.AddComponent<BoxCollider>();
+			box.size = new Vector3(width * 0.8f, 6f, 50f);
+			box.isTrigger = true;
+		}
+		return prefab;
 	}
 
 	/// <summary>

@@ -25,10 +25,11 @@ public class GameManager : MonoBehaviour {
 
 	public static Camera mainCamera;
 	/// <summary>
-	/// Half size, in world units, of the zone around the camera where objects are shown and updated.
+	/// Half size, in world units (uiScale panel units each), of the zone around the camera where objects are shown and
+	/// updated: 800 by 600 panel units.
 	/// </summary>
-	public static int tailleZoneX = 800;
-	public static int tailleZoneY = 600;
+	public static int tailleZoneX = 8;
+	public static int tailleZoneY = 6;
 	/// <summary>
 	/// Panel units per physics unit: a drop moves by vel * uiScale per second, and a projectile falls by
 	/// gravity * uiScaleY.

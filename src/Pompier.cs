@@ -17,13 +17,6 @@ public class Pompier : MonoBehaviour {
 	public void Awake() {
 		// Layer 10, the characters' layer, as Boss1 and BubbleBlast take: the spider's sight ray (Ennemi6.CanFall) looks for him there.
 		gameObject.layer = 10;
-		if (mainCollider == null) {
-			mainCollider = gameObject.AddComponent<BoxCollider>();
-			mainCollider.size = new Vector3(30f, 50f, 50f);
-		}
-		if (rigidbody == null) {
-			gameObject.AddComponent<Rigidbody>();
-		}
 	}
 
 	/// <summary>

@@ -5,7 +5,8 @@ using Xunit;
 /// <summary>
 /// The enemies of a level (ScenePlay3 with level 1-1): the fireman starts at (-400, -150) on the floor (row 10, a wall
 /// box on layer 9), the hydrant is at (-300, -150) and the level's own fire at (0, -150). Each test adds the enemy it
-/// needs near the fireman as LevelLoader's records do. Drops are GameManager.newGoutte; nothing moves by physics.
+/// needs near the fireman as LevelLoader's records do. Drops are GameManager.newGoutte; the bodies move by the
+/// engine's physics step.
 /// </summary>
 public class EnemyTests : SceneTest
 {
@@ -48,12 +49,13 @@ public class EnemyTests : SceneTest
 		Host.Step(DT);
 	}
 
-	/// <summary>A wall box on layer 9 as LevelLoader.rBox makes one, its centre at (x, y).</summary>
-	void Wall(float x, float y, float w, float h) {
+	/// <summary>A wall box on layer 9 (or another) as LevelLoader.rBox makes one, its centre at (x, y).</summary>
+	void Wall(float x, float y, float w, float h, int layer = 9) {
 		GameObject wall = new GameObject("Wall");
 		wall.transform.parent = gm.panelGame.transform;
+		wall.transform.localScale = Vector3.one;
 		wall.transform.localPosition = new Vector3(x, y, 0);
-		wall.layer = 9;
+		wall.layer = layer;
 		wall.AddComponent<BoxCollider>().size = new Vector3(w, h, 200);
 	}
 
@@ -65,6 +67,19 @@ public class EnemyTests : SceneTest
 		Run(0.1f);
 		P.transform.localPosition = start;
 		return borne;
+	}
+
+	/// <summary>Runs the frames; returns the lowest and highest x and y that the component's object took.</summary>
+	static Bounds Track(Component c, float seconds) {
+		Vector3 min = c.transform.localPosition, max = min;
+		for (float t = 0; t < seconds && c != null; t += DT) {
+			Host.Step(DT);
+			if (c != null) {
+				min = Vector3.Min(min, c.transform.localPosition);
+				max = Vector3.Max(max, c.transform.localPosition);
+			}
+		}
+		return new Bounds((min + max) * 0.5f, max - min);
 	}
 
 	static int Count<T>() where T : Component { return All<T>().Length; }
@@ -129,7 +144,7 @@ public class EnemyTests : SceneTest
 		Assert.Equal(kills ? 1 : 0, V.GameOverCount);
 		Vector3 now = P.transform.localPosition;
 		Assert.Equal(kills ? checkpoint.x : here.x, now.x);
-		Assert.Equal(kills ? checkpoint.y : here.y, now.y);
+		Assert.InRange(now.y - (kills ? checkpoint.y : here.y), 0f, 1f);   // resting on the floor
 		NoErrors();
 	}
 
@@ -180,7 +195,7 @@ public class EnemyTests : SceneTest
 
 	[Fact]
 	public void TenDropsPutOutTheCrawlerAndAStompKillsItForItsBonus() {
-		Ennemi3 c = (Ennemi3)Add("crawler", 200);
+		Ennemi3 c = (Ennemi3)Add("crawler", 500);   // clear of the level's coin
 		Drops(c, 9);
 		Assert.Equal("walk", Anim(c));
 		Drops(c, 1);
@@ -188,12 +203,11 @@ public class EnemyTests : SceneTest
 		Assert.True(c.spriteFleche.gameObject.activeSelf);
 
 		int coins = Count<Coin>(), xp = V.getXp();
-		// Falling on it from just above (45 aside, clear of the fire it laid in its cell).
-		P.transform.localPosition = c.transform.localPosition + new Vector3(-45, 20, 0);
-		P.rigidbody.velocity = new Vector3(0, -1, 0);
-		Host.Step(DT);
+		// He drops on it from above, ahead of it (clear of the fire it laid in its cell), and bounces off.
+		P.transform.localPosition = c.transform.localPosition + new Vector3(50, 60, 0);
+		Bounds jump = Track(P, 0.4f);
 		Assert.Equal("ecraser", Anim(c));
-		Assert.Equal(2f, P.rigidbody.velocity.y);
+		Assert.True(jump.max.y > jump.min.y + 10 && P.transform.localPosition.y > jump.min.y);
 		Run(1.1f);
 
 		Assert.True(c == null);
@@ -208,29 +222,29 @@ public class EnemyTests : SceneTest
 	public void APutOutCrawlerLeftAloneRelightsAfterSevenSecondsAndBurnsAgain() {
 		Ennemi3 c = (Ennemi3)Add("crawler", 200);
 		Drops(c, 10);
-		// Within its burning reach, not low enough to stomp.
-		P.transform.localPosition = c.transform.localPosition + new Vector3(-45, 40, 0);
-		Run(6.8f);
-		Assert.Equal(0, V.GameOverCount);
-		Run(0.4f);
-		Assert.Equal(1, V.GameOverCount);
+		Run(5.9f);
+		Assert.Equal("walk-eteint", Anim(c));
+		Run(1.3f);
 		Assert.Equal("walk", Anim(c));
 		Assert.False(c.spriteFleche.gameObject.activeSelf);
+		P.transform.localPosition = c.transform.localPosition + new Vector3(-40, 0, 0);
+		Run(0.1f);
+		Assert.Equal(1, V.GameOverCount);
 		NoErrors();
 	}
 
 	[Fact]
-	public void TheCrawlerLaysOneFirePerCellOfTheGridForNothing() {
+	public void TheCrawlerWalksBetweenItsBoundsLayingOneFirePerCellForNothing() {
+		// From x -190, two blocks to the right and back.
 		Ennemi3 c = (Ennemi3)Add("crawler", 210);
-		Run(0.5f);
-		Ennemi1 first = Fires().Single(f => f.transform.localPosition.x < 0 && f.transform.localPosition.x > -400);
-		Assert.Equal(new Vector3(-200, -150, 0), first.transform.localPosition);
-		Assert.True(first.giveNothing);
+		Bounds walk = Track(c, 5f);
+		Assert.InRange(walk.min.x, -195f, -185f);
+		Assert.InRange(walk.max.x, -92f, -80f);
+		Assert.True(c.transform.localPosition.x < walk.max.x);   // on its way back
 
-		// It walks into the next cell: one more fire there.
-		c.transform.localPosition += new Vector3(50, 0, 0);
-		Run(0.5f);
-		Assert.Equal(3, Fires().Length);
+		float[] cells = Fires().Where(f => f.transform.localPosition.x < 0).Select(f => f.transform.localPosition.x).OrderBy(x => x).ToArray();
+		Assert.Equal(new[] { -200f, -150f, -100f }, cells);
+		Assert.All(Fires().Where(f => f.transform.localPosition.x < 0), f => Assert.True(f.giveNothing && f.transform.localPosition.y == -150));
 		NoErrors();
 	}
 
@@ -238,13 +252,13 @@ public class EnemyTests : SceneTest
 
 	[Fact]
 	public void TheBomberChasesTheFiremanThenBurstsIntoSevenShotsAfterItsOneSecondFuse() {
-		Ennemi4 b = (Ennemi4)Add("bomber", 200);
-		Run(0.9f);
-		Assert.True(b.rigidbody.velocity.x < 0);
+		Ennemi4 b = (Ennemi4)Add("bomber", 300);
+		Bounds chase = Track(b, 0.6f);
+		Assert.True(chase.min.x < P.transform.localPosition.x + 270);
 		Assert.Equal(0, Count<Projectile2>());
 
 		int shots = 0;
-		for (int i = 0; i < 10 && shots == 0; i++) {
+		for (int i = 0; i < 60 && shots == 0; i++) {
 			Host.Step(DT);
 			shots = Count<Projectile2>();
 		}
@@ -277,8 +291,9 @@ public class EnemyTests : SceneTest
 	[InlineData(500f, 0)]   // beyond 400: holds
 	public void TheThrowerKeepsItsDistance(float distance, int direction) {
 		Ennemi5 t = (Ennemi5)Add("thrower", distance);
-		Host.Step(DT);
-		Assert.Equal(direction, System.Math.Sign(t.rigidbody.velocity.x));
+		float x = t.transform.localPosition.x;
+		Run(0.3f);
+		Assert.Equal(direction, System.Math.Sign(System.Math.Round(t.transform.localPosition.x - x)));
 		NoErrors();
 	}
 
@@ -302,29 +317,38 @@ public class EnemyTests : SceneTest
 		Assert.Equal(!wallBetween, s.rigidbody.useGravity);
 		Assert.Equal(wallBetween ? "walk" : "fall", Anim(s));
 		if (!wallBetween) {
-			// It lands and crawls after him.
-			s.footCollider.OnTriggerEnter(null);
-			Host.Step(DT);
-			Assert.Equal("walk", Anim(s));
-			Assert.True(s.rigidbody.velocity.x < 0);
+			// It drops down to the floor onto him, crawling his way.
+			Bounds drop = Track(s, 1f);
+			Assert.True(drop.min.y < P.transform.localPosition.y && s.transform.localPosition.x < drop.max.x);
+			Assert.True(V.GameOverCount > 0);
 		}
 		NoErrors();
 	}
 
 	/********************************* Boss1 *********************************/
 
-	[Theory]
-	[InlineData(0f, 1)]
-	[InlineData(100f, 0)]
-	public void TheBossLaysAFireOnlyOnTheFloorBelowIt(float height, int fires) {
-		Boss1 boss = (Boss1)Add("boss", 600, height);
-		// Its feet touch something either way.
-		boss.GetComponentInChildren<FootCollider>().OnTriggerEnter(null);
-		Run(9f);
+	[Fact]
+	public void TheBossWalksToTheFiremanJumpingUpAStepAndLaysFiresOnTheFloor() {
+		Vector3 p = P.transform.localPosition;
+		Wall(p.x + 450, p.y - 15, 40, 20);   // a step on the floor
+		Boss1 boss = (Boss1)Add("boss", 600);
+		Bounds walk = Track(boss, 9f);
+		Assert.True(boss.transform.localPosition.x < p.x + 400);   // past the step
+		Assert.True(walk.max.y > walk.min.y + 15);
 
-		Ennemi1[] laid = Fires().Where(f => f.transform.localPosition.x > 100).ToArray();
-		Assert.Equal(fires, laid.Length);
-		Assert.All(laid, f => Assert.True(f.giveNothing));
+		Ennemi1[] laid = Fires().Where(f => f.giveNothing).ToArray();
+		Assert.NotEmpty(laid);
+		NoErrors();
+	}
+
+	[Fact]
+	public void TheBossLaysNoFireOnABlockThatIsNoFloor() {
+		Vector3 p = P.transform.localPosition;
+		Wall(p.x + 700, p.y + 100, 1000, 20, 8);   // a switch block (layer 8) high above the floor
+		Boss1 boss = (Boss1)Add("boss", 600, 160);
+		Run(9f);
+		Assert.True(boss.GetComponentInChildren<FootCollider>().isTouch);
+		Assert.Empty(Fires().Where(f => f.giveNothing));
 		NoErrors();
 	}
 

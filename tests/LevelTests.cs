@@ -83,7 +83,8 @@ public abstract class LevelTest : SceneTest, IDisposable
 	protected static float Y(int row) { return LevelLoader.scaleY(row); }
 	protected static GameManager Gm { get { return GameManager.Instance; } }
 	protected static Pompier P1 { get { return GameManager.Instance.Player1; } }
-	protected static bool At(Component c, int col, int row) { return c.transform.localPosition.x == X(col) && c.transform.localPosition.y == Y(row); }
+	/// <summary>On the cell, within the unit that a body resting on a floor box may stand above it.</summary>
+	protected static bool At(Component c, int col, int row) { return Math.Abs(c.transform.localPosition.x - X(col)) < 1 && Math.Abs(c.transform.localPosition.y - Y(row)) < 1; }
 
 	/// <summary>
 	/// Loads the level scene for world/level; its first frame (GameManager.Start) reads the level file.
@@ -177,8 +178,10 @@ public class LevelTests : LevelTest
 		Type[] types = { typeof(Borne), typeof(Coin), typeof(Ennemi4), typeof(Ennemi3), typeof(Pompier), typeof(Ennemi1),
 			typeof(Ennemi2), typeof(Ennemi6), typeof(Ennemi5), typeof(Victim), typeof(Exit), typeof(Pic), typeof(Teleporter),
 			typeof(EventBloc), typeof(Truc), typeof(ObjetCache), typeof(BubbleBlast), typeof(Boss1), typeof(BlocSwitch), typeof(Tank) };
+		// In its column and near its row: the bodies among them have had a physics step (the boss a jump).
 		for (int i = 0; i < types.Length; i++) {
-			Assert.True(Host.FindAll().Count(g => g.GetComponent(types[i]) != null && At(g.transform, 3 + i, 3)) == 1, types[i].Name);
+			Assert.True(Host.FindAll().Count(g => g.GetComponent(types[i]) != null && Math.Abs(g.transform.localPosition.x - X(3 + i)) < 25
+				&& Math.Abs(g.transform.localPosition.y - Y(3)) < 50) == 1, types[i].Name);
 		}
 		Assert.Equal(8, GameManager.ennemies.Select(e => e.GetType()).Distinct().Count());   // (the boss adds fires of its own)
 		Assert.Equal(4, All<EventBloc>()[0].eventID);
@@ -216,7 +219,7 @@ public class LevelTests : LevelTest
 		Play(1, 2, v => VarsManager.GameMode = 2);
 
 		Assert.Equal(Enumerable.Range(0, skipped.Length).Select(i => new Vector2(X(i), Y(5))),
-			All<Coin>().Select(c => (Vector2)c.transform.localPosition).OrderBy(p => p.x));
+			All<Coin>().Select(c => new Vector2(c.transform.localPosition.x, (float)Math.Round(c.transform.localPosition.y))).OrderBy(p => p.x));
 		Assert.True(At(P1, 1, 1));
 		Assert.Single(GameManager.pompiers);
 		Decor tile = All<Decor>().Single();

@@ -7,14 +7,14 @@ using Xunit;
 public class PickupTests : LevelTest
 {
 	/// <summary>
-	/// Level 1-2: the fireman at (2,5), then the records given.
+	/// Level 1-2: the fireman at (2,5) on a floor under row 5, then the records given.
 	/// </summary>
 	static void PlayWith(LevelFile file)
 	{
 		file.Save(1, 2);
 		Play(1, 2);
 	}
-	static LevelFile Fireman() { return new LevelFile().R(Rec.Fireman, 2, 5, M1); }
+	static LevelFile Fireman() { return new LevelFile().R(Rec.Fireman, 2, 5, M1).Box(0, 6, 40, 7); }
 
 	[Fact]
 	public void CoinTouchedAddsToPieceOwned()
@@ -34,7 +34,7 @@ public class PickupTests : LevelTest
 		Play(1, 1);
 		Vector3 p = P1.transform.position;
 		GameManager.newCoin(p.x, p.y, 0, 0, 1);
-		GameManager.newCoin(p.x, p.y + 200, 0, 0, 1);
+		GameManager.newCoin(p.x + 3, p.y, 0, 0, 1);   // 300 panel units aside
 		Run(0.2f);
 		Assert.Equal(0, Gm.pieceOwned);
 		Run(0.5f);
@@ -43,6 +43,21 @@ public class PickupTests : LevelTest
 		Run(5f);
 		Assert.True(All<Coin>().Single().isStatic);
 		Assert.Equal(1, Gm.pieceOwned);
+		NoErrors();
+	}
+
+	[Fact]
+	public void CoinsThrownByABonusFallOntoTheFloorBox()
+	{
+		Play(1, 1);
+		Vector3 p = P1.transform.position;
+		GameManager.GiveBonus(p + new Vector3(4, 1, 0), Config.bonuses.bomber, false);   // 400 aside and 100 up
+		Coin[] thrown = All<Coin>().Where(c => !c.isStatic).ToArray();
+		Assert.Equal(3, thrown.Length);
+		Run(3f);
+		// Fanned out, and after their bounces resting on the floor (its top at -174.5).
+		Assert.True(thrown[0].transform.localPosition.x > thrown[2].transform.localPosition.x + 50);
+		Assert.All(thrown, c => Assert.InRange(c.transform.localPosition.y, -165f, -164f));
 		NoErrors();
 	}
 
@@ -228,7 +243,7 @@ public class PickupTests : LevelTest
 		PlayWith(Fireman().R(Rec.Trigger, 6, 5, M1, S(1), S(0)));
 		MoveTo(X(6), Y(5));
 		Talky talky = All<Talky>().Single();
-		Assert.Equal(new Vector3(X(6), Y(5) + 60, -900), talky.transform.localPosition);
+		Assert.Equal(new Vector3(X(6), Y(5) + 60, -900), talky.transform.localPosition - new Vector3(0, P1.transform.localPosition.y - Y(5), 0));
 
 		Run(3f);
 		Assert.Empty(All<Talky>());
@@ -245,7 +260,7 @@ public class PickupTests : LevelTest
 		PointeurDude pointer = All<PointeurDude>().Single();
 		Run(3f);
 		Assert.Equal("Arrow_pet1", pointer.sprite.spriteName);
-		Assert.Equal(0f, pointer.sprite.transform.rotation.eulerAngles.z, 2);
+		Assert.Equal(0f, (pointer.sprite.transform.rotation.eulerAngles.z + 180) % 360 - 180, 1);
 		Assert.Equal(1f, pointer.sprite.alpha);
 
 		MoveTo(X(22), Y(5), 0.2f);   // near: no arrow

@@ -536,6 +536,7 @@ namespace UnityEngine
 			while (fixedTime >= Time.fixedDeltaTime - 1e-6) {
 				fixedTime -= Time.fixedDeltaTime;
 				Pass("FixedUpdate", false);
+				Physics.Step(Time.fixedDeltaTime);
 			}
 			Time.deltaTime = scaled;
 			Pass("Update", false);
@@ -563,6 +564,7 @@ namespace UnityEngine
 			loadedScene = null;
 			fixedTime = 0;
 			exceptions.Clear();
+			Physics.Reset();
 		}
 	}
 }
