@@ -151,7 +151,9 @@ public static class Scenes {
 		gm.prefabDecor = Prefab("Decor", typeof(Decor));
 		gm.prefabUpDown = Prefab("UpDown", typeof(UpDown));
 		gm.prefabBorne = Prefab("Borne", typeof(Borne));
-		Pompier pompier = Body(Host.MakePrefab(Obj("Pompier", null, typeof(Pompier))), 30f, 50f).GetComponent<Pompier>();
+		Pompier pompier = Fill(Make<Pompier>("Pompier", null), "mainCollider");
+		pompier.mAnim.AddComponent<SkeletonAnimation>().skeletonDataAsset = new SkeletonDataAsset { name = "Pompier" };
+		Body(Host.MakePrefab(pompier.gameObject), 30f, 50f);
 		pompier.mainCollider = pompier.GetComponent<BoxCollider>();
 		gm.prefabPompier = pompier.gameObject;
 		gm.prefabCoin = Body(Prefab("Coin", typeof(Coin)), 20f, 20f);

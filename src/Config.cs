@@ -4,7 +4,8 @@
 public class Config {
 
 	/// <summary>
-	/// Kinds of bonus handed to GameManager.GiveBonus; fire is a put-out fire (Ennemi1).
+	/// Kinds of bonus handed to GameManager.GiveBonus; fire is a put-out fire (Ennemi1), runner
+	/// Ennemi2.
 	/// </summary>
 	public enum bonuses {
 		relic,
@@ -14,16 +15,17 @@ public class Config {
 		thrower,
 		spider,
 		boss1,
-		fire
+		fire,
+		runner
 	}
 
 	/// <summary>
 	/// Coins dropped per kind, in the order of bonuses.
 	/// </summary>
-	public static readonly int[] BONUS_COINS = { 5, 3, 2, 3, 3, 3, 10, 1 };
+	public static readonly int[] BONUS_COINS = { 5, 3, 2, 3, 3, 3, 10, 1, 3 };
 
 	/// <summary>
 	/// Xp earned per kind, in the order of bonuses.
 	/// </summary>
-	public static readonly int[] BONUS_XP = { 20, 10, 5, 5, 5, 5, 50, 1 };
+	public static readonly int[] BONUS_XP = { 20, 10, 5, 5, 5, 5, 50, 1, 5 };
 }

@@ -3,7 +3,8 @@ using UnityEngine;
 /// <summary>
 /// The level's exit. The fireman touching it ends the level: one star per rescued victim (slot A, B,
 /// C gives star 1, 2, 3) saved for the current game mode, world and level; progression moved to the
-/// next level; the coins picked up banked; then back to the level selector through the loading scene.
+/// next level; the coins picked up banked; then back to the level selector through the loading scene,
+/// or after the last regular level of the last world to the menu's home, which offers the harder mode.
 /// </summary>
 public class Exit : MonoBehaviour {
 
@@ -11,6 +12,10 @@ public class Exit : MonoBehaviour {
 	/// Regular levels per world; the bonus levels after them do not move the progression.
 	/// </summary>
 	const int LEVELS = 18;
+	/// <summary>
+	/// Worlds of the game: finishing the last one's last regular level offers the harder mode.
+	/// </summary>
+	const int WORLDS = 3;
 
 	public UISprite sprite;
 
@@ -40,11 +45,13 @@ public class Exit : MonoBehaviour {
 				vars.setProgression(world * 1000 + level + 1);
 			} else if (level == LEVELS) {
 				vars.setProgression((world + 1) * 1000 + 1);
+				// After the last world, to the menu's home, where the harder mode is offered.
+				vars.tryItHarder = world == WORLDS;
 			}
 			vars.addCoins(gm.pieceOwned);
 			gm.pieceOwned = 0;
 			vars.loadGame = false;
-			vars.goToLevelSelector = true;
+			vars.goToLevelSelector = !vars.tryItHarder;
 			vars.loadMenu = true;
 			Application.LoadLevel("SceneLoading");
 		}
