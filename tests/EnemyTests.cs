@@ -348,7 +348,7 @@ public class EnemyTests : SceneTest
 		Boss1 boss = (Boss1)Add("boss", 600, 160);
 		Run(9f);
 		Assert.True(boss.GetComponentInChildren<FootCollider>().isTouch);
-		Assert.Empty(Fires().Where(f => f.giveNothing));
+		Assert.DoesNotContain(Fires(), f => f.giveNothing);
 		NoErrors();
 	}
 

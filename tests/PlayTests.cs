@@ -77,14 +77,14 @@ public class PlayTests : LevelTest
 	}
 
 	[Fact]
-	public void EachUpgradeStepThrowsFurtherCarriesMoreWaterAndGivesASpareHit()
+	public void EachUpgradeStepThrowsFurtherCarriesMoreWaterAndGivesASpareHitAndHeWearsHisOutfit()
 	{
 		float[] reach = new float[2], used = new float[2];
 		for (int step = 0; step < 2; step++) {
 			foreach (string id in new[] { "upgrade_canon", "upgrade_jetpack", "upgrade_life" }) {
-				VarsManager.Instance?.setObjetShopStep(id, step * 3);
 				PlayerPrefs.SetInt("shop_" + id, step * 3);
 			}
+			PlayerPrefs.SetInt("skinHead", 2);
 			Play(1, 1);
 			Run(0.2f);
 			Hold(0.2f, KeyCode.LeftArrow);   // back to the wall, facing the level
@@ -101,6 +101,9 @@ public class PlayTests : LevelTest
 		}
 		Assert.True(reach[1] > reach[0] * 1.5f);
 		Assert.True(used[1] < used[0] * 0.5f);
+		Spine.Skeleton skeleton = P1.mAnim.GetComponent<SkeletonAnimation>().skeleton;
+		Assert.Equal("Fireman_Face2", skeleton.attachments["Fireman_Face"]);
+		Assert.Equal("Fireman_Jetpack3", skeleton.attachments["Fireman_Jetpack"]);
 
 		// Three spare hits: each costs one and he stays, safe for a moment; then he dies.
 		Vector3 here = P1.transform.localPosition;
