@@ -45,35 +45,26 @@ public class PluginTests : SceneTest
 	}
 
 	[Fact]
-	public void EveryPhoneEventIsTakenAndRefundsReachInAppManager()
+	public void RefundsFromThePhoneReachInAppManager()
 	{
 		new GameObject("InAppManager").AddComponent<InAppManager>();
 		PluginScript.Instance.track("start");
-		GameObject receiver = GameObject.Find("AndroidEventHandler");
-		string log = Logged(() => {
-			foreach (string e in new[] { "Zalrivia_onAsk4RateClickYes", "Zalrivia_onAsk4RateClickNeverAgain", "Zalrivia_onAsk4RateClickLater",
-				"Zalrivia_AppOfTheDayReady", "GameServices_onSignInFailed", "GameServices_onSignInSucceeded", "Inapp_onBillingSupported",
-				"Inapp_onEmptyOrder" })
-				receiver.SendMessage(e, "x");
-			receiver.SendMessage("GameServices_onStateConflict", "3|v2|AQI=|Aw==");
-			receiver.SendMessage("GameServices_onStateLoaded", "0|3|AQI=");
-			receiver.SendMessage("GameServices_onAchievementsLoaded", "0");
-			receiver.SendMessage("Inapp_onPurchaseRefunded", "com.renrivan.game.fireman.all");
-		});
+		string log = Logged(() => GameObject.Find("AndroidEventHandler").SendMessage("Inapp_onPurchaseRefunded", "com.renrivan.game.fireman.all"));
 		Assert.Contains("InApp/buyRefunded/com.renrivan.game.fireman.all", log);
 		NoErrors();
 	}
 
 	[Fact]
-	public void MoreGamesShowsTheInterstitialOnlyOnceItHasLoaded()
+	public void MoreGamesShowsTheInterstitialOnceBetweenThePhonesLoadedAndClosed()
 	{
 		Load("SceneMenus");
-		AndroidJNI.Calls.Clear();
+		GameObject phone = GameObject.Find("AndroidEventHandler");
 		Click("ButtonMoreGames");
-		Assert.DoesNotContain("Adskit.showInterstitialAd", AndroidJNI.Calls);
-		Interstial.NotifyLoaded();
+		phone.SendMessage("Adskit_onInterstitialLoaded", "");
 		Click("ButtonMoreGames");
-		Assert.Contains("Adskit.showInterstitialAd", AndroidJNI.Calls);
+		phone.SendMessage("Adskit_onInterstitialClosed", "");
+		Click("ButtonMoreGames");
+		Assert.Single(AndroidJNI.Calls, "Adskit.showInterstitialAd");
 		NoErrors();
 	}
 

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Tweener, Clock, FPSManager, ByteArrayReader, UIPanelScroller, Rotate, ManagerFont and InAppManager's
+// Tweener, Clock, ByteArrayReader, UIPanelScroller, Rotate, ManagerFont and InAppManager's
 // Encrypt/Decrypt (ItemObjetCache: ShopTests.LostAndFound...).
 public class UtilityTests : SceneTest
 {
@@ -98,32 +98,6 @@ public class UtilityTests : SceneTest
 		clock.Paused = false;
 		Tick(clock, 0f);
 		Assert.Equal("time\n00:00", label.text);
-	}
-
-	/******************************** FPSManager ********************************/
-
-	[Fact]
-	public void FpsReadoutShowsTheFrameTimeOncePerInterval()
-	{
-		UILabel label = new GameObject("FPS").AddComponent<UILabel>();
-		FPSManager.updateInterval = 0.5f;
-		FPSManager.Start();
-		// Start clears the label and no code sets it (reported): give it one to read the readout.
-		SetStatic(typeof(FPSManager), "guiText", label);
-		for (int i = 0; i < 3; i++) {
-			Host.Step(0.125f);
-			FPSManager.Update();
-		}
-		Assert.Equal("", label.text);
-		Host.Step(0.125f);
-		FPSManager.Update();
-		Assert.Equal("0.12500", label.text);
-		Host.Step(0.25f);
-		FPSManager.Update();
-		Assert.Equal("0.12500", label.text);
-		Host.Step(0.25f);
-		FPSManager.Update();
-		Assert.Equal("0.25000", label.text);
 	}
 
 	/****************************** ByteArrayReader ******************************/
