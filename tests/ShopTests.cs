@@ -96,19 +96,16 @@ public class ShopTests : SceneTest
 		}
 	}
 
-	[Theory]
-	[InlineData(false)]
-	[InlineData(true)]
-	public void ABuyForMoneyNeverGoesThroughAndUnlocksNothing(bool storeAnswered)
+	[Fact]
+	public void ABuyForMoneyReachesTheStoreComesBackUnpaidAndUnlocksNothing()
 	{
 		Load("SceneMenus");
 		Click("ButtonShop");
-		if (storeAnswered) InAppManager.Instance.OnInAppPrice("com.renrivan.game.fireman.all", "1 €");
 		AndroidJNI.Calls.Clear();
 		string log = Logged(() => Click(M.buttonPrixInApp));
-		Assert.Equal(storeAnswered, AndroidJNI.Calls.Contains("Inapp.purchase"));
+		Assert.Contains("Inapp.purchase", AndroidJNI.Calls);
 		// The store's refusal comes back through the phone's event receiver to InAppManager.
-		Assert.Equal(storeAnswered, log.Contains("InApp/buyNOK/com.renrivan.game.fireman.all"));
+		Assert.Contains("InApp/buyNOK/com.renrivan.game.fireman.all", log);
 		Assert.All(M.listItemShop, i => Assert.Equal(0, VarsManager.Instance.getObjetShopStep(i.id)));
 		Assert.False(VarsManager.Instance.hideAllPub());
 		NoErrors();

@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.AndroidJNI and jvalue (Unity 4): stands in for the phone and the game's Java plugin
 // (up/Core, up/Adskit, up/Analytics, up/Font, up/GameServices, up/Inapp). Each static method is answered by its
-// name: platform checks false, no ads, never signed in, billing never initialized and no purchase succeeds,
+// name: platform checks false, no ads, never signed in, billing initialized but no purchase succeeds,
 // kryp/dkryp always "". Events go back, as UnitySendMessage would, to the "AndroidEventHandler" object.
 using System;
 using System.Collections.Generic;
@@ -124,13 +124,14 @@ namespace UnityEngine
 			case "GameServices.signIn":
 				Send("GameServices_onSignInFailed", "");
 				return null;
-			// Billing is never initialized (getState 0) and no purchase goes through.
+			// Billing is initialized (getState 2, Inapp.State.STATE_INITIALIZED) and no purchase goes through.
+			case "Inapp.getState": return 2;
 			case "Inapp.purchase":
 				Send("Inapp_onPurchaseNOK", Get(args[0].l) as string ?? "");
 				return null;
 			case "Font.makeTexture": return ToByteArray(new byte[0]);
 			}
-			// Platform checks, getDebug, isSignedIn, ads, getState, getPrice...: the defaults (false, 0, "", nothing).
+			// Platform checks, getDebug, isSignedIn, ads, getPrice...: the defaults (false, 0, "", nothing).
 			return null;
 		}
 
