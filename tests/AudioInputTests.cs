@@ -106,6 +106,19 @@ public class AudioInputTests : SceneTest, IDisposable
 		NoErrors();
 	}
 
+	[Fact]
+	public void MusicOffOnOffWithinTheCrossFadeLeavesNoMusicPlaying()
+	{
+		Load("SceneMenus", 2f);
+		Click("SmallButtonSettings");
+		Click("ButtonMusic", 0.1f);
+		Click("ButtonMusic", 0.1f);
+		Click("ButtonMusic", 0.1f);
+		Run(1.5f);
+		Assert.False(Pool()[0].isPlaying || Pool()[1].isPlaying);
+		NoErrors();
+	}
+
 	// On a TV, NGUI's UICamera sends OnKey to the selected button; on this phone each button removes its key
 	// navigation at the end of its first frame, so the keys go in before a frame is stepped.
 	[Fact]

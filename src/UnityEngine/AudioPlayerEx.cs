@@ -179,6 +179,8 @@ namespace UnityEngine
 			else if( listAudio[0].clip!=null )
 			{
 				listAudio[0].Stop();
+				listAudio[1].Stop();
+				fade2Music = false;
 			}
 		}
 		
