@@ -114,10 +114,14 @@ public static class Scenes {
 		menus.prefabItemWorld = Host.MakePrefab(Fill(world).gameObject);
 		menus.prefabItemAchievement = Host.MakePrefab(Fill(Make<ItemAchiev>("ItemAchiev", null)).gameObject);
 		Fill(menus, "prefabItemShop", "currentPanel", "nextPanel");
+		menus.mCam.gameObject.AddComponent<UICamera>();
 		menus.spriteTransition.AddComponent<UISprite>();
 		menus.spriteTransition.AddComponent<UIAnchor>();
 		menus.spriteTransition.AddComponent<UIStretch>();
 		Layout(menus, MENU);
+		// On a TV the world arrows take part in the key navigation (elsewhere UIButtonKeysExt removes itself).
+		menus.buttonWorldLeft.AddComponent<UIButtonKeysExt>();
+		menus.buttonWorldRight.AddComponent<UIButtonKeysExt>();
 		for (int w = 1; w <= 3; w++) {
 			for (int i = 0; i < 5; i++) {
 				ItemObjetCache o = Make<ItemObjetCache>("ObjetCache" + w + "_" + i, menus.draggablePanelLostAndFound.gameObject, typeof(UISprite));

@@ -16,13 +16,15 @@ public class MenuTests : SceneTest {
 		Load("SceneMenus");
 	}
 
-	/// <summary>The phone's back key: pressed one frame, released the next (the menu acts on release).</summary>
-	static void Back() {
-		Host.SetKey(KeyCode.Escape, true);
+	/// <summary>A key pressed one frame, released the next; the phone's back key acts on release.</summary>
+	static void Press(KeyCode key) {
+		Host.SetKey(key, true);
 		Host.Step(1f / 30);
-		Host.SetKey(KeyCode.Escape, false);
+		Host.SetKey(key, false);
 		Host.Step(1f / 30);
 	}
+
+	static void Back() { Press(KeyCode.Escape); }
 
 	/// <summary>The card of a level (both 1-based); the cards are named "world - index".</summary>
 	static ItemLevel Card(int world, int level) { return Obj(world + " - " + (level - 1)).GetComponent<ItemLevel>(); }
@@ -195,6 +197,27 @@ public class MenuTests : SceneTest {
 	}
 
 	/****************************** start a level ******************************/
+
+	[Fact]
+	public void OnATvArrowsMoveBetweenLevelCardsAndReturnStartsTheSelectedOne() {
+		DeviceSettings.GoogleTV = true;
+		try {
+			Menus(1005);
+			Click("ButtonPlay");
+			Press(KeyCode.RightArrow);
+			Press(KeyCode.DownArrow);
+			Assert.Same(Card(1, 8).gameObject, UICamera.selectedObject);
+			Press(KeyCode.UpArrow);
+			Press(KeyCode.LeftArrow);
+			Press(KeyCode.Return);
+			Run(1.5f);
+			Assert.Equal("ScenePlay3", Host.LoadedScene);
+			Assert.Equal(1, V.levelToLoad);
+			NoErrors();
+		} finally {
+			DeviceSettings.GoogleTV = false;
+		}
+	}
 
 	[Fact]
 	public void FirstPlayGoesStraightToLevelOne() {

@@ -115,6 +115,7 @@ namespace UnityEngine
 	public enum KeyCode
 	{
 		Tab = 9,
+		Return = 13,
 		Escape = 27,
 		W = 119,
 		X = 120,
