@@ -182,7 +182,11 @@ public static class Scenes {
 		gm.prefabRelicAnim = Prefab("RelicAnim");
 		Fill(gm, "Player1", "mTruc", "mDudeA", "mDudeB", "mDudeC");
 		gm.panelGame.name = "PanelGame";
-		Fill(Make<PointeurDude>("PointeurDude", null), "cible");
+		// The cameras show 720 panel units top to bottom; the pointer is placed by the scene's UI camera, which stays put.
+		Camera ui = Obj("UICamera", null, typeof(Camera)).GetComponent<Camera>();
+		ui.orthographicSize = 360f;
+		gm.gameCamera.orthographicSize = 360f * gm.panelGame.transform.localScale.y;
+		Fill(Make<PointeurDude>("PointeurDude", null), "cible", "cam").cam = ui;
 	}
 
 	/// <summary>
