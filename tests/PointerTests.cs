@@ -16,10 +16,10 @@ public class PointerTests : LevelTest
 		Vector3 at = pointer.transform.position;
 		Run(1f);
 		Assert.Equal(at, pointer.transform.position);
-		// At the screen's right edge (95%), at the victim's height: 200 pixels below the fireman in the middle.
+		// At the screen's right edge (95%), at the victim's height: a pixel a panel unit from the fireman in the middle.
 		Vector3 screen = pointer.cam.WorldToScreenPoint(at);
 		Assert.Equal(1280 * 0.95f, screen.x, 1);
-		Assert.Equal(360f - 200f, screen.y, 1);
+		Assert.Equal(360f + Gm.mDudeA.transform.localPosition.y - P1.transform.localPosition.y, screen.y, 1);
 		Assert.Equal(1f, pointer.sprite.alpha);
 		Assert.Equal(-11.31f, (pointer.sprite.transform.rotation.eulerAngles.z + 180) % 360 - 180, 1);
 		NoErrors();
