@@ -200,7 +200,7 @@ public class MenuTests : SceneTest {
 
 	[Fact]
 	public void OnATvArrowsMoveBetweenLevelCardsAndReturnStartsTheSelectedOne() {
-		DeviceSettings.GoogleTV = true;
+		DeviceSettings.TV = true;
 		try {
 			Menus(1005);
 			Click("ButtonPlay");
@@ -215,7 +215,7 @@ public class MenuTests : SceneTest {
 			Assert.Equal(1, V.levelToLoad);
 			NoErrors();
 		} finally {
-			DeviceSettings.GoogleTV = false;
+			DeviceSettings.TV = false;
 		}
 	}
 

@@ -1,7 +1,8 @@
 // Stand-in for UnityEngine.AndroidJNI and jvalue (Unity 4): stands in for the phone and the game's Java plugin
 // (up/Core, up/Adskit, up/Analytics, up/Font, up/GameServices, up/Inapp). Each static method is answered by its
-// name: platform checks false (Google TV as DeviceSettings says), no ads, never signed in, billing initialized but no purchase succeeds,
-// kryp/dkryp always "". Events go back, as UnitySendMessage would, to the "AndroidEventHandler" object.
+// name: platform checks false (but IsGoogleTV as DeviceSettings.TV says), no ads, never signed in, billing initialized
+// but no purchase succeeds, kryp/dkryp always "". Events go back, as UnitySendMessage would, to the
+// "AndroidEventHandler" object.
 using System;
 using System.Collections.Generic;
 
@@ -114,7 +115,7 @@ namespace UnityEngine
 			case "Core.getAndroidSDKVersion": return DeviceSettings.AndroidSDKVersion;
 			case "Core.getScreenDensity": return DeviceSettings.ScreenDensity;
 			case "Core.getDPI": return args[0].f * DeviceSettings.ScreenDensity;
-			case "Core.IsGoogleTV": return DeviceSettings.GoogleTV;
+			case "Core.IsGoogleTV": return DeviceSettings.TV;
 			// No key is ever made or read.
 			case "Core.kryp":
 			case "Core.dkryp": return "";

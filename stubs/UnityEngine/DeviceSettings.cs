@@ -9,7 +9,7 @@ namespace UnityEngine
 		public static int AndroidSDKVersion = 19;
 		// Pixels per density-independent pixel: Core.getScreenDensity, and the factor of Core.dpi.
 		public static float ScreenDensity = 1f;
-		// Core.IsGoogleTV: a Google TV (the menus then take the remote's keys).
-		public static bool GoogleTV = false;
+		// Core.IsGoogleTV: a TV box (the menus then take the remote's keys).
+		public static bool TV = false;
 	}
 }
