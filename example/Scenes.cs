@@ -114,10 +114,14 @@ public static class Scenes {
 		menus.prefabItemWorld = Host.MakePrefab(Fill(world).gameObject);
 		menus.prefabItemAchievement = Host.MakePrefab(Fill(Make<ItemAchiev>("ItemAchiev", null)).gameObject);
 		Fill(menus, "prefabItemShop", "currentPanel", "nextPanel");
+		menus.mCam.gameObject.AddComponent<UICamera>();
 		menus.spriteTransition.AddComponent<UISprite>();
 		menus.spriteTransition.AddComponent<UIAnchor>();
 		menus.spriteTransition.AddComponent<UIStretch>();
 		Layout(menus, MENU);
+		// On a TV the world arrows take part in the key navigation (elsewhere UIButtonKeysExt removes itself).
+		menus.buttonWorldLeft.AddComponent<UIButtonKeysExt>();
+		menus.buttonWorldRight.AddComponent<UIButtonKeysExt>();
 		for (int w = 1; w <= 3; w++) {
 			for (int i = 0; i < 5; i++) {
 				ItemObjetCache o = Make<ItemObjetCache>("ObjetCache" + w + "_" + i, menus.draggablePanelLostAndFound.gameObject, typeof(UISprite));
@@ -183,7 +187,11 @@ public static class Scenes {
 		gm.panelGame.name = "PanelGame";
 		// One physics unit is uiScale panel units, for the bodies as for the drops.
 		gm.panelGame.transform.localScale = new Vector3(1f / GameManager.uiScaleX, 1f / GameManager.uiScaleY, 1f / GameManager.uiScaleX);
-		Fill(Make<PointeurDude>("PointeurDude", null), "cible");
+		// The cameras show 720 panel units top to bottom; the pointer is placed by the scene's UI camera, which stays put.
+		Camera ui = Obj("UICamera", null, typeof(Camera)).GetComponent<Camera>();
+		ui.orthographicSize = 360f;
+		gm.gameCamera.orthographicSize = 360f * gm.panelGame.transform.localScale.y;
+		Fill(Make<PointeurDude>("PointeurDude", null), "cible", "cam").cam = ui;
 	}
 
 	/// <summary>
