@@ -220,6 +220,7 @@ public class PickupTests : LevelTest
 
 		Assert.Equal(progression, VarsManager.Instance.getProgression());
 		Assert.Equal("000", VarsManager.Instance.getStars(1, 1, level));
+		Assert.False(VarsManager.Instance.tryItHarder);   // not the last world
 		NoErrors();
 	}
 

@@ -120,6 +120,24 @@ public class PlayTests : LevelTest
 	}
 
 	[Fact]
+	public void OnATvTheRemoteRunsHim()
+	{
+		DeviceSettings.TV = true;
+		try {
+			Play(1, 1);
+			Run(0.2f);
+			float x = P1.transform.localPosition.x;
+			Host.SetAxis("Horizontal", 1f);
+			Run(0.5f);
+			Host.SetAxis("Horizontal", 0f);
+			Assert.True(P1.transform.localPosition.x > x + 50);
+			NoErrors();
+		} finally {
+			DeviceSettings.TV = false;
+		}
+	}
+
+	[Fact]
 	public void TheRunnerTurnsAtAWallBurnsOnTouchAndTenDropsPutItOut()
 	{
 		new LevelFile().R(Rec.Fireman, 2, 5, M1).R(Rec.Runner, 10, 5, M1).Box(0, 6, 20, 7).Box(6, 3, 7, 6).Save(1, 2);
