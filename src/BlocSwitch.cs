@@ -22,9 +22,7 @@ public class BlocSwitch : Decor, ISwitchable {
         spriteObject.layer = 8;
         sprite = spriteObject.AddComponent<UISprite>();
         sprite.atlas = GameManager.Instance.AtlasFire;
-        // switched still holds its field value here, before pEnabled is applied further down, so
-        // the sprite shows the pre-setup state.
-        sprite.spriteName = switched ? "switch_on" : "switch_off";
+        sprite.spriteName = pEnabled ? "switch_on" : "switch_off";
         mainCollider = base.gameObject.AddComponent<BoxCollider>();
         mainCollider.center = new Vector3(0.0f, -16f, 0.0f);
         mainCollider.size = new Vector3(30f, 17f, 50f);
@@ -34,9 +32,8 @@ public class BlocSwitch : Decor, ISwitchable {
             base.transform.localRotation = Quaternion.Euler(new Vector3(pVFlip, pHFlip, -pAngle));
         remainTime = 0.0f;
         tagID = pTagID;
-        // initialState is taken from switched before pEnabled overwrites it; swapping these two
-        // lines would make the switch never time out.
-        initialState = switched;
+        // The switch starts in, and times back to, the state the level gives it.
+        initialState = pEnabled;
         switched = pEnabled;
         // The level data gives milliseconds: 1500 becomes 1.5 seconds. Zero means the switch never
         // reverts.

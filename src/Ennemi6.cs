@@ -125,9 +125,9 @@ public class Ennemi6 : BaseEntity {
 		}
 		else if(action == ACTION_FOLLOWING_DOWN)
 		{
-			// Gives up and idles only while followMinTime is still positive. Once that has run out
-			// it keeps chasing.
-			if((rx > 200 || ry > 100) && followMinTime > 0) {
+			// Keeps chasing for at least followMinTime; after that it gives up and idles once the
+			// player is out of reach.
+			if((rx > 200 || ry > 100) && followMinTime <= 0) {
 				Idle_Down ();
 			} else {
 				followMinTime -= Time.deltaTime;
@@ -141,7 +141,7 @@ public class Ennemi6 : BaseEntity {
 		else if(action == ACTION_FOLLOWING_UP)
 		{
 			if(!CheckAndFall (dx, dy, rx, ry, fireMan)) {
-				if ((rx > 250 || ry > 350) && followMinTime > 0) {
+				if ((rx > 250 || ry > 350) && followMinTime <= 0) {
 					Idle_Up();
 				} else {
 					// Losing the ceiling while crawling upside down makes it drop.

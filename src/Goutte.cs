@@ -117,8 +117,8 @@ public class Goutte : BaseSpawnable
 		else
 		{
 			vel = new Vector2(vel.x/8,vel.y/2-40);
+			Deleted = true;
 		}
-		Deleted = true;
 	}
 
 	#endregion

@@ -102,11 +102,11 @@ public class EnemyTests : SceneTest
 		Assert.Equal(xp + 1, V.getXp());
 		Assert.DoesNotContain(fire, GameManager.ennemies);
 		Assert.DoesNotContain(fire, GameManager.activeEnnemies);
-		Assert.Equal(0, Count<Goutte>());
-		// Ashes no longer burn.
+		// Ashes no longer burn; the drop trickled down out of the zone.
 		P.transform.localPosition = fire.transform.localPosition;
 		Run(0.1f);
 		Assert.Equal(0, V.GameOverCount);
+		Assert.Equal(0, Count<Goutte>());
 		NoErrors();
 	}
 
@@ -120,8 +120,9 @@ public class EnemyTests : SceneTest
 		Assert.True(fire.GetComponent<Fire>().isAshes);
 		Assert.Equal(coins, Count<Coin>());
 		Assert.Equal(xp, V.getXp());
-		// A put-out fire takes no more water: the second drop of the frame flies on.
-		Assert.Equal(1, Count<Goutte>());
+		// A put-out fire takes no more water: the first drop trickles down, the second flies on.
+		Assert.Equal(1, All<Goutte>().Count(g => g.hit));
+		Assert.Equal(1, All<Goutte>().Count(g => !g.hit));
 		NoErrors();
 	}
 
@@ -322,6 +323,22 @@ public class EnemyTests : SceneTest
 			Assert.True(drop.min.y < P.transform.localPosition.y && s.transform.localPosition.x < drop.max.x);
 			Assert.True(V.GameOverCount > 0);
 		}
+		NoErrors();
+	}
+
+	[Fact]
+	public void TheSpiderChasesForItsMinimumTimeThenOnlyWhileTheFiremanIsNear() {
+		Ennemi6 s = (Ennemi6)Add("spider", 350, 50);   // no ceiling: it drops to the floor at x -50, 350 from him
+		Assert.True(Track(s, 1.2f).min.x < -60);          // landed far from him, it still crawls his way a while
+		// He walks along 150 ahead of it, left past its patrol of 100 around x -50; then he is far away.
+		for (int i = 0; i < 300 && s.transform.localPosition.x > -160; i++) {
+			P.transform.localPosition = new Vector3(s.transform.localPosition.x - 150, P.transform.localPosition.y, -1);
+			Host.Step(DT);
+		}
+		P.transform.localPosition = new Vector3(-450, P.transform.localPosition.y, -1);
+		float x = s.transform.localPosition.x;
+		Run(1f);
+		Assert.True(s.transform.localPosition.x > x);   // it gave up and turned back to its patrol
 		NoErrors();
 	}
 

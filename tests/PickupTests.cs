@@ -158,6 +158,17 @@ public class PickupTests : LevelTest
 	}
 
 	[Fact]
+	public void ASwitchTheLevelLightsStaysLitAndShowsIt()
+	{
+		PlayWith(Fireman().R(Rec.Switch, 14, 5, M1, B(3), 500));   // on, timed
+		BlocSwitch sw = All<BlocSwitch>().Single();
+		Run(1f);
+		Assert.True(sw.IsON);
+		Assert.Equal("switch_on", sw.GetComponentInChildren<UISprite>().spriteName);
+		NoErrors();
+	}
+
+	[Fact]
 	public void ADropLightsASwitchAndAMissFallsOutOfTheZone()
 	{
 		PlayWith(Fireman().R(Rec.Switch, 14, 5, M1, B(0)));
