@@ -56,7 +56,7 @@ public class SoundType
 
 	static public AudioClipEx		snd_ambiant_jungle		= new AudioClipEx("snd_ambiant_jungle");
 	static public AudioClipEx		snd_ambiant_desert		= new AudioClipEx("snd_ambiant_desert");
-	static public AudioClipEx		snd_ambiant_mountain	= new AudioClipEx("snd_ambiant_desert");
+	static public AudioClipEx		snd_ambiant_mountain	= new AudioClipEx("snd_ambiant_mountain");
 
     static public AudioClipEx		snd_fireman_jump		= new AudioClipEx("snd_fireman_jump");
     static public AudioClipEx		snd_fireman_shoot_loop	= new AudioClipEx("snd_fireman_shoot_loop");

@@ -119,6 +119,61 @@ public class AudioInputTests : SceneTest, IDisposable
 		NoErrors();
 	}
 
+	[Fact]
+	public void MusicOffWithinTheFirstCrossFadeStopsTheIncomingMenuMusic()
+	{
+		Load("SceneMenus", 0.1f);
+		Click("SmallButtonSettings");   // slot 0 still empty, the menu music fading in in slot 1
+		Click("ButtonMusic", 1.5f);
+		Assert.False(AudioPlayerEx.MusicEnabled);
+		Assert.False(Pool()[0].isPlaying || Pool()[1].isPlaying);
+		NoErrors();
+	}
+
+	// A track started at once or with a fade ends a fading pause or stop and a cross-fade still running.
+	[Fact]
+	public void AStartedTrackIsNeitherPausedStoppedNorSwappedByAnEarlierFade()
+	{
+		Vars();
+		Musics.music_shop.Play();
+		AudioPlayerEx.pauseMusic(0.5f);
+		Host.Step(0.2f);
+		Musics.music_menu.Play();
+		Host.Step(0.6f);
+		Assert.True(Pool()[0].isPlaying && Pool()[0].volume == 1f);
+		Musics.music_shop.PlayFade(0.5f);
+		Host.Step(0.2f);
+		Musics.music_menu.Play();
+		Host.Step(0.6f);
+		Assert.True(Pool()[0].isPlaying && Pool()[0].clip.name == "music_menu" && Pool()[0].volume == 1f);
+		Assert.False(Pool()[1].isPlaying);
+		AudioPlayerEx.stopMusic(0.5f);
+		Host.Step(0.2f);
+		AudioPlayerEx.playMusic(Musics.music_shop, 0.5f);
+		Host.Step(0.6f);
+		Assert.True(Pool()[0].isPlaying && Pool()[0].volume == 1f);
+		AudioPlayerEx.pauseMusic(0.5f);
+		Host.Step(0.2f);
+		Musics.music_menu.PlayFade(0.5f);
+		Host.Step(0.6f);
+		Assert.True(Pool()[0].isPlaying && Pool()[0].clip.name == "music_menu" && Pool()[0].volume == 1f);
+	}
+
+	[Fact]
+	public void MusicResumedDuringAFadingPauseKeepsPlayingAndFadesInAtItsPace()
+	{
+		Vars();
+		Musics.music_shop.Play();
+		AudioSource music = Pool()[0];
+		AudioPlayerEx.pauseMusic(0.5f);
+		Host.Step(0.2f);
+		AudioPlayerEx.resumeMusic(0.5f);
+		Host.Step(0.2f);
+		Assert.Equal(0.4f, music.volume, 3);
+		Host.Step(0.6f);
+		Assert.True(music.isPlaying && music.volume == 1f);
+	}
+
 	// On a TV, NGUI's UICamera sends OnKey to the selected button; on this phone each button removes its key
 	// navigation at the end of its first frame, so the keys go in before a frame is stepped.
 	[Fact]

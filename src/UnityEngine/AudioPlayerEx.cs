@@ -124,15 +124,19 @@ namespace UnityEngine
 			if( !musicEnabled )
 				return;
 			
+			// Ends a pending fading stop or pause and a cross-fade, so FixedUpdate neither stops,
+			// pauses nor swaps out the track started here.
+			listAudio[1].Stop();
+			fade2Music = false;
+			fadeStop = false;
+			fadePause = false;
 			if( fade==0 )
 			{
 				listAudio[0].volume = 1.0f;
 				listAudio[0].clip = clip.clip;
 				listAudio[0].Play();
-				// Clears pending fade-in and fade-out so FixedUpdate does not overwrite the full
-				// volume set here.
+				// Clears a pending fade-in so FixedUpdate does not overwrite the full volume set here.
 				fadePlay = false;
-				fadeStop = false;
 			}
 			else
 			{
@@ -153,6 +157,11 @@ namespace UnityEngine
 			timeCur = 0;
 			timeFade = fade;
 			fade2Music = true;
+			// The cross-fade replaces any pending fade, which would otherwise stop or pause the
+			// new track once it is in slot 0.
+			fadeStop = false;
+			fadePause = false;
+			fadePlay = false;
 			listAudio[1].volume = 0f;
 			listAudio[1].clip = clip.clip;
 			listAudio[1].loop = true;
@@ -174,9 +183,10 @@ namespace UnityEngine
 			{
 				timeCur = 0;
 				fadeStop = true;
+				fadePlay = false;
 				timeFade = fade;
 			}
-			else if( listAudio[0].clip!=null )
+			else if( listAudio[0].clip!=null || fade2Music )
 			{
 				listAudio[0].Stop();
 				listAudio[1].Stop();
@@ -212,6 +222,8 @@ namespace UnityEngine
 			
 			if( listAudio[0].clip!=null )
 			{
+				// Ends a pending fading pause so FixedUpdate does not pause the resumed track.
+				fadePause = false;
 				if( fade==0 )
 				{
 					listAudio[0].volume = 1.0f;
