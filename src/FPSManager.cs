@@ -15,8 +15,8 @@ public class FPSManager
 	private static UILabel guiText;
 
 	// Use this for initialization
-	public static void Start () {
-		guiText =  null;
+	public static void Start (UILabel label) {
+		guiText =  label;
 		timeleft = updateInterval; 
 	}
 	
@@ -29,9 +29,8 @@ public class FPSManager
 		if( timeleft <= 0.0 )
 		{
 			
-			// The label shows the current frame's duration in seconds, such as 0.01667, not a
-			// frame count.
-			float fps = Time.deltaTime;
+			// The label shows the frames per second averaged over the interval, such as 60.00000.
+			float fps = accum/frames;
 			string format = System.String.Format("{0:F5}", fps);
 
 			guiText.text = format;

@@ -110,6 +110,17 @@ public class GUI_Texture : MonoBehaviour {
         _update = true;
     }
 
+	/// <summary>
+	/// Destroy the material made in Start and the mesh made in Apply.
+	/// </summary>
+    public virtual void OnDestroy()
+    {
+        DestroyImmediate(_material);
+        MeshFilter mf = GetComponent<MeshFilter>();
+        if (mf != null)
+            DestroyImmediate(mf.sharedMesh);
+    }
+
     /// <summary>
     /// Update this instance.
 	/// Test for _update has been done in order to apply changes for the current frame,
@@ -313,6 +324,9 @@ public class GUI_Texture : MonoBehaviour {
             {
                 _visible = value;
 				_update = true;
+                // A hidden object gets no Update to run Apply, so showing it activates it here.
+                if (_visible)
+                    gameObject.SetActive(true);
             }
         }
     }
@@ -341,8 +355,7 @@ public class GUI_Texture : MonoBehaviour {
 		// Manage active status
 		if(_visible != gameObject.activeSelf)
         {
-            // Deactivating the object stops its Update, so once hidden it is only shown again by a
-            // caller running Apply directly.
+            // Deactivating the object stops its Update; setting Visible back to true activates it.
             if (!_visible)
                 gameObject.SetActive(false);
             else
@@ -372,9 +385,13 @@ public class GUI_Texture : MonoBehaviour {
         mr.sharedMaterial.SetTexture("_MainTex", _texture);
 		// Now mesh uses UV, and UP (XY plane) vertex coordinates
         Texture tex = _material.mainTexture;
-        // Without a texture no mesh is built, and the collider is not updated either.
+        // Without a texture the mesh is emptied or not built, and the collider is not updated.
         if (tex == null)
+        {
+            if (mf.sharedMesh != null)
+                mf.sharedMesh.Clear();
             return;
+        }
 		
         // The whole texture is mapped, from 0 to 1 on both axes.
         float uvx = 0;
@@ -479,9 +496,9 @@ public class GUI_Texture : MonoBehaviour {
             BoxCollider bc = go.GetComponent<BoxCollider>() as BoxCollider;
             if (bc == null)
                 bc = go.AddComponent<BoxCollider>() as BoxCollider;
-            // The collider uses the full size but is centered on the pivot, so it lines up with
-            // the quad only for center and middle alignment.
+            // The collider uses the full size, centered on the quad for every alignment.
             bc.size = new Vector3(_width, _height, 1);
+            bc.center = new Vector3((_vsx + _vex) / 2, (_vsy + _vey) / 2, 0);
             // As a trigger it still takes mouse clicks but does not push other bodies.
             bc.isTrigger = true;
         }

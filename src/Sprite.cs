@@ -110,6 +110,13 @@ public class Sprite : MonoBehaviour {
 	{
 		_update = true;
 	}
+	/// <summary>
+	/// Destroys the mesh made in Awake.
+	/// </summary>
+	public virtual void OnDestroy()
+	{
+		DestroyImmediate(_mesh);
+	}
 	public virtual void Update () {
 
 		// If anything changed, update sprite

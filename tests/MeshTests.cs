@@ -130,20 +130,24 @@ public class MeshTests : SceneTest, IDisposable
 	[Theory]
 	[InlineData(GUI_Texture.AlignHorizontalEnum.AlignLeft, GUI_Texture.AlignVerticalEnum.AlignTop, 0, 64, 0, 32)]
 	[InlineData(GUI_Texture.AlignHorizontalEnum.AlignRight, GUI_Texture.AlignVerticalEnum.AlignBottom, -64, 0, -32, 0)]
-	public void GuiTexturePixelPerfectSizesToTheTextureAtOnce(GUI_Texture.AlignHorizontalEnum h,
+	public void GuiTexturePixelPerfectSizesQuadAndColliderToTheTextureAtOnce(GUI_Texture.AlignHorizontalEnum h,
 		GUI_Texture.AlignVerticalEnum v, float sx, float ex, float sy, float ey)
 	{
 		GUI_Texture t = MakeTexture(4, 3);
 		t.AlignHorizontal = h;
 		t.AlignVertical = v;
+		t.UseCollider = true;
 		Host.Step(0.02f);
 		t.PixelPerfect();
 
 		Assert.Equal(new[] { V(sx, ey), V(ex, ey), V(ex, sy), V(sx, sy) }, MeshOf(t).vertices);
+		BoxCollider bc = t.GetComponent<BoxCollider>();
+		Assert.Equal(new Vector3(64, 32, 1), bc.size);
+		Assert.Equal(V((sx + ex) / 2, (sy + ey) / 2), bc.center);
 	}
 
 	[Fact]
-	public void GuiTextureColliderFollowsUseColliderAndVisibleHidesIt()
+	public void GuiTextureColliderFollowsUseColliderAndVisibleHidesAndShowsIt()
 	{
 		GUI_Texture t = MakeTexture(4, 3);
 		t.UseCollider = true;
@@ -159,6 +163,10 @@ public class MeshTests : SceneTest, IDisposable
 		t.Visible = false;
 		Host.Step(0.02f);
 		Assert.False(t.gameObject.activeSelf);
+
+		t.Visible = true;
+		Host.Step(0.02f);
+		Assert.True(t.gameObject.activeSelf);
 		NoErrors();
 	}
 

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Tweener, Clock, ByteArrayReader, UIPanelScroller, Rotate, ManagerFont and InAppManager's
+// Tweener, Clock, FPSManager, ByteArrayReader, UIPanelScroller, Rotate, ManagerFont and InAppManager's
 // Encrypt/Decrypt (ItemObjetCache: ShopTests.LostAndFound...).
 public class UtilityTests : SceneTest
 {
@@ -98,6 +98,22 @@ public class UtilityTests : SceneTest
 		clock.Paused = false;
 		Tick(clock, 0f);
 		Assert.Equal("time\n00:00", label.text);
+	}
+
+	/******************************** FPSManager ********************************/
+
+	[Fact]
+	public void FpsManagerShowsTheFramesPerSecondOfTheIntervalOnItsLabel()
+	{
+		UILabel label = new GameObject("Fps").AddComponent<UILabel>();
+		FPSManager.Start(label);
+		Host.Step(0.125f);
+		FPSManager.Update();
+		Assert.Equal("", label.text);
+		Host.Step(0.375f);
+		FPSManager.Update();
+		// 8 then 2.667 frames per second over the half second.
+		Assert.Equal("5.33333", label.text);
 	}
 
 	/****************************** ByteArrayReader ******************************/
