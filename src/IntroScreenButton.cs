@@ -10,6 +10,8 @@ public class IntroScreenButton : MonoBehaviour {
 	
 	public MagmaIntroScreen.preHome.preHomeItem itemFromApi;
 	
+	private Texture2D imageCache;
+	
 	public IntroScreenButtonType introScreenButtonType = IntroScreenButtonType.None;
 	public enum IntroScreenButtonType{
 		None,
@@ -39,6 +41,7 @@ public class IntroScreenButton : MonoBehaviour {
 		label.text = string.Empty;
 		urlClick = string.Empty;
 		texture.mainTexture = null;
+		if (imageCache != null) Destroy(imageCache);
 	}
 	
 	
@@ -49,7 +52,8 @@ public class IntroScreenButton : MonoBehaviour {
 
 		if (b != null) {
 			
-			Texture2D imageCache = new Texture2D (75, 75, TextureFormat.ARGB32, false);
+			if (imageCache != null) Destroy(imageCache);
+			imageCache = new Texture2D (75, 75, TextureFormat.ARGB32, false);
 			
 			imageCache.LoadImage (b);
 			texture.mainTexture = imageCache as Texture;

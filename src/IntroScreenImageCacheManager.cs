@@ -94,15 +94,20 @@ public class IntroScreenImageCacheManager : MonoBehaviour {
 
 			if (string.IsNullOrEmpty(www.error))
 			{
-				b = www.texture.EncodeToPNG();
+				Texture2D tex = www.texture;
+				b = tex.EncodeToPNG();
+				Destroy(tex);
 				
 				saveImageCache(url, b);
 			}else{
 				Debug.LogError("Erreur réseau, pas d'image !");
 				b = new byte[0];
 			}
+			www.Dispose();
 			
-			
+			if (targetNotify != null) {
+				targetNotify.SendMessage(callbackFunction, SendMessageOptions.DontRequireReceiver);
+			}
 		}
 			
 		if (b.Length > 10){

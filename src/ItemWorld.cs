@@ -13,7 +13,8 @@ public class ItemWorld : MonoBehaviour
 	
 	public void setItemWorld2(int idWorld)
 	{
-		// The 24 cards and their key navigation are built once; later calls only refresh content.
+		// The 24 cards are built once; their key navigation is set again on every call, as it
+		// depends on the world and on which bonus cards are hidden.
 		if(itemLevel == null)
 		{
 			collider.enabled = false;
@@ -33,7 +34,10 @@ public class ItemWorld : MonoBehaviour
 				
 				itemLevel[i] = g.GetComponent<ItemLevel>();
 			}
-			
+		}
+		// Key navigation exists only on TV devices; elsewhere the cards drop their UIButtonKeysExt.
+		if(AndroidPlugin.Core.IsGoogleTV() || AndroidPlugin.Core.IsLexibox())
+		{
 			// Grid of 6 columns by 4 rows: down adds 6, up subtracts 6.
 			for(int i=0;i<24;i++)
 			{
@@ -55,10 +59,7 @@ public class ItemWorld : MonoBehaviour
 					// The last column in a row jumps right to the world button, except in world 3.
 					if((i+1)%6 == 0)
 					{
-						if(idWorld<3)
-						{
-							button.selectOnRight = MenusManager.Instance.buttonWorldRight.GetComponent<UIButtonKeysExt>();
-						}
+						button.selectOnRight = idWorld<3 ? MenusManager.Instance.buttonWorldRight.GetComponent<UIButtonKeysExt>() : null;
 					}
 					else
 					{
@@ -67,10 +68,7 @@ public class ItemWorld : MonoBehaviour
 					
 					if(i%6 == 0)
 					{
-						if(idWorld>1)
-						{
-							button.selectOnLeft = MenusManager.Instance.buttonWorldLeft.GetComponent<UIButtonKeysExt>();
-						}
+						button.selectOnLeft = idWorld>1 ? MenusManager.Instance.buttonWorldLeft.GetComponent<UIButtonKeysExt>() : null;
 						button.selectOnRight = ((UIButtonKeysExt)this.uiGridLevel.transform.GetChild(i+1).GetComponent<UIButtonKeysExt>());
 					}
 				}

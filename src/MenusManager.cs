@@ -1222,9 +1222,9 @@ public class MenusManager : UIButtonClickReceiver {
 		
 		textBulleShop = TextManager.GetText(listItemShop[selectedItemShop].desc).Replace("%s", ""+ (upgradeStep+1));
 		textBulleShopIndex = 0;
-		// Speech lasts a tenth of a second per character of the label text. For example, 30
+		// Speech lasts a tenth of a second per character of the bubble text. For example, 30
 		// characters talk for 3 s.
-		timeSpeakDocShop = labelNomItemShop.text.Length/10f;
+		timeSpeakDocShop = textBulleShop.Length/10f;
 		
 		Sounds.snd_ui_shop_talk01.Stop();
 		Sounds.snd_ui_shop_talk02.Stop();

@@ -69,8 +69,6 @@ public class UIButton : UIButtonColor
 			Color c = shouldBeEnabled ? defaultColor : disabledColor;
 			TweenColor tc = TweenColor.Begin(tweenTarget, 0.15f, c);
 			if (immediate) { tc.color = c; tc.enabled = false; }
-			tc.color = c;
-			tc.enabled = false;
 		}
 	}
 }

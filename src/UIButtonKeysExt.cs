@@ -143,6 +143,10 @@ public class UIButtonKeysExt : UIButtonKeys
                                     UICamera.selectedObject = gameObject;
                                 }
                             }
+                            else
+                            {
+                                UICamera.selectedObject = gameObject;
+                            }
                         }
 
                         if (selectOnRight.gameObject.GetComponent<UIButtonKeysExt>().backToLast)
@@ -170,11 +174,15 @@ public class UIButtonKeysExt : UIButtonKeys
 
                         if (!selectOnUp.gameObject.activeSelf)
                         {
-                            if (selectOnUpBackup != null)
+                            if (selectOnUpBackup != null && selectOnUpBackup.gameObject.activeSelf)
                             {
                                 // Only this direction sends OnHover to the backup.
                                 UICamera.selectedObject = selectOnUpBackup.gameObject;
                                 UICamera.Notify(UICamera.selectedObject, "OnHover", true);
+                            }
+                            else
+                            {
+                                UICamera.selectedObject = gameObject;
                             }
                         }
 

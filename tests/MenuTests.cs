@@ -220,6 +220,57 @@ public class MenuTests : SceneTest {
 	}
 
 	[Fact]
+	public void OnATvTheLevelCardLinksFollowTheBoughtBonusLevelsAndTheWorld() {
+		DeviceSettings.TV = true;
+		try {
+			Menus(1005);
+			Click("ButtonPlay");
+			UICamera.selectedObject = Card(1, 14).gameObject;
+			Press(KeyCode.DownArrow);   // level 20 is hidden
+			Assert.Same(Card(1, 14).gameObject, UICamera.selectedObject);
+			V.setObjetShopStep("extralevel1", 1);
+			Click("ButtonBackWorldSelect");
+			Click("ButtonPlay");
+			UICamera.selectedObject = Card(1, 14).gameObject;
+			Press(KeyCode.DownArrow);
+			Assert.Same(Card(1, 20).gameObject, UICamera.selectedObject);
+			// The same page set up for the last world has no world arrow to its right.
+			M.uiGridWorld.transform.GetChild(0).GetComponent<ItemWorld>().setItemWorld2(3);
+			UICamera.selectedObject = Card(1, 6).gameObject;
+			Press(KeyCode.RightArrow);
+			Assert.Same(Card(1, 6).gameObject, UICamera.selectedObject);
+			NoErrors();
+		} finally {
+			DeviceSettings.TV = false;
+		}
+	}
+
+	[Fact]
+	public void OnATvAnInactiveNeighbourRightOrUpWithNoActiveBackupKeepsTheSelection() {
+		DeviceSettings.TV = true;
+		try {
+			UIButtonKeysExt a = Button("a"), gone = Button("gone"), backup = Button("backup");
+			a.selectOnRight = a.selectOnUp = gone;
+			a.selectOnUpBackup = backup;
+			gone.gameObject.SetActive(false);
+			backup.gameObject.SetActive(false);
+			foreach (KeyCode key in new[] { KeyCode.RightArrow, KeyCode.UpArrow }) {
+				UICamera.selectedObject = a.gameObject;
+				UICamera.Notify(a.gameObject, "OnKey", key);
+				Assert.Same(a.gameObject, UICamera.selectedObject);
+			}
+		} finally {
+			DeviceSettings.TV = false;
+		}
+	}
+
+	static UIButtonKeysExt Button(string name) {
+		GameObject go = new GameObject(name);
+		go.AddComponent<BoxCollider>();
+		return go.AddComponent<UIButtonKeysExt>();
+	}
+
+	[Fact]
 	public void FirstPlayGoesStraightToLevelOne() {
 		List<string> loaded = new List<string>();
 		Host.SceneLoaded += loaded.Add;

@@ -68,6 +68,9 @@ namespace UnityEngine
 		public string text { get { return Encoding.UTF8.GetString(bytes); } }
 		public Dictionary<string, string> responseHeaders { get { return done ? mHeaders : new Dictionary<string, string>(); } }
 
+		// Releases the request (the stand-in holds nothing native).
+		public void Dispose() { }
+
 		public Texture2D texture {
 			get {
 				if (mTexture != null) return mTexture;
