@@ -42,6 +42,15 @@ public class PluginTests : SceneTest
 		p.showPub(0);
 		p.hidePub();
 		Assert.Empty(AndroidJNI.Calls);
+		// Page views, banners and rendered text give back the phone's local references they take.
+		p.pub = true;
+		int refs = AndroidJNI.LocalRefs;
+		p.track("menu");
+		p.showPub(1);
+		p.hidePub();
+		AndroidPlugin.Font.makeTexture("Play", 20f, 0, 2);
+		AndroidPlugin.Font.getLastTextureWidth();
+		Assert.Equal(refs, AndroidJNI.LocalRefs);
 	}
 
 	[Fact]

@@ -43,6 +43,8 @@ public class Adskit {
 		args[1].i = (int)type;
 		args[2].i = (int)align;
 		AndroidJNI.CallStaticVoidMethod (Adskit_class, Adskit_addadview, args);
+		AndroidJNI.DeleteLocalRef(args[0].l);
+		AndroidJNI.DeleteLocalRef(Adskit_class);
 	}
 	
 	// expose android method to unity(monoo) code 
@@ -58,6 +60,8 @@ public class Adskit {
 		args[2].i = x;
 		args[3].i = y;
 		AndroidJNI.CallStaticVoidMethod (Adskit_class, Adskit_addadview, args);
+		AndroidJNI.DeleteLocalRef(args[0].l);
+		AndroidJNI.DeleteLocalRef(Adskit_class);
 	}
 	
 	// expose android method to unity(monoo) code 
@@ -70,6 +74,7 @@ public class Adskit {
 		jvalue[] args = new jvalue[1];
 		args[0].i = index;
 		AndroidJNI.CallStaticVoidMethod (Adskit_class, Adskit_showAds, args);
+		AndroidJNI.DeleteLocalRef(Adskit_class);
 	}
 	
 	// expose android method to unity(monoo) code 
@@ -82,6 +87,7 @@ public class Adskit {
 		jvalue[] args = new jvalue[1];
 		args[0].i = index;
 		AndroidJNI.CallStaticVoidMethod (Adskit_class, Adskit_hideAds, args);
+		AndroidJNI.DeleteLocalRef(Adskit_class);
 	}
 	
 	// expose android method to unity(monoo) code 
@@ -95,6 +101,7 @@ public class Adskit {
 		args[0].i = index;
 		args[1].i = (int)align;
 		AndroidJNI.CallStaticVoidMethod (Adskit_class, Adskit_moveAds, args);
+		AndroidJNI.DeleteLocalRef(Adskit_class);
 	}
 
 	// expose android method to unity(monoo) code 
@@ -107,6 +114,7 @@ public class Adskit {
 		jvalue[] args = new jvalue[1];
 		args[0].i = index;
 		AndroidJNI.CallStaticVoidMethod (Adskit_class, Adskit_requeryAds, args);
+		AndroidJNI.DeleteLocalRef(Adskit_class);
 	}
 
 	// expose android method to unity(monoo) code 
@@ -119,6 +127,8 @@ public class Adskit {
 		jvalue[] args = new jvalue[1];
 		args[0].l = AndroidJNI.NewStringUTF(adUnitId);
 		AndroidJNI.CallStaticVoidMethod (Adskit_class, Adskit_addInterstitialAd, args);
+		AndroidJNI.DeleteLocalRef(args[0].l);
+		AndroidJNI.DeleteLocalRef(Adskit_class);
 	}
 
 	// expose android method to unity(monoo) code 
@@ -131,6 +141,7 @@ public class Adskit {
 		jvalue[] args = new jvalue[1];
 		args[0].i = index;
 		AndroidJNI.CallStaticVoidMethod (Adskit_class, Adskit_preloadInterstitialAd, args);
+		AndroidJNI.DeleteLocalRef(Adskit_class);
 	}
 
 	// expose android method to unity(monoo) code 
@@ -143,6 +154,7 @@ public class Adskit {
 		jvalue[] args = new jvalue[1];
 		args[0].i = index;
 		AndroidJNI.CallStaticVoidMethod (Adskit_class, Adskit_showInterstitialAd, args);
+		AndroidJNI.DeleteLocalRef(Adskit_class);
 	}
 }
 }

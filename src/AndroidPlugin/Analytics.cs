@@ -15,7 +15,10 @@ public class Analytics {
 		
 		jvalue[] args = new jvalue[1];
 		args[0].l = AndroidJNI.NewStringUTF(page);
-		return AndroidJNI.CallStaticBooleanMethod (analytics_class, analytics_track, args);
+		bool tracked = AndroidJNI.CallStaticBooleanMethod (analytics_class, analytics_track, args);
+		AndroidJNI.DeleteLocalRef(args[0].l);
+		AndroidJNI.DeleteLocalRef(analytics_class);
+		return tracked;
 	}
 	
 	// expose android method to unity(monoo) code 
@@ -27,7 +30,10 @@ public class Analytics {
 		
 		jvalue[] args = new jvalue[1];
 		args[0].l = AndroidJNI.NewStringUTF(page);
-		return AndroidJNI.CallStaticBooleanMethod (analytics_class, analytics_track, args);
+		bool tracked = AndroidJNI.CallStaticBooleanMethod (analytics_class, analytics_track, args);
+		AndroidJNI.DeleteLocalRef(args[0].l);
+		AndroidJNI.DeleteLocalRef(analytics_class);
+		return tracked;
 	}
 }
 }

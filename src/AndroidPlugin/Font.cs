@@ -24,7 +24,11 @@ public static byte[] makeTexture(string text, float size, int color, int borders
 	args[2].i = color;
 	args[3].i = borders;
 	System.IntPtr data_p = AndroidJNI.CallStaticObjectMethod (class_p, method_p, args);
-	return AndroidJNI.FromByteArray(data_p);
+	byte[] data = AndroidJNI.FromByteArray(data_p);
+	AndroidJNI.DeleteLocalRef(data_p);
+	AndroidJNI.DeleteLocalRef(args[0].l);
+	AndroidJNI.DeleteLocalRef(class_p);
+	return data;
 }
 
 /// <summary>
@@ -38,7 +42,9 @@ public static int getLastTextureWidth() {
 	
 	jvalue[] args = new jvalue[0];
 	// call core jni
-	return AndroidJNI.CallStaticIntMethod (class_p, method_p, args);
+	int size = AndroidJNI.CallStaticIntMethod (class_p, method_p, args);
+	AndroidJNI.DeleteLocalRef(class_p);
+	return size;
 	
 }
 /// <summary>
@@ -53,7 +59,9 @@ public static int getLastTextureHeight() {
 	
 	jvalue[] args = new jvalue[0];
 	// call core jni
-	return AndroidJNI.CallStaticIntMethod (class_p, method_p, args);
+	int size = AndroidJNI.CallStaticIntMethod (class_p, method_p, args);
+	AndroidJNI.DeleteLocalRef(class_p);
+	return size;
 }
 }
 }

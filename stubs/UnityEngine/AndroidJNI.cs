@@ -27,10 +27,15 @@ namespace UnityEngine
 			public string cls, name;
 		}
 
-		// Handles: classes (their name), methods, strings and byte arrays.
+		// Handles: classes (their name), methods, strings and byte arrays. All but the methods are local
+		// references, each held until DeleteLocalRef, as the phone's table holds them.
 		static readonly Dictionary<IntPtr, object> objects = new Dictionary<IntPtr, object>();
-		static readonly Dictionary<string, IntPtr> classes = new Dictionary<string, IntPtr>();
 		static long lastHandle;
+
+		// The local references held now.
+		public static int LocalRefs { get { int n = 0; foreach (object o in objects.Values) if (!(o is Method)) n++; return n; } }
+
+		public static void DeleteLocalRef(IntPtr obj) { objects.Remove(obj); }
 
 		static IntPtr Handle(object o)
 		{
@@ -47,15 +52,7 @@ namespace UnityEngine
 
 		public static int AttachCurrentThread() { return 0; }
 
-		public static IntPtr FindClass(string name)
-		{
-			IntPtr h;
-			if (!classes.TryGetValue(name, out h)) {
-				h = Handle(name);
-				classes[name] = h;
-			}
-			return h;
-		}
+		public static IntPtr FindClass(string name) { return Handle(name); }
 
 		public static IntPtr GetStaticMethodID(IntPtr clazz, string name, string sig)
 		{
