@@ -336,9 +336,8 @@ public class EnemyTests : SceneTest
 			Host.Step(DT);
 		}
 		P.transform.localPosition = new Vector3(-450, P.transform.localPosition.y, -1);
-		float x = s.transform.localPosition.x;
-		Run(1f);
-		Assert.True(s.transform.localPosition.x > x);   // it gave up and turned back to its patrol
+		Bounds back = Track(s, 4f);   // what is left of its minimum time (under 3 s), then its patrol
+		Assert.True(s.transform.localPosition.x > back.min.x + 10);   // it gave up and turned back
 		NoErrors();
 	}
 
