@@ -108,6 +108,7 @@ public class StartTests : SceneTest, IDisposable
 		Host.LoadScene("intro");
 		Until(() => server.Requests.Count(r => r.StartsWith("/api")) == 4);
 		Settle();
+		if (cached) Until(() => Item(0) != null);
 		Assert.Equal(4, server.Requests.Count(r => r.StartsWith("/api")));
 		Assert.Equal(cached, Item(0) != null);
 		NoErrors();
