@@ -42,9 +42,9 @@ public static int getLastTextureWidth() {
 	
 	jvalue[] args = new jvalue[0];
 	// call core jni
-	int size = AndroidJNI.CallStaticIntMethod (class_p, method_p, args);
+	int width = AndroidJNI.CallStaticIntMethod (class_p, method_p, args);
 	AndroidJNI.DeleteLocalRef(class_p);
-	return size;
+	return width;
 	
 }
 /// <summary>
@@ -59,9 +59,9 @@ public static int getLastTextureHeight() {
 	
 	jvalue[] args = new jvalue[0];
 	// call core jni
-	int size = AndroidJNI.CallStaticIntMethod (class_p, method_p, args);
+	int height = AndroidJNI.CallStaticIntMethod (class_p, method_p, args);
 	AndroidJNI.DeleteLocalRef(class_p);
-	return size;
+	return height;
 }
 }
 }
