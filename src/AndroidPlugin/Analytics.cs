@@ -26,11 +26,11 @@ public class Analytics {
 		AndroidJNI.AttachCurrentThread();
 		
 		System.IntPtr analytics_class  = AndroidJNI.FindClass("up/Analytics");
-		System.IntPtr analytics_track = AndroidJNI.GetStaticMethodID (analytics_class, "trackAndDispatch", "(Ljava/lang/String;)Z");
+		System.IntPtr analytics_trackAndDispatch = AndroidJNI.GetStaticMethodID (analytics_class, "trackAndDispatch", "(Ljava/lang/String;)Z");
 		
 		jvalue[] args = new jvalue[1];
 		args[0].l = AndroidJNI.NewStringUTF(page);
-		bool tracked = AndroidJNI.CallStaticBooleanMethod (analytics_class, analytics_track, args);
+		bool tracked = AndroidJNI.CallStaticBooleanMethod (analytics_class, analytics_trackAndDispatch, args);
 		AndroidJNI.DeleteLocalRef(args[0].l);
 		AndroidJNI.DeleteLocalRef(analytics_class);
 		return tracked;
