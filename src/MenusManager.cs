@@ -282,25 +282,25 @@ public class MenusManager : UIButtonClickReceiver {
 		// step is at least 1.
 		if(listItemShop[selectedItemShop].stepMax == 3){
 			spriteGaugeBase.gameObject.active = true;
-			int cptX = listItemShop[selectedItemShop].step;
+			int gaugeLevel = listItemShop[selectedItemShop].step;
 			
 			if(timeBlink>=0){
-				cptX++;
+				gaugeLevel++;
 			}
 			
-			if(cptX>=1){
+			if(gaugeLevel>=1){
 				spriteGaugeLvl1.gameObject.active = true;
 			}else{
 				spriteGaugeLvl1.gameObject.active = false;
 			}
 			
-			if(cptX>=2){
+			if(gaugeLevel>=2){
 				spriteGaugeLvl2.gameObject.active = true;
 			}else{
 				spriteGaugeLvl2.gameObject.active = false;
 			}
 			
-			if(cptX>=3){
+			if(gaugeLevel>=3){
 				spriteGaugeLvl3.gameObject.active = true;
 			}else{
 				spriteGaugeLvl3.gameObject.active = false;
@@ -977,36 +977,36 @@ public class MenusManager : UIButtonClickReceiver {
 			else
 				buttonWorldRight.SetActiveRecursively(true);
 			
-			int cptSpriteCache = selectedWorld+1;
-			if(!VarsManager.Instance.getObjetCache(cptSpriteCache, 0)){
+			int worldNumber = selectedWorld+1;
+			if(!VarsManager.Instance.getObjetCache(worldNumber, 0)){
 				spritePetCache1.gameObject.active = true;
 			}
 			else{
 				spritePetCache1.gameObject.active = false;
 			}
 			
-			if(!VarsManager.Instance.getObjetCache(cptSpriteCache, 1)){
+			if(!VarsManager.Instance.getObjetCache(worldNumber, 1)){
 				spritePetCache2.gameObject.active = true;
 			}
 			else{
 				spritePetCache2.gameObject.active = false;
 			}
 			
-			if(!VarsManager.Instance.getObjetCache(cptSpriteCache, 2)){
+			if(!VarsManager.Instance.getObjetCache(worldNumber, 2)){
 				spritePetCache3.gameObject.active = true;
 			}
 			else{
 				spritePetCache3.gameObject.active = false;
 			}
 			
-			if(!VarsManager.Instance.getObjetCache(cptSpriteCache, 3)){
+			if(!VarsManager.Instance.getObjetCache(worldNumber, 3)){
 				spritePetCache4.gameObject.active = true;
 			}
 			else{
 				spritePetCache4.gameObject.active = false;
 			}
 			
-			if(!VarsManager.Instance.getObjetCache(cptSpriteCache, 4)){
+			if(!VarsManager.Instance.getObjetCache(worldNumber, 4)){
 				spritePetCache5.gameObject.active = true;
 			}
 			else{
@@ -1015,7 +1015,7 @@ public class MenusManager : UIButtonClickReceiver {
 			
 			// Buying extralevelN hides every hidden-object marker for that world. Otherwise the
 			// sixth marker always shows.
-			if(VarsManager.Instance.getObjetShopStep("extralevel"+cptSpriteCache) == 1){
+			if(VarsManager.Instance.getObjetShopStep("extralevel"+worldNumber) == 1){
 				spritePetCache1.gameObject.active = false;
 				spritePetCache2.gameObject.active = false;
 				spritePetCache3.gameObject.active = false;
@@ -1027,7 +1027,7 @@ public class MenusManager : UIButtonClickReceiver {
 				spritePetCache6.gameObject.active = true;
 			}
 			
-			labelSelectWorldName.text = TextManager.GetText("res_title_monde"+cptSpriteCache);
+			labelSelectWorldName.text = TextManager.GetText("res_title_monde"+worldNumber);
 			
 			
 			
@@ -1053,8 +1053,8 @@ public class MenusManager : UIButtonClickReceiver {
 		// On TV devices the arrows hand d-pad focus to the first level of the visible world when
 		// they are disabled.
 		if (Core.IsGoogleTV() || Core.IsLexibox()) {
-			buttonWorldLeft.GetComponent<UIButtonKeysExt>().selectOnDisable = (UIButtonKeysExt)uiGridWorld.transform.GetChild(selectedWorld).GetComponent<ItemWorld>().uiGridLevel.transform.GetChild(0).GetComponent<UIButtonKeysExt>();
-			buttonWorldRight.GetComponent<UIButtonKeysExt>().selectOnDisable = (UIButtonKeysExt)uiGridWorld.transform.GetChild(selectedWorld).GetComponent<ItemWorld>().uiGridLevel.transform.GetChild(0).GetComponent<UIButtonKeysExt>();
+			buttonWorldLeft.GetComponent<UIButtonKeysExt>().selectOnDisable = uiGridWorld.transform.GetChild(selectedWorld).GetComponent<ItemWorld>().uiGridLevel.transform.GetChild(0).GetComponent<UIButtonKeysExt>();
+			buttonWorldRight.GetComponent<UIButtonKeysExt>().selectOnDisable = uiGridWorld.transform.GetChild(selectedWorld).GetComponent<ItemWorld>().uiGridLevel.transform.GetChild(0).GetComponent<UIButtonKeysExt>();
 		}
 
 		uiGridWorld.transform.GetChild(selectedWorld).transform.localPosition = new Vector3(4*Screen.height*selectedWorld,0,0);
@@ -1506,14 +1506,14 @@ public class MenusManager : UIButtonClickReceiver {
 	}
 	
 	public int maxUnlockedSkin() {
-		int num = 0;
+		int maxSkin = 0;
 		// The highest owned skin of 1–6. The right arrows hide once the index reaches it.
 		for(int i=1;i<=6;i++){
 			if(VarsManager.Instance.getObjetShopStep("custom_fireman_skin"+i) > 0){
-				num = i;
+				maxSkin = i;
 			}
 		}
-		return num;
+		return maxSkin;
 	}
 	
 	private void updateSkinPompier(int changeHead, int changeJacket) {
@@ -1556,7 +1556,7 @@ public class MenusManager : UIButtonClickReceiver {
 		}
 		VarsManager.Instance.setSkinJacket(currentSkinJacket);
 		
-		int num = maxUnlockedSkin();
+		int maxSkin = maxUnlockedSkin();
 		
 		if(currentSkinHead<=0){
 			buttonQGSkinHeadLeft.gameObject.SetActive(false);
@@ -1564,7 +1564,7 @@ public class MenusManager : UIButtonClickReceiver {
 			buttonQGSkinHeadLeft.gameObject.SetActive(true);
 		}
 		
-		if(currentSkinHead>=num){
+		if(currentSkinHead>=maxSkin){
 			buttonQGSkinHeadRight.gameObject.SetActive(false);
 		}else{
 			buttonQGSkinHeadRight.gameObject.SetActive(true);
@@ -1576,7 +1576,7 @@ public class MenusManager : UIButtonClickReceiver {
 			buttonQGSkinJacketLeft.gameObject.SetActive(true);
 		}
 		
-		if(currentSkinJacket>=num){
+		if(currentSkinJacket>=maxSkin){
 			buttonQGSkinJacketRight.gameObject.SetActive(false);
 		}else{
 			buttonQGSkinJacketRight.gameObject.SetActive(true);
