@@ -107,8 +107,8 @@ public class MagmaIntroScreen : MonoBehaviour {
 
         Debug.Log("loading url : "+apiUrl);
         
-        WWW www2 = new WWW(apiUrl, form.data, headers);
-        StartCoroutine(WaitForRequest(www2));
+        WWW www = new WWW(apiUrl, form.data, headers);
+        StartCoroutine(WaitForRequest(www));
     }
 
     IEnumerator WaitForRequest(WWW www) {
@@ -299,7 +299,7 @@ public class MagmaIntroScreen : MonoBehaviour {
 		}
 	}
 	
-	public void preHomeClick(preHome.preHomeItem ns){
+	public void preHomeClick(preHome.preHomeItem item){
 		
 		clickedGameItem = true;
 		
@@ -309,15 +309,15 @@ public class MagmaIntroScreen : MonoBehaviour {
 		form.AddField("a", "cph");
 		form.AddField("lng", SystemLanguage.French.Equals(Application.systemLanguage) ? "fr" : "en" );
         form.AddField("pn", this.getAppPackageName());
-		form.AddField("pn2",ns.pname);
+		form.AddField("pn2",item.pname);
         form.AddField("os", this.getPlatformString());
         Dictionary<string,string> headers = new Dictionary<string,string>();
         headers.Add("Accept-Encoding","gzip, deflate");
         
-        WWW www2 = new WWW(apiUrl, form.data, headers);
-        StartCoroutine(ignoreResponse(www2));
+        WWW www = new WWW(apiUrl, form.data, headers);
+        StartCoroutine(ignoreResponse(www));
 		
-		PluginScript.Instance.track("IntroScreen/Click/"+ns.pname);
+		PluginScript.Instance.track("IntroScreen/Click/"+item.pname);
 		
 	}
 	
