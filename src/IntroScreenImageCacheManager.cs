@@ -58,11 +58,11 @@ public class IntroScreenImageCacheManager : MonoBehaviour {
 		WriteFully(Application.persistentDataPath+"/imgcache/"+getFilename(url), b);
 	}
 	
-	public void getImageCache(IntroScreenButton obj, string url, GameObject targetNotify, string callbackFunction, string appName, string urlMarket){
-		StartCoroutine(getImageCacheCoroutine(obj, url, targetNotify, callbackFunction, appName, urlMarket));	
+	public void getImageCache(IntroScreenButton button, string url, GameObject targetNotify, string callbackFunction, string appName, string urlMarket){
+		StartCoroutine(getImageCacheCoroutine(button, url, targetNotify, callbackFunction, appName, urlMarket));	
 	}
 	
-	private IEnumerator getImageCacheCoroutine(IntroScreenButton obj, string url, GameObject targetNotify, string callbackFunction, string appName, string urlMarket){
+	private IEnumerator getImageCacheCoroutine(IntroScreenButton button, string url, GameObject targetNotify, string callbackFunction, string appName, string urlMarket){
 		
 		byte[] b = null;
 		
@@ -111,10 +111,10 @@ public class IntroScreenImageCacheManager : MonoBehaviour {
 		}
 			
 		if (b.Length > 10){
-			obj.setImageAndLabelInList (b, appName, urlMarket);
+			button.setImageAndLabelInList (b, appName, urlMarket);
 		}
 		else{
-			obj.setImageAndLabelInList (null, appName, urlMarket);
+			button.setImageAndLabelInList (null, appName, urlMarket);
 		}	
 		
 
