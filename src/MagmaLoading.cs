@@ -89,7 +89,7 @@ public class MagmaLoading : MonoBehaviour {
 	public void checkScreenRotation() {
 		if(tmpScreenFingerPrint != Screen.width.ToString() + "/" + Screen.height.ToString()) {
 			float adjustedScale = GetComponent<UIRoot>().pixelSizeAdjustment;
-			float newWidth = (float)Screen.width;
+			float newWidth = Screen.width;
 			// Height keeps the 742:145 proportion, e.g. width 1484 with adjustment 1 gives 290.
 			float newHeight = newWidth*adjustedScale/742.0f*145.0f;
 
