@@ -56,7 +56,7 @@ public class IntroScreenButton : MonoBehaviour {
 			imageCache = new Texture2D (75, 75, TextureFormat.ARGB32, false);
 			
 			imageCache.LoadImage (b);
-			texture.mainTexture = imageCache as Texture;
+			texture.mainTexture = imageCache;
 		}
 
 		urlClick = urlMarket;
