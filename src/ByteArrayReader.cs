@@ -24,13 +24,13 @@ public class ByteArrayReader {
 
     public short ReadInt16() {
         // Low byte first: bytes 0x34, 0x12 give 0x1234. The cast back to short keeps the sign.
-        int b = (int) _data[_pos] | ((int) _data[_pos + 1] << 8);
+        int b = _data[_pos] | (_data[_pos + 1] << 8);
         _pos += 2;
         return (short) b;
     }
 
     public int ReadInt32() {
-        int b = (int) _data[_pos] | ((int) _data[_pos + 1] << 8) | ((int) _data[_pos + 2] << 16) | ((int) _data[_pos + 3] << 24);
+        int b = _data[_pos] | (_data[_pos + 1] << 8) | (_data[_pos + 2] << 16) | (_data[_pos + 3] << 24);
         _pos += 4;
         return b;
     }
@@ -41,35 +41,35 @@ public class ByteArrayReader {
     /// </summary>
     public int Read_Flip(int f) {
         if (check_Flip(f)) {
-            return (int) ReadByte();
+            return ReadByte();
         }
         return 0;
     }
 
     public int Read_Angle(int f) {
         if (check_Angle(f)) {
-            return (int) ReadInt16();
+            return ReadInt16();
         }
         return 0;
     }
 
     public int Read_OfsX(int f) {
         if (check_OfsX(f)) {
-            return (int) ReadInt16();
+            return ReadInt16();
         }
         return 0;
     }
 
     public int Read_OfsY(int f) {
         if (check_OfsY(f)) {
-            return (int) ReadInt16();
+            return ReadInt16();
         }
         return 0;
     }
 
     public int Read_Tag(int f) {
         if (check_Tag(f)) {
-            return (int) ReadInt16();
+            return ReadInt16();
         }
         return 0;
     }
