@@ -27,20 +27,17 @@ public class ButtonBar : MonoBehaviour {
             _threshold = 60;
             _texture = Common.FindTransform("TextureBackground");
             Vector3 localScale = _texture.localScale;
-            Transform transform = base.transform;
-            int length = _buttons.Length;
             int enabledButtons = GetEnabledButtons();
             int i = 0;
-            for (int j = 0; j < length; j++) {
+            for (int j = 0; j < _buttons.Length; j++) {
                 Transform trans = _buttons[j];
                 if (trans != null && trans.gameObject.activeSelf) {
-                    Vector3 transformLocalPosition = transform.localPosition;
                     // Spacing divides the width into enabled+1 gaps: width 600 with 5 buttons puts
                     // them at -200, -100, 0, 100, 200.
-                    float x = (localScale.x / ((float)enabledButtons + 1f) * ((float)i + 1f)) - (localScale.x * 0.5f);
+                    float x = (localScale.x / (enabledButtons + 1f) * (i + 1f)) - (localScale.x * 0.5f);
                     float y = localScale.y * 0.5f;
                     // 70 units above the texture's bottom edge.
-                    trans.localPosition = new Vector3(x, -y + 70, transformLocalPosition.z);
+                    trans.localPosition = new Vector3(x, -y + 70, transform.localPosition.z);
                     i++;
                 }
             }
