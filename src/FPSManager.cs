@@ -12,11 +12,11 @@ public class FPSManager
 	private static int frames = 0;
 	private static float timeleft;
 	
-	private static UILabel guiText;
+	private static UILabel fpsLabel;
 
 	// Use this for initialization
 	public static void Start (UILabel label) {
-		guiText =  label;
+		fpsLabel =  label;
 		timeleft = updateInterval; 
 	}
 	
@@ -31,9 +31,7 @@ public class FPSManager
 			
 			// The label shows the frames per second averaged over the interval, such as 60.00000.
 			float fps = accum/frames;
-			string format = System.String.Format("{0:F5}", fps);
-
-			guiText.text = format;
+			fpsLabel.text = System.String.Format("{0:F5}", fps);
 			timeleft = updateInterval;
 			accum = 0.0F;
 			frames = 0;
