@@ -63,8 +63,7 @@ public class Clock {
             int minutes = val / 60;
             int seconds = val % 60;
             // 125 seconds shows as 02:05; minutes are not capped at 99.
-            string s = "time\n" + ((minutes < 10) ? "0" : String.Empty) + minutes + ":" + ((seconds < 10) ? "0" : String.Empty) + seconds;
-            _label.text = s;
+            _label.text = "time\n" + ((minutes < 10) ? "0" : String.Empty) + minutes + ":" + ((seconds < 10) ? "0" : String.Empty) + seconds;
         }
     }
 }
