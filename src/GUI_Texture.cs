@@ -365,14 +365,14 @@ public class GUI_Texture : MonoBehaviour {
         // its filter or renderer.
         GameObject go = gameObject;
 		// Create mesh and filter
-        MeshFilter mf = go.GetComponent<MeshFilter>() as MeshFilter;
+        MeshFilter mf = go.GetComponent<MeshFilter>();
         if (mf == null)
-            mf = go.AddComponent<MeshFilter>() as MeshFilter;
+            mf = go.AddComponent<MeshFilter>();
 		// Create renderer and set material
-        MeshRenderer mr = go.GetComponent<MeshRenderer>() as MeshRenderer;
+        MeshRenderer mr = go.GetComponent<MeshRenderer>();
         if (mr == null)
         {
-            mr = go.AddComponent<MeshRenderer>() as MeshRenderer;
+            mr = go.AddComponent<MeshRenderer>();
             mr.castShadows = false;
             mr.receiveShadows = false;
         }
@@ -493,9 +493,9 @@ public class GUI_Texture : MonoBehaviour {
 		// Modify state of possible collider
 		if(_useCollider)
         {
-            BoxCollider bc = go.GetComponent<BoxCollider>() as BoxCollider;
+            BoxCollider bc = go.GetComponent<BoxCollider>();
             if (bc == null)
-                bc = go.AddComponent<BoxCollider>() as BoxCollider;
+                bc = go.AddComponent<BoxCollider>();
             // The collider uses the full size, centered on the quad for every alignment.
             bc.size = new Vector3(_width, _height, 1);
             bc.center = new Vector3((_vsx + _vex) / 2, (_vsy + _vey) / 2, 0);
@@ -504,7 +504,7 @@ public class GUI_Texture : MonoBehaviour {
         }
         else
         {
-            var bc = go.GetComponent<BoxCollider>() as BoxCollider;
+            var bc = go.GetComponent<BoxCollider>();
             // DestroyImmediate also works in edit mode; with no collider on the object there is
             // nothing to remove.
             DestroyImmediate(bc);
