@@ -5,10 +5,10 @@ public class TransitionAnim : MonoBehaviour {
     private GUI_Sprite s;
 	public void Start () {
 
-        s = GetComponent<GUI_Sprite>() as GUI_Sprite;
+        s = GetComponent<GUI_Sprite>();
 	}
 
-    private float duration = 2;
+    private float speed = 2;
 
     private bool dirty = true;
     private bool reverse;
@@ -31,9 +31,9 @@ public class TransitionAnim : MonoBehaviour {
         if (playing == false)
             return;
         dirty = true;
-        // Here duration is a rate, not a time: a value of 2 finishes the wipe in about half a
+        // Here speed is a rate, not a time: a value of 2 finishes the wipe in about half a
         // second.
-        vFactor += Time.deltaTime*duration;
+        vFactor += Time.deltaTime*speed;
 
 		// Clamping to 1 makes the last frame land exactly on the target scale.
 		if(vFactor > 1)
