@@ -63,20 +63,20 @@ public class ItemWorld : MonoBehaviour
 					}
 					else
 					{
-						button.selectOnRight = ((UIButtonKeysExt)this.uiGridLevel.transform.GetChild(i+1).GetComponent<UIButtonKeysExt>());
+						button.selectOnRight = this.uiGridLevel.transform.GetChild(i+1).GetComponent<UIButtonKeysExt>();
 					}
 					
 					if(i%6 == 0)
 					{
 						button.selectOnLeft = idWorld>1 ? MenusManager.Instance.buttonWorldLeft.GetComponent<UIButtonKeysExt>() : null;
-						button.selectOnRight = ((UIButtonKeysExt)this.uiGridLevel.transform.GetChild(i+1).GetComponent<UIButtonKeysExt>());
+						button.selectOnRight = this.uiGridLevel.transform.GetChild(i+1).GetComponent<UIButtonKeysExt>();
 					}
 				}
 				// This left link overrides the world-left link set above for row starts other than
 				// the first.
 				if(i>0)
 				{
-					button.selectOnLeft = ((UIButtonKeysExt)this.uiGridLevel.transform.GetChild(i-1).GetComponent<UIButtonKeysExt>());
+					button.selectOnLeft = this.uiGridLevel.transform.GetChild(i-1).GetComponent<UIButtonKeysExt>();
 				}
 				
 				// For hidden bonus cards the card above loses its down link, using the same rule
