@@ -9,7 +9,6 @@ public static class MonoBehaviourExtension
 		tr.localRotation = Quaternion.identity;
 		tr.localScale = Vector3.one;
 		tr.localPosition = position;
-		T t = o.AddComponent<T>();
-		return t;
+		return o.AddComponent<T>();
 	}
 }
