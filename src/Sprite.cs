@@ -66,7 +66,7 @@ public class Sprite : MonoBehaviour {
 	protected MeshFilter _mf;
 	protected MeshRenderer _mr;
 	#endregion
-	#region MonoaudioBehavior
+	#region MonoBehaviour
 	//Awake()
 	public virtual void Awake() {
 		
