@@ -82,9 +82,9 @@ public class LevelLoader
 		// only moves past kept children. childCount caps the passes at the starting number of
 		// children, so the loop ends even when only kept children remain.
 		while (pRoot.transform.childCount > 0) {
-			var gameObject = pRoot.transform.GetChild (index).gameObject;
-			if (!"BG".Equals (gameObject.name) && !"talky".Equals (gameObject.name)) {
-				Object.DestroyImmediate (gameObject);
+			var child = pRoot.transform.GetChild (index).gameObject;
+			if (!"BG".Equals (child.name) && !"talky".Equals (child.name)) {
+				Object.DestroyImmediate (child);
 			} else {
 				index++;
 			}
@@ -309,7 +309,7 @@ public class LevelLoader
 		if (!check_Mode (flag))
 			return;
 		
-		var obj = nm (gp (TYPE_HYDRANT), col, row, 0);
+		nm (gp (TYPE_HYDRANT), col, row, 0);
 	}
 	static void rCoin (ByteArrayReader br)
 	{
@@ -548,7 +548,7 @@ public class LevelLoader
 		int iflip = br.Read_Flip (flag);
 		int ofsx = br.Read_OfsX (flag);
 		int ofsy = br.Read_OfsY (flag);
-		int t0 = br.Read_Tag (flag);
+		int tag_id = br.Read_Tag (flag);
 		
 		int switchFlag = br.ReadByte ();
 		
@@ -561,7 +561,7 @@ public class LevelLoader
 			return;
 		
 		BlocSwitch b = add_Switch (new Vector3 (scaleX (col), scaleY (row)));
-		b.setup (angle, FLIP_H [iflip], FLIP_V [iflip], ofsx, ofsy, 0, t0, loopTime, isEnabled);
+		b.setup (angle, FLIP_H [iflip], FLIP_V [iflip], ofsx, ofsy, 0, tag_id, loopTime, isEnabled);
 	}
 	
 	
@@ -582,9 +582,7 @@ public class LevelLoader
 		BoxCollider box = obj.AddComponent<BoxCollider> ();
 		int w = (xmax - xmin) * 50;
 		int h = (ymax - ymin) * 50;
-		int a1 = w >> 1;
-		int a2 = h >> 1;
-		box.center = new Vector3 (a1 - 25, -a2 + 25, 0);
+		box.center = new Vector3 ((w >> 1) - 25, -(h >> 1) + 25, 0);
 		box.size = new Vector3 (w + 1, h + 1, 200);
 		box.material = GameManager.Instance.defaultMaterial;
 		box.enabled = true;
@@ -759,9 +757,7 @@ public class LevelLoader
 		t.localRotation = Quaternion.identity;
 		t.localScale = Vector3.one;
 		t.localPosition = p;
-		T m = obj.GetComponent<T> ();
-		
-		return m;
+		return obj.GetComponent<T> ();
 	}
 
 	public static T CreateObject<T> (string n, Vector3 p) where T : MonoBehaviour
@@ -772,9 +768,7 @@ public class LevelLoader
 		t.localRotation = Quaternion.identity;
 		t.localScale = Vector3.one;
 		t.localPosition = p;
-		T m = obj.AddComponent<T> ();
-		
-		return m;
+		return obj.AddComponent<T> ();
 	}
 
 	public static BubbleBlast add_BubbleBlast (Vector3 p, int tag)
