@@ -296,7 +296,7 @@ public class MyLevelLoader {
 		if(!check_Mode(f))
 			return;
 		
-		GameObject g = nm (gp(TYPE_HYDRANT), x, y, 0);
+		nm (gp(TYPE_HYDRANT), x, y, 0);
 		
 	}
 	
@@ -697,13 +697,12 @@ public class MyLevelLoader {
 		
 		GameManager.decors = new Decor[decors.Count];
 		for(int i=0; i<decors.Count; i++) {
-			Decor A = (Decor)decors[i];
-			GameManager.decors[i] = A;
+			GameManager.decors[i] = decors[i];
 		}
 		
 		// In two-player mode, the second fireman spawns at player 0's position.
 		if(GameManager.pompiers.Count > 0) {
-			GameManager.Instance.mPompier = ((Pompier)GameManager.pompiers[0]).gameObject;
+			GameManager.Instance.mPompier = GameManager.pompiers[0].gameObject;
 			
 			if(VarsManager.Instance.twoPlayer) {
 				add_Pompier(GameManager.Instance.mPompier.transform.localPosition);
