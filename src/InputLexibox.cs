@@ -43,15 +43,14 @@ public class InputLexibox:InputBase
 		return Input.GetKeyDown( Key ) ; 
 	}
 	public override bool GetKeyUp( KeyCode Key ) { 
-		bool isTrue=true;
 		if(Key==KeyCode.LeftArrow)
-		return !_leftArrow && _lastLeftArrow==isTrue;
+		return !_leftArrow && _lastLeftArrow;
 		if(Key==KeyCode.RightArrow)
-		return !_rightArrow && _lastRightArrow==isTrue;
+		return !_rightArrow && _lastRightArrow;
 		if(Key==KeyCode.UpArrow)
-		return !_upArrow && _lastUpArrow==isTrue;
+		return !_upArrow && _lastUpArrow;
 		if(Key==KeyCode.DownArrow)
-		return !_downArrow && _lastDownArrow==isTrue;
+		return !_downArrow && _lastDownArrow;
 		if(Key==KeyCode.X)
 		return Input.GetKeyUp(KeyCode.JoystickButton0) ;
 		if(Key==KeyCode.W)
