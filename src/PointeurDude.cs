@@ -6,7 +6,7 @@ public class PointeurDude : MonoBehaviour {
 	public GameObject cible;
 	public UISprite sprite;
 	public float alpha;
-	private int threshold;
+	private int frameCount;
 	private float minDist;
 	private bool near;
 
@@ -16,8 +16,8 @@ public class PointeurDude : MonoBehaviour {
 		}
 		// The search runs only on every fourth frame, so alpha fades use one frame's deltaTime per
 		// run and fade about four times slower.
-		threshold = (threshold + 1) % 4;
-		if (threshold != 0) {
+		frameCount = (frameCount + 1) % 4;
+		if (frameCount != 0) {
 			return;
 		}
 		cible = null;
