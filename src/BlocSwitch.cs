@@ -15,7 +15,7 @@ public class BlocSwitch : Decor, ISwitchable {
     public void setup(int pAngle, int pHFlip, int pVFlip, float pOx, float pOy, float pOz, int pTagID, int pTtl, bool pEnabled) {
         GameObject spriteObject = new GameObject("Sprite");
         Transform spriteTransform = spriteObject.transform;
-        spriteTransform.parent = base.gameObject.transform;
+        spriteTransform.parent = gameObject.transform;
         spriteTransform.localPosition = new Vector3(0.0f, -8f, 0.0f);
         spriteTransform.localScale = new Vector3(34f, 34f, 1f);
         spriteTransform.localRotation = Quaternion.identity;
@@ -23,13 +23,13 @@ public class BlocSwitch : Decor, ISwitchable {
         sprite = spriteObject.AddComponent<UISprite>();
         sprite.atlas = GameManager.Instance.AtlasFire;
         sprite.spriteName = pEnabled ? "switch_on" : "switch_off";
-        mainCollider = base.gameObject.AddComponent<BoxCollider>();
+        mainCollider = gameObject.AddComponent<BoxCollider>();
         mainCollider.center = new Vector3(0.0f, -16f, 0.0f);
         mainCollider.size = new Vector3(30f, 17f, 50f);
-        Vector3 localPosition = base.transform.localPosition;
-        base.transform.localPosition = new Vector3(localPosition.x + pOx, localPosition.y - pOy, localPosition.z + pOz);
+        Vector3 localPosition = transform.localPosition;
+        transform.localPosition = new Vector3(localPosition.x + pOx, localPosition.y - pOy, localPosition.z + pOz);
         if (pAngle != 0 || pHFlip != 0 || pVFlip != 0)
-            base.transform.localRotation = Quaternion.Euler(new Vector3(pVFlip, pHFlip, -pAngle));
+            transform.localRotation = Quaternion.Euler(new Vector3(pVFlip, pHFlip, -pAngle));
         remainTime = 0.0f;
         tagID = pTagID;
         // The switch starts in, and times back to, the state the level gives it.
