@@ -99,72 +99,72 @@ public class LevelLoader
 	/// such as TYPE_BUBBLEBLAST, TYPE_BOSS1 or TYPE_SWITCH, which are built through the add_
 	/// helpers instead.
 	/// </summary>
-	static GameObject gp (int tag)
+	static GameObject gp (int type)
 	{
-		if (tag == TYPE_TILE) {
+		if (type == TYPE_TILE) {
 			return (GameObject)Object.Instantiate (GameManager.Instance.prefabDecor);
 		}
-		if (tag == TYPE_UPDOWN) {
+		if (type == TYPE_UPDOWN) {
 			return (GameObject)Object.Instantiate (GameManager.Instance.prefabUpDown);
 		}
-		if (tag == TYPE_HYDRANT) {
+		if (type == TYPE_HYDRANT) {
 			return (GameObject)Object.Instantiate (GameManager.Instance.prefabBorne);
 		}
-		if (tag == TYPE_COIN) {
+		if (type == TYPE_COIN) {
 			return GameManager.newCoin (0, 0, 0, 0, 1).gameObject;
 		}
-		if (tag == TYPE_TANK) {
+		if (type == TYPE_TANK) {
 			return GameManager.newTank (0, 0, 0, 0, 1).gameObject;
 		}
-		if (tag == TYPE_BOMBER) {
+		if (type == TYPE_BOMBER) {
 			return (GameObject)Object.Instantiate (GameManager.Instance.prefabEnnemi4);
 		}
-		if (tag == TYPE_CRAWLER) {
+		if (type == TYPE_CRAWLER) {
 			return (GameObject)Object.Instantiate (GameManager.Instance.prefabEnnemi3);
 		}
-		if (tag == TYPE_FIREMAN) {
+		if (type == TYPE_FIREMAN) {
 			return (GameObject)Object.Instantiate (GameManager.Instance.prefabPompier);
 		}
-		if (tag == TYPE_FLAMMER) {
+		if (type == TYPE_FLAMMER) {
 			return Fire.create ().gameObject;
 		}
-		if (tag == TYPE_RUNNER) {
+		if (type == TYPE_RUNNER) {
 			return (GameObject)Object.Instantiate (GameManager.Instance.prefabEnnemi2);
 		}
-		if (tag == TYPE_SPIDER) {
+		if (type == TYPE_SPIDER) {
 			return (GameObject)Object.Instantiate (GameManager.Instance.prefabEnnemi6);
 		}
-		if (tag == TYPE_THROWER) {
+		if (type == TYPE_THROWER) {
 			return (GameObject)Object.Instantiate (GameManager.Instance.prefabEnnemi5);
 		}
-		if (tag == TYPE_VICTIM) {
+		if (type == TYPE_VICTIM) {
 			return (GameObject)Object.Instantiate (GameManager.Instance.prefabVictim);
 		}
-		if (tag == TYPE_EXIT) {
+		if (type == TYPE_EXIT) {
 			return (GameObject)Object.Instantiate (GameManager.Instance.prefabExit);
 		}
-		if (tag == TYPE_HURT) {
+		if (type == TYPE_HURT) {
 			return (GameObject)Object.Instantiate (GameManager.Instance.prefabPic);
 		}
-		if (tag == TYPE_TELEPORT) {
+		if (type == TYPE_TELEPORT) {
 			return (GameObject)Object.Instantiate (GameManager.Instance.prefabTeleporter);
 		}
-		if (tag == TYPE_TRIGGER) {
+		if (type == TYPE_TRIGGER) {
 			return (GameObject)Object.Instantiate (GameManager.Instance.prefabEventBloc);
 		}
-		if (tag == TYPE_PET) {
+		if (type == TYPE_PET) {
 			return (GameObject)Object.Instantiate (GameManager.Instance.prefabTruc);
 		}
-		if (tag == TYPE_BG) {
+		if (type == TYPE_BG) {
 			return (GameObject)Object.Instantiate (GameManager.Instance.prefabBackground);
 		}
-		if (tag == TYPE_CUSTOM) {
+		if (type == TYPE_CUSTOM) {
 			return (GameObject)Object.Instantiate (GameManager.Instance.prefabDecor);
 		}
-		if (tag == TYPE_HIDDENOBJECT) {
+		if (type == TYPE_HIDDENOBJECT) {
 			return (GameObject)Object.Instantiate (GameManager.Instance.prefabHiddenObject);
 		}
-		if (tag == TYPE_BOX) {
+		if (type == TYPE_BOX) {
 			return new GameObject ("Wall");
 		}
 		return null;

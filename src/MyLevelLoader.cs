@@ -118,49 +118,49 @@ public class MyLevelLoader {
 	/// <summary>
 	/// Returns null for type codes it does not list; nm then returns null as well.
 	/// </summary>
-	private static GameObject gp (int tag) {
+	private static GameObject gp (int type) {
 		
-		if(tag == TYPE_TILE) {
+		if(type == TYPE_TILE) {
 			return (GameObject) GameObject.Instantiate (GameManager.Instance.prefabDecor);
-		} else if(tag == TYPE_UPDOWN) {
+		} else if(type == TYPE_UPDOWN) {
 			return (GameObject) GameObject.Instantiate (GameManager.Instance.prefabUpDown);
-		} else if(tag == TYPE_HYDRANT) {
+		} else if(type == TYPE_HYDRANT) {
 			return (GameObject) GameObject.Instantiate (GameManager.Instance.prefabBorne);
-		} else if(tag == TYPE_COIN) {
+		} else if(type == TYPE_COIN) {
 			return GameManager.newCoin(0,0,0, 0,1).gameObject;
-		} else if(tag == TYPE_BOMBER) {
+		} else if(type == TYPE_BOMBER) {
 			return (GameObject) GameObject.Instantiate (GameManager.Instance.prefabEnnemi4);
-		} else if(tag == TYPE_CRAWLER) {
+		} else if(type == TYPE_CRAWLER) {
 			return (GameObject) GameObject.Instantiate (GameManager.Instance.prefabEnnemi3);
-		} else if(tag == TYPE_FIREMAN) {
+		} else if(type == TYPE_FIREMAN) {
 			return (GameObject) GameObject.Instantiate (GameManager.Instance.prefabPompier);
-		} else if(tag == TYPE_FLAMMER) {
+		} else if(type == TYPE_FLAMMER) {
 			return Fire.create ().gameObject;
-		} else if(tag == TYPE_RUNNER) {
+		} else if(type == TYPE_RUNNER) {
 			return (GameObject) GameObject.Instantiate (GameManager.Instance.prefabEnnemi2);
-		} else if(tag == TYPE_SPIDER) {
+		} else if(type == TYPE_SPIDER) {
 			return (GameObject) GameObject.Instantiate (GameManager.Instance.prefabEnnemi6);
-		} else if(tag == TYPE_THROWER) {
+		} else if(type == TYPE_THROWER) {
 			return (GameObject) GameObject.Instantiate (GameManager.Instance.prefabEnnemi5);
-		} else if(tag == TYPE_VICTIM) {
+		} else if(type == TYPE_VICTIM) {
 			return (GameObject) GameObject.Instantiate (GameManager.Instance.prefabVictim);
-		} else if(tag == TYPE_EXIT) {
+		} else if(type == TYPE_EXIT) {
 			return (GameObject) GameObject.Instantiate (GameManager.Instance.prefabExit);
-		} else if(tag == TYPE_HURT) {
+		} else if(type == TYPE_HURT) {
 			return (GameObject) GameObject.Instantiate (GameManager.Instance.prefabPic);
-		} else if(tag == TYPE_TELEPORT) {
+		} else if(type == TYPE_TELEPORT) {
 			return (GameObject) GameObject.Instantiate (GameManager.Instance.prefabTeleporter);
-		} else if(tag == TYPE_TRIGGER) {
+		} else if(type == TYPE_TRIGGER) {
 			return (GameObject) GameObject.Instantiate (GameManager.Instance.prefabEventBloc);
-		} else if(tag == TYPE_PET) {
+		} else if(type == TYPE_PET) {
 			return (GameObject) GameObject.Instantiate (GameManager.Instance.prefabTruc);
-		} else if(tag == TYPE_BG) {
+		} else if(type == TYPE_BG) {
 			return (GameObject) GameObject.Instantiate (GameManager.Instance.prefabBackground);
-		} else if(tag == TYPE_CUSTOM) {
+		} else if(type == TYPE_CUSTOM) {
 			return (GameObject) GameObject.Instantiate (GameManager.Instance.prefabDecor);
-		} else if(tag == TYPE_HIDDENOBJECT) {
+		} else if(type == TYPE_HIDDENOBJECT) {
 			return (GameObject) GameObject.Instantiate (GameManager.Instance.prefabHiddenObject);
-		} else if(tag == TYPE_BOX) {
+		} else if(type == TYPE_BOX) {
 			return new GameObject("Wall");
 		}
 		
