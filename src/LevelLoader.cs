@@ -82,9 +82,9 @@ public class LevelLoader
 		// only moves past kept children. childCount caps the passes at the starting number of
 		// children, so the loop ends even when only kept children remain.
 		while (pRoot.transform.childCount > 0) {
-			var gameObject = pRoot.transform.GetChild (index).gameObject;
-			if (!"BG".Equals (gameObject.name) && !"talky".Equals (gameObject.name)) {
-				Object.DestroyImmediate (gameObject);
+			var child = pRoot.transform.GetChild (index).gameObject;
+			if (!"BG".Equals (child.name) && !"talky".Equals (child.name)) {
+				Object.DestroyImmediate (child);
 			} else {
 				index++;
 			}
@@ -99,72 +99,72 @@ public class LevelLoader
 	/// such as TYPE_BUBBLEBLAST, TYPE_BOSS1 or TYPE_SWITCH, which are built through the add_
 	/// helpers instead.
 	/// </summary>
-	static GameObject gp (int tag)
+	static GameObject gp (int type)
 	{
-		if (tag == TYPE_TILE) {
+		if (type == TYPE_TILE) {
 			return (GameObject)Object.Instantiate (GameManager.Instance.prefabDecor);
 		}
-		if (tag == TYPE_UPDOWN) {
+		if (type == TYPE_UPDOWN) {
 			return (GameObject)Object.Instantiate (GameManager.Instance.prefabUpDown);
 		}
-		if (tag == TYPE_HYDRANT) {
+		if (type == TYPE_HYDRANT) {
 			return (GameObject)Object.Instantiate (GameManager.Instance.prefabBorne);
 		}
-		if (tag == TYPE_COIN) {
+		if (type == TYPE_COIN) {
 			return GameManager.newCoin (0, 0, 0, 0, 1).gameObject;
 		}
-		if (tag == TYPE_TANK) {
+		if (type == TYPE_TANK) {
 			return GameManager.newTank (0, 0, 0, 0, 1).gameObject;
 		}
-		if (tag == TYPE_BOMBER) {
+		if (type == TYPE_BOMBER) {
 			return (GameObject)Object.Instantiate (GameManager.Instance.prefabEnnemi4);
 		}
-		if (tag == TYPE_CRAWLER) {
+		if (type == TYPE_CRAWLER) {
 			return (GameObject)Object.Instantiate (GameManager.Instance.prefabEnnemi3);
 		}
-		if (tag == TYPE_FIREMAN) {
+		if (type == TYPE_FIREMAN) {
 			return (GameObject)Object.Instantiate (GameManager.Instance.prefabPompier);
 		}
-		if (tag == TYPE_FLAMMER) {
+		if (type == TYPE_FLAMMER) {
 			return Fire.create ().gameObject;
 		}
-		if (tag == TYPE_RUNNER) {
+		if (type == TYPE_RUNNER) {
 			return (GameObject)Object.Instantiate (GameManager.Instance.prefabEnnemi2);
 		}
-		if (tag == TYPE_SPIDER) {
+		if (type == TYPE_SPIDER) {
 			return (GameObject)Object.Instantiate (GameManager.Instance.prefabEnnemi6);
 		}
-		if (tag == TYPE_THROWER) {
+		if (type == TYPE_THROWER) {
 			return (GameObject)Object.Instantiate (GameManager.Instance.prefabEnnemi5);
 		}
-		if (tag == TYPE_VICTIM) {
+		if (type == TYPE_VICTIM) {
 			return (GameObject)Object.Instantiate (GameManager.Instance.prefabVictim);
 		}
-		if (tag == TYPE_EXIT) {
+		if (type == TYPE_EXIT) {
 			return (GameObject)Object.Instantiate (GameManager.Instance.prefabExit);
 		}
-		if (tag == TYPE_HURT) {
+		if (type == TYPE_HURT) {
 			return (GameObject)Object.Instantiate (GameManager.Instance.prefabPic);
 		}
-		if (tag == TYPE_TELEPORT) {
+		if (type == TYPE_TELEPORT) {
 			return (GameObject)Object.Instantiate (GameManager.Instance.prefabTeleporter);
 		}
-		if (tag == TYPE_TRIGGER) {
+		if (type == TYPE_TRIGGER) {
 			return (GameObject)Object.Instantiate (GameManager.Instance.prefabEventBloc);
 		}
-		if (tag == TYPE_PET) {
+		if (type == TYPE_PET) {
 			return (GameObject)Object.Instantiate (GameManager.Instance.prefabTruc);
 		}
-		if (tag == TYPE_BG) {
+		if (type == TYPE_BG) {
 			return (GameObject)Object.Instantiate (GameManager.Instance.prefabBackground);
 		}
-		if (tag == TYPE_CUSTOM) {
+		if (type == TYPE_CUSTOM) {
 			return (GameObject)Object.Instantiate (GameManager.Instance.prefabDecor);
 		}
-		if (tag == TYPE_HIDDENOBJECT) {
+		if (type == TYPE_HIDDENOBJECT) {
 			return (GameObject)Object.Instantiate (GameManager.Instance.prefabHiddenObject);
 		}
-		if (tag == TYPE_BOX) {
+		if (type == TYPE_BOX) {
 			return new GameObject ("Wall");
 		}
 		return null;
@@ -309,7 +309,7 @@ public class LevelLoader
 		if (!check_Mode (flag))
 			return;
 		
-		var obj = nm (gp (TYPE_HYDRANT), col, row, 0);
+		nm (gp (TYPE_HYDRANT), col, row, 0);
 	}
 	static void rCoin (ByteArrayReader br)
 	{
@@ -548,7 +548,7 @@ public class LevelLoader
 		int iflip = br.Read_Flip (flag);
 		int ofsx = br.Read_OfsX (flag);
 		int ofsy = br.Read_OfsY (flag);
-		int t0 = br.Read_Tag (flag);
+		int tag_id = br.Read_Tag (flag);
 		
 		int switchFlag = br.ReadByte ();
 		
@@ -561,7 +561,7 @@ public class LevelLoader
 			return;
 		
 		BlocSwitch b = add_Switch (new Vector3 (scaleX (col), scaleY (row)));
-		b.setup (angle, FLIP_H [iflip], FLIP_V [iflip], ofsx, ofsy, 0, t0, loopTime, isEnabled);
+		b.setup (angle, FLIP_H [iflip], FLIP_V [iflip], ofsx, ofsy, 0, tag_id, loopTime, isEnabled);
 	}
 	
 	
@@ -582,9 +582,7 @@ public class LevelLoader
 		BoxCollider box = obj.AddComponent<BoxCollider> ();
 		int w = (xmax - xmin) * 50;
 		int h = (ymax - ymin) * 50;
-		int a1 = w >> 1;
-		int a2 = h >> 1;
-		box.center = new Vector3 (a1 - 25, -a2 + 25, 0);
+		box.center = new Vector3 ((w >> 1) - 25, -(h >> 1) + 25, 0);
 		box.size = new Vector3 (w + 1, h + 1, 200);
 		box.material = GameManager.Instance.defaultMaterial;
 		box.enabled = true;
@@ -759,9 +757,7 @@ public class LevelLoader
 		t.localRotation = Quaternion.identity;
 		t.localScale = Vector3.one;
 		t.localPosition = p;
-		T m = obj.GetComponent<T> ();
-		
-		return m;
+		return obj.GetComponent<T> ();
 	}
 
 	public static T CreateObject<T> (string n, Vector3 p) where T : MonoBehaviour
@@ -772,9 +768,7 @@ public class LevelLoader
 		t.localRotation = Quaternion.identity;
 		t.localScale = Vector3.one;
 		t.localPosition = p;
-		T m = obj.AddComponent<T> ();
-		
-		return m;
+		return obj.AddComponent<T> ();
 	}
 
 	public static BubbleBlast add_BubbleBlast (Vector3 p, int tag)
