@@ -19,9 +19,8 @@ public class Borne : MonoBehaviour {
     public void Update() {
         if (GameManager.Instance.Status != GameManager.RUNNING)
             return;
-        Transform transform1 = transform;
-        Transform transform2 = GameManager.mainCamera.transform;
-        if (Mathf.Abs(transform1.position.x - transform2.position.x) > GameManager.tailleZoneX || Mathf.Abs(transform1.position.y - transform2.position.y) > GameManager.tailleZoneY) {
+        Transform cam = GameManager.mainCamera.transform;
+        if (Mathf.Abs(transform.position.x - cam.position.x) > GameManager.tailleZoneX || Mathf.Abs(transform.position.y - cam.position.y) > GameManager.tailleZoneY) {
             sprite.enabled = false;
         } else {
             sprite.enabled = true;
@@ -34,7 +33,7 @@ public class Borne : MonoBehaviour {
                     nextRefill = 0.0f;
             }
             foreach (Pompier pompier in GameManager.pompiers) {
-                if (Common.Absi(transform1.localPosition.x - pompier.transform.localPosition.x) < 40 && Common.Absi(transform1.localPosition.y - pompier.transform.localPosition.y) < 40) {
+                if (Common.Absi(transform.localPosition.x - pompier.transform.localPosition.x) < 40 && Common.Absi(transform.localPosition.y - pompier.transform.localPosition.y) < 40) {
                     // setLastBorne is checked second, so it is not called when the cooldown branch
                     // already passed.
                     if ((nextRefill <= 0.0 && !pompier.IsFullWater()) || pompier.setLastBorne(transform.localPosition)) {
@@ -43,9 +42,9 @@ public class Borne : MonoBehaviour {
                         for (int index = 0; index < 10; ++index) {
                             // Angles 45 to 126 degrees in 9 degree steps, a fan of upward drops
                             // with horizontal speed scaled down against vertical.
-                            int num = 45 + index * 9;
-                            float f = UnityEngine.Random.value * 0.3f + 0.7f;
-                            GameManager.newGoutte(transform1.localPosition.x, transform1.localPosition.y, Mathf.Cos(0.017453292f * num) * 1f * f, Mathf.Sin(0.017453292f * num) * 2.5f * f, 1f);
+                            int angle = 45 + index * 9;
+                            float scale = UnityEngine.Random.value * 0.3f + 0.7f;
+                            GameManager.newGoutte(transform.localPosition.x, transform.localPosition.y, Mathf.Cos(Mathf.Deg2Rad * angle) * 1f * scale, Mathf.Sin(Mathf.Deg2Rad * angle) * 2.5f * scale, 1f);
                         }
                     }
                     // Refill runs on every frame of contact, whatever the cooldown.
