@@ -45,17 +45,17 @@ public class Boss1 : BaseEntity {
         rigidbody.useGravity = true;
         rigidbody.drag = 2f;
         rigidbody.angularDrag = 0.0f;
-        GameObject gameObject1 = new GameObject("FootCollider");
-        gameObject1.transform.parent = gameObject.transform;
-        gameObject1.transform.localRotation = Quaternion.identity;
-        gameObject1.transform.localScale = Vector3.one;
-        gameObject1.transform.localPosition = new Vector3(0.0f, -16f, 0.0f);
-        gameObject1.layer = 10;
-        boxCollider = gameObject1.AddComponent<BoxCollider>();
+        GameObject foot = new GameObject("FootCollider");
+        foot.transform.parent = gameObject.transform;
+        foot.transform.localRotation = Quaternion.identity;
+        foot.transform.localScale = Vector3.one;
+        foot.transform.localPosition = new Vector3(0.0f, -16f, 0.0f);
+        foot.layer = 10;
+        boxCollider = foot.AddComponent<BoxCollider>();
         boxCollider.material = GameManager.instance.defaultMaterial;
         boxCollider.size = new Vector3(30f, 6f, 50f);
         boxCollider.isTrigger = true;
-        footCollider = gameObject1.AddComponent<FootCollider>();
+        footCollider = foot.AddComponent<FootCollider>();
         ray = new Ray(Vector3.zero, Vector3.zero);
         hit = new RaycastHit();
     }
@@ -67,8 +67,8 @@ public class Boss1 : BaseEntity {
     public void Update() {
         if (GameManager.Instance.Status != GameManager.RUNNING)
             return;
-        Transform transform1 = GameManager.mainCamera.transform;
-        if (Mathf.Abs(transform.position.x - transform1.position.x) > GameManager.tailleZoneX || Mathf.Abs(transform.position.y - transform1.position.y) > GameManager.tailleZoneY) {
+        Transform cam = GameManager.mainCamera.transform;
+        if (Mathf.Abs(transform.position.x - cam.position.x) > GameManager.tailleZoneX || Mathf.Abs(transform.position.y - cam.position.y) > GameManager.tailleZoneY) {
             sprite.GetComponent<Renderer>().enabled = false;
         } else {
             sprite.GetComponent<Renderer>().enabled = true;
@@ -104,13 +104,13 @@ public class Boss1 : BaseEntity {
                     hurt = 0.0f;
             }
             // Speed drops to 60% for 0.3 seconds after each hit.
-            float num = GameManager.Instance.ratioEnnemiSpeed * 0.4f;
+            float speed = GameManager.Instance.ratioEnnemiSpeed * 0.4f;
             if (hurt > 0.0)
-                num *= 0.6f;
-            rigidbody.velocity = new Vector3(num * sens, rigidbody.velocity.y, 0.0f);
-            Transform transform2 = GameManager.instance.Player1.transform;
+                speed *= 0.6f;
+            rigidbody.velocity = new Vector3(speed * sens, rigidbody.velocity.y, 0.0f);
+            Transform player = GameManager.instance.Player1.transform;
             // Touching the boss kills the player; ColX and ColY are 50 from Awake.
-            if (Common.Absi(transform.localPosition.x - transform2.localPosition.x) < ColX && Common.Absi(transform.localPosition.y - transform2.localPosition.y) < ColY)
+            if (Common.Absi(transform.localPosition.x - player.localPosition.x) < ColX && Common.Absi(transform.localPosition.y - player.localPosition.y) < ColY)
                 GameManager.instance.Player1.laMort();
         }
     }
@@ -155,9 +155,8 @@ public class Boss1 : BaseEntity {
         ray.direction = Vector3.down;
         // 512 is the layer mask for layer 9 only.
         if (Physics.Raycast(ray, out hit, float.PositiveInfinity,  512)) {
-            float f = transform.localPosition.y - hit.transform.localPosition.y;
             // Floor counts only if its transform sits less than 70 units below.
-            return f < 70.0;
+            return transform.localPosition.y - hit.transform.localPosition.y < 70.0;
         }
         return false;
     }
@@ -165,24 +164,24 @@ public class Boss1 : BaseEntity {
     private void col(Collision c) {
         if (GameManager.Instance.Status != GameManager.RUNNING)
             return;
-        bool flag1 = false;
-        bool flag2 = false;
+        bool wallOnRight = false;
+        bool wallOnLeft = false;
         for (int index = 0; index < c.contacts.Length; ++index) {
             // A contact normal of +1 or -1 on x marks a wall on one side.
             if (Common.ApproximatelyEquals(c.contacts[index].normal.x, 1f))
-                flag2 = true;
+                wallOnLeft = true;
             if (Common.ApproximatelyEquals(c.contacts[index].normal.x, -1f))
-                flag1 = true;
+                wallOnRight = true;
         }
         // On a wall while grounded, the boss turns when the player is behind it, otherwise jumps
         // to climb toward the player.
-        if (flag1 && footCollider.isTouch) {
+        if (wallOnRight && footCollider.isTouch) {
             if (transform.localPosition.x > GameManager.Instance.Player1.transform.localPosition.x)
                 GotoRight();
             else
                 rigidbody.velocity = new Vector3(rigidbody.velocity.x, 2.4f, 0.0f);
         }
-        if (!flag2 || !footCollider.isTouch)
+        if (!wallOnLeft || !footCollider.isTouch)
             return;
         if (transform.localPosition.x < GameManager.Instance.Player1.transform.localPosition.x)
             GotoLeft();
@@ -208,36 +207,36 @@ public class Boss1 : BaseEntity {
 
     public bool SpawnFire() {
         // Positions snap to a 50-unit grid, e.g. x 127 gives 150 if RoundTo rounds to nearest.
-        float num1 = Common.RoundTo(transform.localPosition.x - 2f, 50f);
-        float num2 = Common.RoundTo(transform.localPosition.y + 2f, 50f);
+        float pX = Common.RoundTo(transform.localPosition.x - 2f, 50f);
+        float pY = Common.RoundTo(transform.localPosition.y + 2f, 50f);
         foreach (BaseEntity baseEntity in GameManager.ennemies) {
             if (baseEntity != null && baseEntity.BaseType == 1) {
                 // No fire is placed where a type 1 entity already sits within one grid cell.
-                if (Common.Absi(baseEntity.transform.localPosition.x - num1) < 50) {
-                    if (Common.Absi(baseEntity.transform.localPosition.y - num2) < 50)
+                if (Common.Absi(baseEntity.transform.localPosition.x - pX) < 50) {
+                    if (Common.Absi(baseEntity.transform.localPosition.y - pY) < 50)
                         return false;
                 }
             }
         }
-        GameObject gameObject = Fire.create().gameObject;
-        gameObject.transform.localPosition = new Vector3(num1, num2, 0.0f);
-        Ennemi1 component = gameObject.GetComponent<Ennemi1>();
+        GameObject fire = Fire.create().gameObject;
+        fire.transform.localPosition = new Vector3(pX, pY, 0.0f);
+        Ennemi1 ennemi = fire.GetComponent<Ennemi1>();
         // Fires spawned by the boss give no bonus when put out.
-        component.giveNothing = true;
-        GameManager.AddEnnemie(component);
+        ennemi.giveNothing = true;
+        GameManager.AddEnnemie(ennemi);
         Sounds.snd_mob3_detect.Play();
         return true;
     }
 
     public void SpawnShrapnel() {
         Sounds.snd_mob5_shoot.Play();
-        Transform transform = GameManager.Instance.Player1.transform;
-        float num = transform.localPosition.x - this.transform.localPosition.x;
-        float f = transform.localPosition.y - this.transform.localPosition.y;
-        float num2 = Mathf.Atan2(f, num);
+        Transform player = GameManager.Instance.Player1.transform;
+        float dx = player.localPosition.x - transform.localPosition.x;
+        float dy = player.localPosition.y - transform.localPosition.y;
+        float angle = Mathf.Atan2(dy, dx);
         // Eight projectiles 0.785 radians (45 degrees) apart, starting aimed at the player.
-        for (float val = 0.0f; val < 6.28f; val += 0.785f)
-            LevelLoader.add_Projectile2(this.transform.localPosition, new Vector3(Mathf.Cos(num2 + val) * 300f, Mathf.Sin(num2 + val) * 300f));
+        for (float offset = 0.0f; offset < 6.28f; offset += 0.785f)
+            LevelLoader.add_Projectile2(transform.localPosition, new Vector3(Mathf.Cos(angle + offset) * 300f, Mathf.Sin(angle + offset) * 300f));
     }
 
     public void SpawnShoot() {
