@@ -124,11 +124,11 @@ public class Boss1 : BaseEntity {
                 Die();
             }
         }
-        // The boss turns to walk with the direction the drop was travelling.
+        // The boss turns to walk against the direction the drop was travelling.
         if (goutte.vel.x < 0.0)
-            GotoLeft();
-        else
             GotoRight();
+        else
+            GotoLeft();
         goutte.GetComponent<Goutte>().ruisselle();
     }
 
@@ -177,19 +177,19 @@ public class Boss1 : BaseEntity {
         // to climb toward the player.
         if (wallOnRight && footCollider.isTouch) {
             if (transform.localPosition.x > GameManager.Instance.Player1.transform.localPosition.x)
-                GotoRight();
+                GotoLeft();
             else
                 rigidbody.velocity = new Vector3(rigidbody.velocity.x, 2.4f, 0.0f);
         }
         if (!wallOnLeft || !footCollider.isTouch)
             return;
         if (transform.localPosition.x < GameManager.Instance.Player1.transform.localPosition.x)
-            GotoLeft();
+            GotoRight();
         else
             rigidbody.velocity = new Vector3(rigidbody.velocity.x, 2.4f, 0.0f);
     }
 
-    private void GotoLeft() {
+    private void GotoRight() {
         if (sens == 1.0)
             return;
         sens = 1f;
@@ -197,7 +197,7 @@ public class Boss1 : BaseEntity {
 		sprite.transform.localPosition = new Vector3(-10f, -20f, -710f);
     }
 
-    private void GotoRight() {
+    private void GotoLeft() {
         if (sens == -1.0)
             return;
         sens = -1f;
