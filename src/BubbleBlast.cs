@@ -28,24 +28,24 @@ public class BubbleBlast : BaseEntity {
         rigidbody.useGravity = true;
         rigidbody.drag = 2f;
         rigidbody.angularDrag = 0f;
-        GameObject gameObject1 = new GameObject("FootCollider");
-        gameObject1.transform.parent = gameObject.transform;
-        gameObject1.transform.localRotation = Quaternion.identity;
-        gameObject1.transform.localScale = Vector3.one;
-        gameObject1.layer = 10;
-        gameObject1.transform.localPosition = new Vector3(0.0f, -16f, 0.0f);
-        boxCollider = gameObject1.AddComponent<BoxCollider>();
+        GameObject foot = new GameObject("FootCollider");
+        foot.transform.parent = gameObject.transform;
+        foot.transform.localRotation = Quaternion.identity;
+        foot.transform.localScale = Vector3.one;
+        foot.layer = 10;
+        foot.transform.localPosition = new Vector3(0.0f, -16f, 0.0f);
+        boxCollider = foot.AddComponent<BoxCollider>();
         boxCollider.material = GameManager.instance.defaultMaterial;
         boxCollider.size = new Vector3(10f, 10f, 50f);
         boxCollider.isTrigger = true;
-        footCollider = gameObject1.AddComponent<FootCollider>();
+        footCollider = foot.AddComponent<FootCollider>();
     }
 
     public void Update() {
         if (GameManager.Instance.Status != GameManager.RUNNING)
             return;
-        Transform transform1 = GameManager.mainCamera.transform;
-        if (Mathf.Abs(transform.position.x - transform1.position.x) > GameManager.tailleZoneX || Mathf.Abs(transform.position.y - transform1.position.y) > GameManager.tailleZoneY)
+        Transform cam = GameManager.mainCamera.transform;
+        if (Mathf.Abs(transform.position.x - cam.position.x) > GameManager.tailleZoneX || Mathf.Abs(transform.position.y - cam.position.y) > GameManager.tailleZoneY)
             sprite.enabled = false;
         else {
             sprite.enabled = true;
@@ -68,19 +68,19 @@ public class BubbleBlast : BaseEntity {
             }
             // Scale grows from 1 at full life to 1.3 at zero; life/10 uses the starting value of
             // 10.
-            float f = Common.lerpLinear(1.3f, 1f, life / 10f);
-            transform.localScale = new Vector3(f, f, 1f);
+            float scale = Common.lerpLinear(1.3f, 1f, life / 10f);
+            transform.localScale = new Vector3(scale, scale, 1f);
         }
         goutte.ruisselle();
     }
 
     private void MakeBubble(float pX, float pY) {
-        GameObject gameObject = new GameObject("BBB");
-        BubbleBlastBubble bubbleBlastBubble = gameObject.AddComponent<BubbleBlastBubble>();
-        gameObject.transform.parent = GameManager.instance.panelGame.transform;
-        gameObject.transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y, -710f);
-        gameObject.transform.localRotation = Quaternion.identity;
-        gameObject.transform.localScale = Vector3.one;
+        GameObject bubble = new GameObject("BBB");
+        BubbleBlastBubble bubbleBlastBubble = bubble.AddComponent<BubbleBlastBubble>();
+        bubble.transform.parent = GameManager.instance.panelGame.transform;
+        bubble.transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y, -710f);
+        bubble.transform.localRotation = Quaternion.identity;
+        bubble.transform.localScale = Vector3.one;
         bubbleBlastBubble.angle = UnityEngine.Random.Range(0.0f, 360f);
         bubbleBlastBubble.velX = pX * 200f;
         bubbleBlastBubble.velY = pY * 200f;
@@ -88,15 +88,14 @@ public class BubbleBlast : BaseEntity {
 
     private void Explode() {
         // Compared against squared distances to skip a square root.
-        float num1 = 750f * 750f;
-        Transform transform = this.transform;
+        float rangeSq = 750f * 750f;
         foreach (BaseEntity ennemie in GameManager.ennemies) {
             if (ennemie != null && ennemie != this) {
                 Transform mTransform = ennemie.transform;
-                float f1 = mTransform.localPosition.x - transform.localPosition.x;
-                float f2 = mTransform.localPosition.y - transform.localPosition.y;
+                float dx = mTransform.localPosition.x - transform.localPosition.x;
+                float dy = mTransform.localPosition.y - transform.localPosition.y;
                 // Only type 1 entities are cast to Ennemi1; other types in range are left alone.
-                if ((f1 * f1) + (f2 * f2) < num1 && ennemie.BaseType == 1)
+                if ((dx * dx) + (dy * dy) < rangeSq && ennemie.BaseType == 1)
                     ((Ennemi1)ennemie).Extinguish();
             }
         }
