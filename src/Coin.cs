@@ -63,16 +63,16 @@ public class Coin : BaseSpawnable {
             mAnim.transform.localPosition = new Vector3(mAnim.transform.localPosition.x, mAnim.transform.localPosition.y, -1200f);
             Deleted = true;
         }
-        float f = Time.deltaTime;
+        float t = Time.deltaTime;
         if (timeCanTake > 0.0)
-            timeCanTake -= f;
+            timeCanTake -= t;
         // timeBlink climbs at 15 per second and wraps from over 1 to -1, so the coin shows and
         // hides about 7.5 times per second.
-        timeBlink += 15f * f;
+        timeBlink += 15f * t;
         if (timeBlink > 1.0)
             timeBlink = -1f;
         if (!isStatic) {
-            timeLife -= f;
+            timeLife -= t;
             if (timeLife <= 1.5) {
                 if (timeBlink >= 0.0)
                     mAnim.GetComponent<Renderer>().enabled = true;
@@ -85,14 +85,14 @@ public class Coin : BaseSpawnable {
     }
 
     public void OnCollisionEnter(Collision collision) {
-        bool flag = false;
+        bool contactBelow = false;
         for (int i = 0; i < collision.contacts.Length; i++) {
             if (collision.contacts[i].point.y < transform.position.y)
-                flag = true;
+                contactBelow = true;
         }
         // Bounces only on contacts below the coin's centre while grounded; each bounce keeps 60%
         // of the previous height.
-        if (flag && collision.impactForceSum.y > 0.0 && footCollider.isTouch) {
+        if (contactBelow && collision.impactForceSum.y > 0.0 && footCollider.isTouch) {
             rigidbody.velocity = new Vector3(rigidbody.velocity.x, rebond, rigidbody.velocity.z);
             rebond *= 0.6f;
         }
