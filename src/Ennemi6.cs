@@ -263,7 +263,7 @@ public class Ennemi6 : BaseEntity {
 
 	private bool CanFall (Pompier fireman)
 	{
-		bool distanceBelowEnemy = false;
+		bool playerInSight = false;
 
 		if (canRay (1)) {
 			ray.origin = transform.position;
@@ -274,12 +274,12 @@ public class Ennemi6 : BaseEntity {
 			// own foot, and the original layer is restored afterwards.
 			this.footCollider.gameObject.layer = 2;
 			if (Physics.Raycast (ray, out hit, Mathf.Infinity, 1 << 9 | 1 << 10) && hit.transform.gameObject == fireman.gameObject) {
-				distanceBelowEnemy = true;
+				playerInSight = true;
 			}
 			this.footCollider.gameObject.layer = layer;
 		}
 
-		return distanceBelowEnemy;
+		return playerInSight;
 	}
 
 	private bool HasAnchor ()
