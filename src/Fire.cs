@@ -43,7 +43,7 @@ public class Fire : MonoBehaviour {
 	{
 		GameObject g = new GameObject ("Fire");
 		Fire F = g.AddComponent<Fire>();
-		Ennemi1 E = g.AddComponent<Ennemi1>();
+		g.AddComponent<Ennemi1>();
 		return F;
 	}
 
