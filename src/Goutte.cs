@@ -27,7 +27,7 @@ public class Goutte : BaseSpawnable
 		transform.parent = GameManager.Instance.panelGame.transform;
 		transform.localScale=new Vector3(scale,scale,1);
 		transform.localPosition = new Vector3(pos.x,pos.y,-800);
-		transform.localRotation = Quaternion.Euler(0, 0, 57.29578F * Mathf.Atan2(v.y, v.x));
+		transform.localRotation = Quaternion.Euler(0, 0, Mathf.Rad2Deg * Mathf.Atan2(v.y, v.x));
 		this.life = life;
 		hit = false;
 		Matrix4x4 m = transform.localToWorldMatrix;
@@ -51,7 +51,7 @@ public class Goutte : BaseSpawnable
 
 		// mise à jour de la position du gameobject de la goutte
 		transform.localPosition = posActu;
-		transform.localRotation = Quaternion.Euler(0, 0, 57.29578F * Mathf.Atan2(vel.y, vel.x));
+		transform.localRotation = Quaternion.Euler(0, 0, Mathf.Rad2Deg * Mathf.Atan2(vel.y, vel.x));
 
 		//Vérifie que la position de la goutte se trouve dans l'écran, si non on la déspawn.
 		
