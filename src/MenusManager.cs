@@ -119,7 +119,7 @@ public class MenusManager : UIButtonClickReceiver {
 		genAllItemAchiev();
 		genAllItemWorld();
 		
-		// Each world page is four screen-heights wide, using the same unit as 404 and 994. For
+		// Each world page is four screen-heights wide, as Update scrolls and updateUIWorld places them. For
 		// example, at 720 px high a page is 2880 wide. The prefab collider is widened to match so
 		// swipes hit the whole page.
 		uiGridWorld.cellWidth = Screen.height * 4;
